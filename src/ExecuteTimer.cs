@@ -12,6 +12,14 @@ public class ExecuteTimer : MonoBehaviour
 {
 	private static ExecuteTimer mInstance;
 
+	/// <summary>
+	/// The surviving instance; TaskManager runs its coroutines on it.
+	/// </summary>
+	public static ExecuteTimer Instance
+	{
+		get { return mInstance; }
+	}
+
 	private List<Action> mMainThreadQueue;
 
 	private void Awake()

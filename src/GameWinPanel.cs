@@ -129,7 +129,7 @@ public class GameWinPanel : MonoBehaviour {
     /// </summary>
     public void PlayCoinFlying(WinType winType, bool showCoinFly) {
         gameObject.SetActive(true);
-        Global.SetGameWin(winType);
+        Global.SetGameWin(winType, Global.WinCreditText);
         Global.setScreenType();
         Global.CoinArrayFlyTime = 6 * 15;
 

@@ -86,11 +86,11 @@ public class HelpFriendInfoRow : MonoBehaviour
                                             null,
                                             OnPopupWindowClosed,
                                             OnPostResult,
-                                            recipientID: HelpFriendInfo.From,
+                                            toId: HelpFriendInfo.From,
                                             link: "http://apps.facebook.com/YOUR_FACEBOOK_APP_ID/?refer=kingblingfeed&fbid=YOUR_FACEBOOK_APP_ID",
-                                            name: fbShortDesc,
-                                            description: "Friends: join me to earn chips for each other - no limit!",
-                                            caption: " ",
+                                            linkName: fbShortDesc,
+                                            linkDescription: "Friends: join me to earn chips for each other - no limit!",
+                                            linkCaption: " ",
                                             picture: "http://203.0.113.10:8090/facebook/postpicture/1200x630/slots.png");
     }
 

@@ -221,7 +221,7 @@ public class MainUI : MonoBehaviour
                             "Login Failed!\n\n" +
                             "You are required to login to Facebook to fully enjoy the features of this game. " +
                             "Please make sure you have network connectivity and try again.",
-                            onOKButtonClicked: () =>
+                            onClose: () =>
                             {
                                 PopupFBLogonRequiredDialog();
                             });
@@ -237,7 +237,7 @@ public class MainUI : MonoBehaviour
                             "*************\n" +
                             "If you are invited by a friend to strike back at the King, " +
                             "you’ll need to wait until you can login to Facebook.", (int)leftTrialHours),
-                            onOKButtonClicked: () =>
+                            onClose: () =>
                             {
                                 PreUpMenu.Instance.SetControlsEnabled();
                                 MainUI.Instance.ScrollView.enabled = true;

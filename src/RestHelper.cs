@@ -7,10 +7,10 @@ using LitJson;
 
 public class RestHelper : MonoBehaviour
 {
-	private const string mSceneLoadingPostUrl = "https://203.0.113.10/api/document/sceneloading";
-	private const string mSceneLoadingPutUrl = "https://203.0.113.10/api/plugin/example.sceneloading";
-	private const string mAssetBundlePostUrl = "https://203.0.113.10/api/document/downloadassets";
-	private const string mAssetBundlePutUrl = "https://203.0.113.10/api/plugin/example.download";
+	private static readonly string mSceneLoadingPostUrl = BaasBoxRestHelper.ServerUrl + "/api/document/sceneloading";
+	private static readonly string mSceneLoadingPutUrl = BaasBoxRestHelper.ServerUrl + "/api/plugin/example.sceneloading";
+	private static readonly string mAssetBundlePostUrl = BaasBoxRestHelper.ServerUrl + "/api/document/downloadassets";
+	private static readonly string mAssetBundlePutUrl = BaasBoxRestHelper.ServerUrl + "/api/plugin/example.download";
 
 	public static RestHelper Instance = null;
 	public string SceneLoadingRecordUuid; 
@@ -168,15 +168,7 @@ public class RestHelper : MonoBehaviour
 			dataDictionary.Add ("GAVersion", Global.GA_Version);
 		}
         
-		string dataValue = JsonMapper.ToJson (dataDictionary);
-		// ASCII encoding turns any non-ASCII character, such as in a profile name, into '?'.
-		byte[] encodingData = System.Text.Encoding.ASCII.GetBytes (dataValue);
-		WWWForm form = new WWWForm ();
-		Dictionary<string, string> headers = form.headers;
-		headers ["Content-Type"] = "application/json";
-		headers ["X-BAASBOX-APPCODE"] = "YOUR_APP_CODE";
-		headers ["Authorization"] = "Basic YOUR_CREDENTIALS";
-		WWW putRequest = new WWW (url, encodingData, headers);
+		WWW putRequest = CreateRequest (url, dataDictionary);
 
 		yield return putRequest;
 
@@ -193,6 +185,26 @@ public class RestHelper : MonoBehaviour
 			}
 		}
 		yield break;
+	}
+
+	/// <summary>
+	/// Starts a request to the BaasBox server with its JSON headers. Null data sends a GET; other
+	/// data is the body of a POST. WWW cannot PUT or DELETE, so a method given here is named in
+	/// an X-HTTP-Method-Override header of the POST.
+	/// </summary>
+	public static WWW CreateRequest(string url, Dictionary<string, object> data, string method = null)
+	{
+		// ASCII encoding turns any non-ASCII character, such as in a profile name, into '?'.
+		byte[] encodingData = data == null ? null : System.Text.Encoding.ASCII.GetBytes (JsonMapper.ToJson (data));
+		WWWForm form = new WWWForm ();
+		Dictionary<string, string> headers = form.headers;
+		headers ["Content-Type"] = "application/json";
+		headers ["X-BAASBOX-APPCODE"] = "YOUR_APP_CODE";
+		headers ["Authorization"] = "Basic YOUR_CREDENTIALS";
+		if (method != null) {
+			headers ["X-HTTP-Method-Override"] = method;
+		}
+		return new WWW (url, encodingData, headers);
 	}
 
 	/// <summary>

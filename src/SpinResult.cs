@@ -319,11 +319,11 @@ public class SpinResult
 		TotalWin = gamePlayer.GetlastCoinWon ();
 		var lastCoinAdded = gamePlayer.GetlastCoinAdded ();
 
-		// Ratio of win to coins added, e.g. 300 won on 100 gives 3, a BigWin. 0 means Lose, under
-		// 1 Normal, under 5 BigWin, under 10 MegaWin, otherwise SuperWin. If lastCoinAdded is 0,
-		// float division yields infinity or NaN rather than throwing.
+		// Ratio of win to coins added, e.g. 300 won on 100 gives 3, a NormalWin. 0 means NoWin,
+		// under 1 SmallWin, under 5 NormalWin, under 10 BigWin, otherwise HugeWin. If lastCoinAdded
+		// is 0, float division yields infinity or NaN rather than throwing.
 		var winLoseRatio = (float)Instance.TotalWin / lastCoinAdded;
-		WinType = winLoseRatio == 0 ? WinType.Lose : (winLoseRatio < 1 ? WinType.Normal : (winLoseRatio < 5 ? WinType.BigWin : (winLoseRatio < 10 ? WinType.MegaWin : WinType.SuperWin)));
+		WinType = winLoseRatio == 0 ? WinType.NoWin : (winLoseRatio < 1 ? WinType.SmallWin : (winLoseRatio < 5 ? WinType.NormalWin : (winLoseRatio < 10 ? WinType.BigWin : WinType.HugeWin)));
 		WinBonus = gamePlayer.GetBonusResult () != null && gamePlayer.GetBonusResult ().winBonus;
 
 		FreeSpinCollectCount = gamePlayer.GetFreeSpinResult ().freeSpinSymbolCnt;

@@ -1029,7 +1029,7 @@ public class TableController : MonoBehaviour {
     IEnumerator PlayWinAnimationInFreeSpinMode()
     {
         FreeSpinManager.Instance.AddFreeSpinCredits(SpinResult.Instance.TotalWin);
-        GameWinPanel.instance.Play(SpinResult.Instance.WinType, SpinResult.Instance.TotalWin);
+        GameWinPanel.instance.Play(SpinResult.Instance.WinType, SpinResult.Instance.TotalWin, false);
 
         if (SpinResult.Instance.WinType == WinType.HugeWin || SpinResult.Instance.WinType == WinType.BigWin)
             yield return new WaitForSeconds(5f);

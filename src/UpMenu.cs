@@ -171,14 +171,14 @@ public class UpMenu : MonoBehaviour
 				if (LocalUserAccount.GetInstance().IsFacebookNotLoginedAfter24Hours())
 				{
 					PopupWindowManager.Instance.ShowWarningPopupWindow("Login Failed!\n\nYou are required to login to Facebook to fully enjoy the features of this game. Please make sure you have network connectivity and try again.", null, PopupFBLogonRequiredDialog);
-					PopupWindowManager.Instance.ShowCloseButton(bShow: true);
+					PopupWindowManager.Instance.ShowCloseButton(show: true);
 					break;
 				}
 				double leftTrialHours = LocalUserAccount.GetInstance().GetLeftTrialHours();
 				// The remaining hours are truncated toward zero, so 5.9 shows as 5.
 				PopupWindowManager.Instance.ShowWarningPopupWindow(string.Format("Login Failed!\n\nIt seems that you can’t login to Facebook now due to network issues. You can play now but should login to Facebook within the next {0} hours to continue enjoy this game.\n*************\nIf you are invited by a friend to strike back at the King, you’ll need to wait until you can login to Facebook."
 					, (int)leftTrialHours), null, ResumeGame);
-				PopupWindowManager.Instance.ShowCloseButton(bShow: true);
+				PopupWindowManager.Instance.ShowCloseButton(show: true);
 			}
 			else
 			{

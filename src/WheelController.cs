@@ -654,13 +654,13 @@ public class LevelManager : MonoBehaviour
         string url = Constants.GetPlatformPrefix() + fileName + ".assetbundle";
         // Level 1 and web player builds load from the network; other levels load local bundles.
         Resource.Type type = Global.IsWebPlayer || levelIndex == 1 ? Resource.Type.WWW : Resource.Type.Local;
-        Resource resource = ResourcesManager.Instance.AddOrGetResource(url, type, version: 0, isCritical: true);
+        Resource resource = ResourcesManager.Instance.AddOrGetResource(url, type, levelIndex, isMandatoryResourceWhenLoadingLevel: true);
         loadingList.Add(resource);
 
         fileName = string.Format("Level{0}WheelIcons", levelIndex);
         url = Constants.GetPlatformPrefix() + fileName + ".assetbundle";
         type = Global.IsWebPlayer || levelIndex == 1 ? Resource.Type.WWW : Resource.Type.Local;
-        resource = ResourcesManager.Instance.AddOrGetResource(url, type, version: 0, isCritical: true);
+        resource = ResourcesManager.Instance.AddOrGetResource(url, type, levelIndex, isMandatoryResourceWhenLoadingLevel: true);
         loadingList.Add(resource);
 
         // One optional bundle per winning line, named by the level's line colour and a 1-based
@@ -672,7 +672,7 @@ public class LevelManager : MonoBehaviour
             // same level.
             fileName = string.Format("{0}WinningLinesGroup", CurrentLevel.WinningLineColor) + lineIndex;
             url = Constants.GetPlatformPrefix() + fileName + ".assetbundle";
-            resource = ResourcesManager.Instance.AddOrGetResource(url, Resource.Type.Local, version: 0, isCritical: false);
+            resource = ResourcesManager.Instance.AddOrGetResource(url, Resource.Type.Local, levelIndex, isMandatoryResourceWhenLoadingLevel: false);
             loadingList.Add(resource);
         }
 

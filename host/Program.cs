@@ -1,0 +1,67 @@
+// The console host: does what the Unity player would (load the first scene, run frames) and reads commands from stdin.
+using System;
+using System.Globalization;
+using UnityEngine;
+
+public static class Program
+{
+    public static int Main()
+    {
+        EngineLoop.Start("Init");
+        EngineLoop.RunSeconds(1f);
+        string line;
+        while ((line = Console.ReadLine()) != null)
+        {
+            var words = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0)
+            {
+                continue;
+            }
+            switch (words[0])
+            {
+                case "click" when words.Length > 1:
+                    var name = line.Trim().Substring(5).Trim();
+                    if (Click(name))
+                    {
+                        EngineLoop.RunFrames(5);
+                    }
+                    else
+                    {
+                        Console.WriteLine("no such button: " + name);
+                    }
+                    break;
+                case "wait" when words.Length > 1:
+                    EngineLoop.RunSeconds(float.Parse(words[1], CultureInfo.InvariantCulture));
+                    break;
+                case "show":
+                    Console.WriteLine(UIHost.Show());
+                    break;
+                case "simulate" when words.Length > 1:
+                    if (words.Length > 2)
+                    {
+                        Simulator.runCnt = int.Parse(words[2]);
+                    }
+                    Simulator.Run(Enum.Parse<Simulator.SimulatorMode>(words[1], true));
+                    break;
+                default:
+                    Console.WriteLine("unknown command: " + line);
+                    break;
+            }
+        }
+        return 0;
+    }
+
+    // A script's exception in a click handler is logged, as the player does, and the game goes on.
+    private static bool Click(string name)
+    {
+        try
+        {
+            return UIHost.Click(name);
+        }
+        catch (Exception e)
+        {
+            Debug.LogException(e);
+            return true;
+        }
+    }
+}

@@ -1,0 +1,76 @@
+// Stand-in for NGUI's UICamera as the host program uses it: clicks on objects by name, and a text view of the screen.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+public static class UIHost
+{
+    // The NGUI click on the active object of that name: false (and nothing happens) if none takes clicks.
+    public static bool Click(string name)
+    {
+        var go = Clickables().FirstOrDefault(g => g.name == name);
+        if (go == null)
+        {
+            return false;
+        }
+        var listener = go.GetComponents<UIEventListener>().FirstOrDefault();
+        if (listener != null && listener.onClick != null)
+        {
+            listener.onClick(go);
+        }
+        if (ClickMethods(go).Any())
+        {
+            go.SendMessage("OnClick");
+        }
+        return true;
+    }
+
+    // The texts of the active labels, one a line, then a line naming the objects that take clicks.
+    public static string Show()
+    {
+        var lines = UnityEngine.Object.FindObjectsOfType<UILabel>()
+            .Where(l => l.enabled && !string.IsNullOrEmpty(l.text))
+            .OrderBy(l => PathOf(l.transform), StringComparer.Ordinal)
+            .Select(l => l.text)
+            .ToList();
+        var names = Clickables().Select(g => g.name).Distinct().OrderBy(n => n, StringComparer.Ordinal);
+        lines.Add("clickable: " + string.Join(", ", names));
+        return string.Join(Environment.NewLine, lines);
+    }
+
+    // Active objects with a click receiver (a listener's onClick or a script's OnClick()) whose
+    // collider and button, where present, are enabled.
+    static List<GameObject> Clickables()
+    {
+        var objects = UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().Select(b => b.gameObject).Distinct();
+        return objects.Where(go =>
+        {
+            // GetComponents, not GetComponent: asking a blank object for a component would add one.
+            var listener = go.GetComponents<UIEventListener>().FirstOrDefault();
+            bool receives = (listener != null && listener.enabled && listener.onClick != null) || ClickMethods(go).Any();
+            if (!receives)
+            {
+                return false;
+            }
+            var button = go.GetComponents<UIButton>().FirstOrDefault();
+            if (button != null && !button.isEnabled)
+            {
+                return false;
+            }
+            return go.GetComponents<Collider>().All(c => c.enabled);
+        }).OrderBy(go => PathOf(go.transform), StringComparer.Ordinal).ToList();
+    }
+
+    static IEnumerable<MonoBehaviour> ClickMethods(GameObject go)
+    {
+        return go.GetComponents<MonoBehaviour>().Where(b => b.enabled && b.GetType().GetMethod("OnClick",
+            BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null);
+    }
+
+    static string PathOf(Transform t)
+    {
+        return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
+    }
+}
