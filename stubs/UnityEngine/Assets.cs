@@ -105,7 +105,8 @@ namespace UnityEngine
     }
 
     /// <summary>Plays a state for StateTime seconds. Where the scene listing names an animation event for
-    /// this object and state, that method is sent to the object (or its nearest parent having it) when the state ends.</summary>
+    /// this object and state, that method is sent to the object (or its nearest parent having it) when the state ends.
+    /// An inactive object plays nothing.</summary>
     public class Animator : Behaviour
     {
         public static float StateTime = 1f;
@@ -118,19 +119,21 @@ namespace UnityEngine
             Enter(stateName);
         }
 
+        /// <summary>An int parameter that the listing names as "Param=value" enters that state (the controller's transition).</summary>
         public void SetInteger(string name, int value)
         {
             parameters[name] = value;
+            Enter(name + "=" + value);
         }
 
         private void Enter(string state)
         {
-            int play = ++playCount;
             var events = SceneLoader.animatorEvents;
-            if (events == null || !events.IsObject || !((IDictionary)events).Contains(name) || !((IDictionary)events[name]).Contains(state))
+            if (!gameObject.activeInHierarchy || events == null || !events.IsObject || !((IDictionary)events).Contains(name) || !((IDictionary)events[name]).Contains(state))
             {
                 return;
             }
+            int play = ++playCount;
             var method = (string)events[name][state];
             var target = gameObject;
             EngineLoop.AddTimer(null, null, StateTime, -1f, () =>

@@ -128,6 +128,12 @@ namespace UnityEngine
                     DestroyNow(go);
                 }
                 SceneLoader.Load(level);
+                // A Destroy called in the new scene's Awake takes effect before that object's Start, as in Unity.
+                foreach (var o in pendingDestroy.ToList())
+                {
+                    DestroyNow(o);
+                }
+                pendingDestroy.Clear();
             }
         }
 

@@ -169,6 +169,12 @@ namespace UnityEngine
                 foreach (JsonData entry in components[name])
                 {
                     var component = go.AddComponent(FindType((string)entry["type"]));
+                    if (IsGameScript(component.GetType()))
+                    {
+                        // A game script on a child (a row template): its fields are filled like a root script's.
+                        Fill((MonoBehaviour)component, Has(entry, "values") ? entry["values"] : null);
+                        continue;
+                    }
                     if (!Has(entry, "values"))
                     {
                         continue;
@@ -225,14 +231,20 @@ namespace UnityEngine
             return null;
         }
 
-        /// <summary>The blank object of that name under the owner's root object (scripts on one root object share them).</summary>
+        /// <summary>The blank object of that name under the owner's root object (scripts on one root object share them); the root's own name is the root.</summary>
         private static GameObject Blank(string name, GameObject owner)
         {
+            if (name == owner.transform.root.name)
+            {
+                return owner.transform.root.gameObject;
+            }
             var key = owner.transform.root.name + "/" + name;
             if (!blanks.TryGetValue(key, out var go) || go.destroyed)
             {
-                go = new GameObject(name) { blank = true };
-                go.transform.SetParentRaw(owner.transform);
+                // A value "Parent/Child" places the blank under the blank named Parent.
+                int slash = name.LastIndexOf('/');
+                go = new GameObject(name.Substring(slash + 1)) { blank = true };
+                go.transform.SetParentRaw(slash < 0 ? owner.transform : Blank(name.Substring(0, slash), owner).transform);
                 blanks[key] = go;
             }
             return go;

@@ -18,13 +18,15 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>The request runs to its end in the constructor, so isDone is true at once. Only file
-    /// URLs and loopback hosts are fetched: any other host answers with an error, as with no network.</summary>
+    /// <summary>The request runs to its end in the constructor; isDone (and progress 1) come on the next
+    /// frame, as a download takes at least one. Only file URLs and loopback hosts are fetched: any other
+    /// host answers with an error, as with no network.</summary>
     public class WWW : IDisposable
     {
         private static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
         private AssetBundle mAssetBundle;
         private bool mBundleRead;
+        private readonly int mFrame = Time.frameCount;
 
         public WWW(string url) : this(url, null, null)
         {
@@ -101,12 +103,12 @@ namespace UnityEngine
 
         public bool isDone
         {
-            get { return true; }
+            get { return Time.frameCount > mFrame; }
         }
 
         public float progress
         {
-            get { return 1f; }
+            get { return isDone ? 1f : 0f; }
         }
 
         public Texture2D texture
