@@ -202,7 +202,7 @@ public class Simulator
         if (simulatorMode == SimulatorMode.Rate)
         {
             string fileName = "D:\\cyretec_temp\\Result\\ResultLists.txt";
-            fileStream = new FileStream(fileName, FileMode.Append);
+            fileStream = new FileStream(ResultFile(fileName), FileMode.Append);
             streamWriter = new StreamWriter(fileStream);
 
             // Rate mode builds a single Simulator. That one run already covers runCnt spins.
@@ -224,9 +224,9 @@ public class Simulator
             // FileMode.Create truncates the files, so every Detail run starts fresh CSVs. The
             // header lines below must stay in the same column order as the rows written in
             // RunSimulator.
-            fileStream_Total = new FileStream(fileName_Total, FileMode.Create);
-            fileStream_Before = new FileStream(fileName_Before, FileMode.Create);
-            fileStream_After = new FileStream(fileName_After, FileMode.Create);
+            fileStream_Total = new FileStream(ResultFile(fileName_Total), FileMode.Create);
+            fileStream_Before = new FileStream(ResultFile(fileName_Before), FileMode.Create);
+            fileStream_After = new FileStream(ResultFile(fileName_After), FileMode.Create);
             streamWriter_Total = new StreamWriter(fileStream_Total);
             streamWriter_Before = new StreamWriter(fileStream_Before);
             streamWriter_After = new StreamWriter(fileStream_After);
@@ -251,6 +251,20 @@ public class Simulator
             fileStream_Before.Close();
             fileStream_After.Close();
         }
+    }
+
+    /// <summary>
+    /// The writer's Windows result path as is; on other systems the same folders under the game's data folder.
+    /// </summary>
+    static string ResultFile(string fileName)
+    {
+        if (Path.DirectorySeparatorChar == '\\')
+        {
+            return fileName;
+        }
+        string path = Path.Combine(UnityEngine.Application.persistentDataPath, fileName.Substring(3).Replace('\\', '/'));
+        Directory.CreateDirectory(Path.GetDirectoryName(path));
+        return path;
     }
 
     /// <summary>
@@ -589,7 +603,7 @@ public class Simulator
                             // shared by several rows, such as 50/20/2 for OBJECT5–8, go to
                             // whichever of those symbols sits on the line first in row order. The
                             // comparison assumes winCoins is the table pay at bet 1.
-                            if (winCoins == symbolPayRate[i][j] && (int)resultPaylines[pay].symbols[0].symbol == i)
+                            if (winCoins == symbolPayRate[i][j] && resultPaylines[pay].symbols.Any(s => (int)s.symbol == i))
                             {
                                 symbolPayCombinations[i][j]++;
                                 if (isLevelUp)
@@ -678,6 +692,8 @@ public class Simulator
                                         bSymbolPayCombinations[i][j]++;
                                     }
 
+                                    // Ends the row search too, or a WILD + OBJECT1/OBJECT2 pair (2 credits) is tallied under both rows.
+                                    i = 9;
                                     break;
                                 }
                             }
