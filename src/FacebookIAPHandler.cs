@@ -85,12 +85,15 @@ public class FacebookIAPHandler : MonoBehaviour
         }
     }
 
+    // Where each PaymentType id (0..15) sits in products: coin_5000..coin_100000, STRIKE_*, EPISODE_*.
+    private static readonly int[] paymentTypeProducts = { 2, 3, 4, 5, 7, 8, 18, 19, 20, 21, 22, 23, 24, 25, 26, 27 };
+
     public FacebookIAPProduct GetFacebookIAPProduct(int index)
     {
-        if (0 <= index && index <= products.Length - 1)
+        if (0 <= index && index <= paymentTypeProducts.Length - 1)
         {
             productIndex = index;
-            return products[index];
+            return products[paymentTypeProducts[index]];
         }
         else
         {

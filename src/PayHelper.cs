@@ -39,6 +39,23 @@ public class PayHelper
     }
 
     /// <summary>
+    /// Soomla's completed market purchase: credits the pack's chips, which also reports them to the
+    /// stored callback.
+    /// </summary>
+    public static void OnMarketPurchase(Soomla.Store.PurchasableVirtualItem item, string payload, System.Collections.Generic.Dictionary<string, string> extra)
+    {
+        GamePlayer.Instance.BuyCoinToAccount(((Soomla.Store.VirtualCurrencyPack)item).CurrencyAmount);
+    }
+
+    /// <summary>
+    /// Soomla's cancelled purchase: reported as not paid.
+    /// </summary>
+    public static void OnMarketPurchaseCancelled(Soomla.Store.PurchasableVirtualItem item)
+    {
+        SetPayResult(-1);
+    }
+
+    /// <summary>
     /// Starts a purchase for a PaymentType value. On the web player the purchase goes through the
     /// Facebook handler. Everywhere else it goes through the Soomla store. The result comes back
     /// later through SetPayResult, not as a return value.

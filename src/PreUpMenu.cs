@@ -82,6 +82,8 @@ public class PreUpMenu : MonoBehaviour {
 		// Start retries.
 		if (!isSoomlaSDKLoaded && !Global.IsWebPlayer) {
 			try {
+				Soomla.Store.StoreEvents.OnMarketPurchase += PayHelper.OnMarketPurchase;
+				Soomla.Store.StoreEvents.OnMarketPurchaseCancelled += PayHelper.OnMarketPurchaseCancelled;
 				Soomla.Store.SoomlaStore.Initialize(new CyretecIAPAssets());
 				isSoomlaSDKLoaded = true;
 			} catch (UnityException) {

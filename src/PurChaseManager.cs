@@ -299,33 +299,64 @@ public class PurchaseManager : MonoBehaviour
 			int index = -1;
 			string productId = "None";
 
-			// The meaning of a buy button depends on which first-level tab is active. The same
-			// GameObject can map to different indices on different tabs, so currentFirstLevelTab
-			// must be set by SwitchFirstLevelTabs before any buy click.
+			// Each tab maps only its own buy buttons, so currentFirstLevelTab must be set by
+			// SwitchFirstLevelTabs before any buy click.
 			switch(currentFirstLevelTab)
 			{
-				case PurchaseFirstLevelItem.BuyGems:
+				case PurchaseFirstLevelItem.BuyChips:
 					if (button == ChipsButton1) 
 					{
-						index = 10;
+						index = 5;
 						productId = "9999USD";
 					}
 					else if (button == ChipsButton2) 
 					{
+						index = 4;
+						productId = "5999USD";
+					}
+					else if (button == ChipsButton3) 
+					{
+						index = 3;
+						productId = "3999USD";
+					}
+					else if (button == ChipsButton4) 
+					{
+						index = 2;
+						productId = "1999USD";
+					}
+					else if (button == ChipsButton5) 
+					{
+						index = 1;
+						productId = "999USD";
+					}
+					else if (button == ChipsButton6) 
+					{
+						index = 0;
+						productId = "499USD";
+					}
+					break;
+				case PurchaseFirstLevelItem.BuyGems:
+					if (button == GemsButton1) 
+					{
+						index = 10;
+						productId = "9999USD";
+					}
+					else if (button == GemsButton2) 
+					{
 						index = 9;
 						productId = "6999USD";
 					}
-					else if (button == ChipsButton3) 
+					else if (button == GemsButton3) 
 					{
 						index = 8;
 						productId = "4999USD";
 					}
-					else if (button == ChipsButton4) 
+					else if (button == GemsButton4) 
 					{
 						index = 7;
 						productId = "2999USD";
 					}
-					else if (button == ChipsButton5) 
+					else if (button == GemsButton5) 
 					{
 						index = 6;
 						productId = "499USD";
@@ -383,8 +414,7 @@ public class PurchaseManager : MonoBehaviour
 		}
 	}
 	/// <summary>
-	/// Only tab roots, tab switch buttons and the close button are wired here. A buy button reaches
-	/// ClickHandler only if it receives the handler from some other registration.
+	/// Wires the tab roots, tab switch buttons, the close button and every buy button.
 	/// </summary>
 	private void RegistListner()
 	{
@@ -398,6 +428,12 @@ public class PurchaseManager : MonoBehaviour
 		UIEventListener.Get(ChipsTabInExchangeItem).onClick = ClickHandler;
 		UIEventListener.Get(GemsTabInExchangeItem).onClick = ClickHandler;
 		UIEventListener.Get(ShopCloseBtn).onClick = ClickHandler;
+		foreach (GameObject buyButton in new GameObject[] { ChipsButton1, ChipsButton2, ChipsButton3, ChipsButton4, ChipsButton5, ChipsButton6,
+			GemsButton1, GemsButton2, GemsButton3, GemsButton4, GemsButton5, GemsButton6,
+			ExchangeButton1, ExchangeButton2, ExchangeButton3, ExchangeButton4, ExchangeButton5 })
+		{
+			UIEventListener.Get(buyButton).onClick = ClickHandler;
+		}
 	}
 	
 	private static Action<int> ps = null;
