@@ -7,6 +7,10 @@ public static class Program
 {
     public static int Main()
     {
+        if (Environment.GetEnvironmentVariable("BAASBOX_URL") == null)
+        {
+            Environment.SetEnvironmentVariable("BAASBOX_URL", BaasBox.LoopbackServer.Start());
+        }
         EngineLoop.Start("Init");
         EngineLoop.RunSeconds(1f);
         string line;
