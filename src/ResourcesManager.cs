@@ -754,10 +754,10 @@ public class ResourcesManager : MonoBehaviour
 					if (resource.ResourceDownloadTask == null)
 					{
 						Logger.Log(string.Format("Load resource {0} from remote server", resource.ResourceName));
-                        // The URI is built synchronously. Update then sees StartDownload and
-                        // begins the download on a later frame.
+                        // The URI comes from the episode's AssetBundle row on Parse. Update then
+                        // sees StartDownload and begins the download on a later frame.
                         resource.ResourceRemoteDownloadStatus = Resource.RemoteDownloadStatus.PreDownload;
-						GetDownloadUri(resource);
+						GetDownloadUriAsync(resource);
 					}
 					break;
 				}
