@@ -59,13 +59,15 @@ public class FriendsUIManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Called when chips bought for a friend are paid: sends them to the chosen friend as a gift.
+    /// Called with the pay result of chips bought for a friend: when paid (more than 0 chips), sends
+    /// them to the chosen friend as a gift.
     /// </summary>
     public void OnPayForFriendResult(int boughtCredits)
     {
         PayHelper.IsPayForFriend = false;
-        if (mGiftFriend == null)
+        if (mGiftFriend == null || boughtCredits <= 0)
         {
+            mGiftFriend = null;
             return;
         }
 

@@ -44,6 +44,11 @@ namespace Parse
         }
 
         /// <summary>
+        /// For tests: while true, every save fails as with no network.
+        /// </summary>
+        public static bool Offline;
+
+        /// <summary>
         /// For tests: forget every saved row and the signed-in user; the next use seeds the store again.
         /// </summary>
         public static void Reset()
@@ -51,6 +56,7 @@ namespace Parse
             lock (Gate)
             {
                 mClasses = null;
+                Offline = false;
                 ParseUser.CurrentUser = null;
             }
         }
@@ -82,6 +88,8 @@ namespace Parse
         {
             lock (Gate)
             {
+                if (Offline)
+                    return Task.FromException(new ParseException("The network is unreachable."));
                 Row row;
                 if (obj.ObjectId == null)
                 {
