@@ -9,7 +9,8 @@ using UnityEngine;
 /// - sprite names are "Prefix_NN" and live in the atlas AnimationManager.GetAtlasName gives the
 ///   clip (idle king frames "King_01".."King_40": PlayGameWinAnimation reads the number after the
 ///   five-character prefix);
-/// - words pause the king until the bubble closes; symbol words name the animated symbol;
+/// - only the greeting has words (they pause the king until the bubble closes); the game's own
+///   lines were in that spreadsheet;
 /// - actions start the level effects, the king's runs and the effect sounds.
 /// A clip with no table (null) ends at once. Every call builds fresh frames, because a Frame
 /// counts its own ticks.
@@ -56,7 +57,7 @@ public class FramesInfo
         {
             case AnimClip.LevelGreeting:
                 int level = LevelManager.Instance.CurrentLevel.Index;
-                return Frames("Greeting_", 40, Mark(20, string.Format("Welcome to {0}! Let's see if you can beat my casino.", Global.EpisodeName[level - 1])));
+                return Frames("Greeting_", 40, Mark(20, string.Format("Welcome to {0}!", Global.EpisodeName[level - 1])));
 
             case AnimClip.KingPuppyIdle:
                 return Frames("King_", IdleFrameCount);
@@ -67,54 +68,49 @@ public class FramesInfo
             case AnimClip.FeatherDust:
                 // The king runs to the symbol, dusts it and runs back. The runs pause the clip
                 // until the king arrives.
-                return SymbolWords(Frames("FeatherDust_", 30,
-                        Mark(1, mAnimationManager.KingFeatherDustRunRight),
-                        Mark(10, () => { mAnimationManager.LevelFeatherDustAnimation(); PlaySound(Sound.Level1FeatherDuster); }),
-                        Mark(25, mAnimationManager.KingFeatherDustRunLeft)),
-                    15, false,
-                    (SlotsConstants.Symbols.OBJECT2, "Let me dust that off. It's mine anyway!"),
-                    (SlotsConstants.Symbols.OBJECT3, "Hands off my treasure!"),
-                    (SlotsConstants.Symbols.OBJECT4, "That belongs to the king!"));
+                return Frames("FeatherDust_", 30,
+                    Mark(1, mAnimationManager.KingFeatherDustRunRight),
+                    Mark(10, () => { mAnimationManager.LevelFeatherDustAnimation(); PlaySound(Sound.Level1FeatherDuster); }),
+                    Mark(25, mAnimationManager.KingFeatherDustRunLeft));
 
             case AnimClip.Level2Coin:
-                return LevelEffect("Coin_", Mark(15, () => { mAnimationManager.UpdateLevel2CoinWheelIcon(); PlaySound(Sound.Level2Coin); }), "A coin! Mine, all mine!");
+                return LevelEffect("Coin_", Mark(15, () => { mAnimationManager.UpdateLevel2CoinWheelIcon(); PlaySound(Sound.Level2Coin); }));
 
             case AnimClip.Level3Puppy:
-                return LevelEffect("Puppy_", Mark(10, mAnimationManager.Level3PuppyIconAnimation), "Down, boy! That's my puppy!");
+                return LevelEffect("Puppy_", Mark(10, mAnimationManager.Level3PuppyIconAnimation));
 
             case AnimClip.Level4Banana:
-                return LevelEffect("Banana_", Mark(15, () => PlaySound(Sound.Level47KingGulp)), "Mmm, bananas! Gulp!");
+                return LevelEffect("Banana_", Mark(15, () => PlaySound(Sound.Level47KingGulp)));
 
             case AnimClip.Level5Lobster:
                 // Frames 26-30 of the lobster also show on the symbol (Level5LobsterAnimation).
-                return LevelEffect("Lobster_", Mark(25, () => { mAnimationManager.Level5LobsterAnimation(); PlaySound(Sound.Level5LobsterAttack); }), "Ouch! That lobster pinches!",
+                return LevelEffect("Lobster_", Mark(25, () => { mAnimationManager.Level5LobsterAnimation(); PlaySound(Sound.Level5LobsterAttack); }),
                     Mark(1, () => PlaySound(Sound.UnderSea)));
 
             case AnimClip.Level6Pirate:
-                return LevelEffect("Pirate_", Mark(10, mAnimationManager.Level6PirateAnimation), "Arr! Pirates in my casino?");
+                return LevelEffect("Pirate_", Mark(10, mAnimationManager.Level6PirateAnimation));
 
             case AnimClip.Level7TurkeyLeg:
-                return LevelEffect("TurkeyLeg_", Mark(15, () => PlaySound(Sound.Level47KingGulp)), "A turkey leg for the king! Gulp!");
+                return LevelEffect("TurkeyLeg_", Mark(15, () => PlaySound(Sound.Level47KingGulp)));
 
             case AnimClip.Level8Trophy:
-                return LevelEffect("Trophy_", Mark(15), "That trophy is for me, of course!");
+                return LevelEffect("Trophy_", Mark(15));
 
             case AnimClip.Level9Ball:
-                return LevelEffect("Ball_", Mark(15, () => PlaySound(Sound.Level9DogGrowls)), "Go fetch! Not you, puppy!");
+                return LevelEffect("Ball_", Mark(15, () => PlaySound(Sound.Level9DogGrowls)));
 
             case AnimClip.Level10Poster:
-                return LevelEffect("Poster_", Mark(15, () => PlaySound(Sound.Level10CleanPoster)), "Who put up that poster? Take it down!");
+                return LevelEffect("Poster_", Mark(15, () => PlaySound(Sound.Level10CleanPoster)));
 
             case AnimClip.StrikeBackSpank:
-                return Frames("StrikeBack_", 40, Mark(40, "Ow! Not the royal bottom!"));
             case AnimClip.StrikeBackDuctTape:
-                return Frames("StrikeBack_", 40, Mark(40, "Mmmph! Mmmph!"));
+                return Frames("StrikeBack_", 40);
             case AnimClip.StrikeBackBigDog:
-                return Frames("StrikeBack_", 40, Mark(10, () => PlaySound(Sound.StrikeBackBigDog)), Mark(40, "Help! Call off the dog!"));
+                return Frames("StrikeBack_", 40, Mark(10, () => PlaySound(Sound.StrikeBackBigDog)));
             case AnimClip.StrikeBackWaterBucket:
-                return Frames("StrikeBack_", 40, Mark(10, () => PlaySound(Sound.StrikeBackWaterBucket)), Mark(40, "Brrr! My royal robe is soaked!"));
+                return Frames("StrikeBack_", 40, Mark(10, () => PlaySound(Sound.StrikeBackWaterBucket)));
             case AnimClip.StrikeBackKetchup:
-                return Frames("StrikeBack_", 40, Mark(10, () => PlaySound(Sound.StrikeBackKetchup)), Mark(40, "Ketchup? On my crown?"));
+                return Frames("StrikeBack_", 40, Mark(10, () => PlaySound(Sound.StrikeBackKetchup)));
 
             case AnimClip.StrikeBackSpankWhenCatched:
             case AnimClip.StrikeBackDuctTapeWhenCatched:
@@ -168,55 +164,21 @@ public class FramesInfo
 
     /// <summary>
     /// Picks one of the win variants for the win type (bundles NoWin1-10, SmallWin1-7,
-    /// NormalWin1-7, BigWin1-8, HugeWin1-7); the king comments halfway through.
+    /// NormalWin1-7, BigWin1-8, HugeWin1-7).
     /// </summary>
     private Frame[] GameWinFrames(WinType winType)
     {
-        int variants;
-        string words;
-        switch (winType)
-        {
-            case WinType.NoWin:
-                variants = 10;
-                words = "Ha! The house always wins!";
-                break;
-            case WinType.SmallWin:
-                variants = 7;
-                words = "Is that all? Keep spinning!";
-                break;
-            case WinType.NormalWin:
-                variants = 7;
-                words = "Not bad... for a commoner.";
-                break;
-            case WinType.BigWin:
-                variants = 8;
-                words = "Hey! Those are my chips!";
-                break;
-            default:
-                variants = 7;
-                words = "Nooo! My royal treasury!";
-                break;
-        }
+        int variants = winType == WinType.NoWin ? 10 : winType == WinType.BigWin ? 8 : 7;
         mGameWinAnimationIndex = UnityEngine.Random.Range(1, variants + 1);
-        return Frames("GameWin_", 40, Mark(20, words));
+        return Frames("GameWin_", 40);
     }
 
     /// <summary>
-    /// A 30-frame level effect. The king names the level's animated symbol (OBJECT7) on frame 20.
+    /// A 30-frame level effect.
     /// </summary>
-    private static Frame[] LevelEffect(string prefix, FrameMark effect, string symbolWords, params FrameMark[] moreMarks)
+    private static Frame[] LevelEffect(string prefix, FrameMark effect, params FrameMark[] moreMarks)
     {
-        var frames = Frames(prefix, 30, moreMarks.Concat(new[] { effect }).ToArray());
-        return SymbolWords(frames, 20, true, (SlotsConstants.Symbols.OBJECT7, symbolWords));
-    }
-
-    private static Frame[] SymbolWords(Frame[] frames, int frameNumber, bool isPositionFixed, params (SlotsConstants.Symbols symbol, string words)[] symbolWords)
-    {
-        foreach (var symbolWord in symbolWords)
-        {
-            frames[frameNumber - 1].SetSymbolWords(symbolWord.symbol, symbolWord.words, isPositionFixed);
-        }
-        return frames;
+        return Frames(prefix, 30, moreMarks.Concat(new[] { effect }).ToArray());
     }
 
     private static void PlaySound(Sound sound)

@@ -280,6 +280,7 @@ public class MainGameController : MonoBehaviour {
       }
       currentGameTutorial.gameObject.SetActive(false);
       currentTutorialIndex = 0;
+      LocalUserAccount.GetInstance().HasnotPlayedTutorial = false;
       LocalUserAccount.GetInstance().SyncLocalUserAccount();
       GameTutorialPanel.gameObject.SetActive(false);
 
