@@ -4,6 +4,8 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace UnityEngine
 {
@@ -34,14 +36,75 @@ namespace UnityEngine
         /// <summary>Loads the first scene (as the player does at launch).</summary>
         public static void Start(string firstScene)
         {
-            SceneLoader.Load(firstScene);
+            OnMainThread(() => SceneLoader.Load(firstScene));
         }
 
         public static void RunFrames(int n)
         {
             for (int i = 0; i < n; i++)
             {
-                Frame();
+                OnMainThread(Frame);
+            }
+        }
+
+        /// <summary>
+        /// Runs the game's code with the frame loop's task scheduler as the current one, so a task
+        /// continuation the game adds (ContinueWith) runs at the start of the next frame, on this
+        /// thread: runs are repeatable.
+        /// </summary>
+        private static void OnMainThread(Action action)
+        {
+            scheduler.loopThread = Thread.CurrentThread;
+            new Task(action).RunSynchronously(scheduler);
+        }
+
+        private static readonly FrameTaskScheduler scheduler = new FrameTaskScheduler();
+
+        private sealed class FrameTaskScheduler : TaskScheduler
+        {
+            private readonly Queue<Task> queue = new Queue<Task>();
+            public Thread loopThread;
+
+            public void RunQueued()
+            {
+                for (int n = Count(); n > 0; n--)
+                {
+                    Task task;
+                    lock (queue)
+                    {
+                        task = queue.Dequeue();
+                    }
+                    TryExecuteTask(task);
+                }
+            }
+
+            private int Count()
+            {
+                lock (queue)
+                {
+                    return queue.Count;
+                }
+            }
+
+            protected override void QueueTask(Task task)
+            {
+                lock (queue)
+                {
+                    queue.Enqueue(task);
+                }
+            }
+
+            protected override bool TryExecuteTaskInline(Task task, bool taskWasPreviouslyQueued)
+            {
+                return loopThread == Thread.CurrentThread && TryExecuteTask(task);
+            }
+
+            protected override IEnumerable<Task> GetScheduledTasks()
+            {
+                lock (queue)
+                {
+                    return queue.ToArray();
+                }
             }
         }
 
@@ -75,6 +138,7 @@ namespace UnityEngine
         {
             Time.frameCount++;
             Time.time += FrameTime;
+            scheduler.RunQueued();
             foreach (var m in behaviours.ToList())
             {
                 if (m.live && !m.started && !m.destroyed)
