@@ -42,16 +42,22 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// Runs until the free-spin run is over; returns the free-spin total it reached.
+        /// Runs until the free-spin run is over; returns the free-spin total it reached. Polls only
+        /// IsInFreeSpin: NeedPlayFreeSpin moves the run on when called.
         /// </summary>
         static int RunFreeSpins()
         {
-            int total = 0;
-            for (int i = 0; i < 600 && (FreeSpinManager.Instance.NeedPlayFreeSpin() || FreeSpinManager.Instance.IsInFreeSpin()); i++)
+            for (int i = 0; i < 300 && !FreeSpinManager.Instance.IsInFreeSpin(); i++)
             {
-                total = System.Math.Max(total, FreeSpinManager.TotalFreeSpinCredits);
-                EngineLoop.RunSeconds(0.25f);
+                EngineLoop.RunFrames(1);
             }
+            int total = 0;
+            for (int i = 0; i < 4500 && FreeSpinManager.Instance.IsInFreeSpin(); i++)
+            {
+                EngineLoop.RunFrames(1);
+                total = System.Math.Max(total, FreeSpinManager.TotalFreeSpinCredits);
+            }
+            EngineLoop.RunSeconds(5f);
             return total;
         }
 
@@ -64,7 +70,7 @@ namespace Game.Tests
             SpinShowing("SCATTER", new[] { 2, 1 });
             int afterTrigger = account.totalcurrentcredits;
             int spent = account.totalspinedcredits;
-            Assert.True(FreeSpinManager.Instance.NeedPlayFreeSpin());
+            Assert.Equal(1, Global.FreeSpinUndoneRecord);
 
             int won = RunFreeSpins();
             Assert.Equal(spent, account.totalspinedcredits);
