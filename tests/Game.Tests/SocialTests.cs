@@ -110,7 +110,7 @@ namespace Game.Tests
         {
             LogIn();
             int credits = LocalUserAccount.GetInstance().totalcurrentcredits;
-            TestGame.Click("FBShareButton", 1f);
+            TestGame.Click("MiddleButton", 1f);
             Assert.Equal(credits + 5000, LocalUserAccount.GetInstance().totalcurrentcredits);
         }
 
