@@ -131,7 +131,8 @@ namespace UnityEngine
             SceneLoader.animatorEvents = null;
             Time.frameCount = 0;
             Time.time = 0f;
-            Random.generator = new System.Random();
+            // A fixed seed after a reset, so a test plays the same spins each run.
+            Random.generator = new System.Random(0);
         }
 
         private static void Frame()
