@@ -729,7 +729,9 @@ public class TableController : MonoBehaviour {
 
             // When animation is on in an auto or free-spin run, the next step waits in 0.1 s polls
             // until the line animation finishes. In normal play it does not wait.
-            while (true)
+            // It waits only when the one-line-at-a-time cycle was started: that alone sets
+            // LineAnimationFinished.
+            while (displaySingleLine)
             {
                 if ((AutoSpinManager.Instance.IsInAutoSpin() || AutoSpinManager.Instance.IsLastAutoSpin()) && AutoSpinManager.Instance.GetPlayAnimation() && !myLineManager.LineAnimationFinished)
                 {

@@ -29,6 +29,11 @@ namespace Game.Tests
             // The result is read 0.4 s after the last wheel stops: at 4.0 s, or 3.6 s on level 3
             // where wheels 3 and 4 stop together.
             TestGame.Click("mySpinBtn", LevelManager.Instance.CurrentLevel.Index == 3 ? 3.4f : 3.7f);
+            ShowGrid(symbol, cells);
+        }
+
+        static void ShowGrid(string symbol, params int[][] cells)
+        {
             var wheels = TableController.Instance.myAllWheels;
             for (int reel = 0; reel < 5; reel++)
             {
@@ -170,6 +175,26 @@ namespace Game.Tests
             }
             Assert.Equal("0", DownMenu.Instance.myAutoSpinCountTxt.text);
             Assert.Equal(spent + 10 * 30, account.totalspinedcredits);
+        }
+
+        [Fact]
+        public void WinningFreeSpinInsideAnAutoRunWithoutAutoAnimationsGoesOn()
+        {
+            var account = EnterLevel(4);
+            account.totalspinedcredits = 450; // no level-up, which would stop the auto run
+            account.FreeSpinSymbolCount = 4;
+            TestGame.Click("autoAnimCheckBox");
+            TestGame.Click("myAutoBtn");
+            TestGame.Click("AutoButtons0", 3.7f);
+            ShowGrid("SCATTER", new[] { 2, 1 });
+            for (int i = 0; i < 900 && !FreeSpinManager.Instance.IsInFreeSpin(); i++)
+            {
+                EngineLoop.RunFrames(1);
+            }
+            EngineLoop.RunSeconds(3.7f);
+            ShowGrid("OBJECT1", new[] { 0, 1 }, new[] { 1, 1 }, new[] { 2, 1 }, new[] { 3, 1 }, new[] { 4, 1 });
+            EngineLoop.RunSeconds(30f);
+            Assert.NotEqual("9", FreeSpinManager.Instance.FreeSpinPlayCount.text);
         }
 
         [Fact]
