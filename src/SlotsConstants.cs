@@ -323,21 +323,10 @@ public static class SlotsConstants
     };
 
     /// <summary>
-    /// BESTFRIENDS pays. The Simulator plays this episode and names wins by these numbers, so they
-    /// equal the default table.
+    /// BESTFRIENDS pays: the default table, as the Simulator plays this episode and names wins by
+    /// the default numbers.
     /// </summary>
-    public static readonly int[,] symbolPayRate_BestFriend =
-    {
-        { 1000, 150, 40, 2 }, // WILD
-        { 500, 100, 30, 2 }, // OBJECT1
-        { 400, 75, 25, 2 }, // OBJECT2
-        { 300, 60, 20, 0 }, // OBJECT3
-        { 200, 50, 10, 0 }, // OBJECT4
-        { 50, 20, 2, 0 }, // OBJECT5
-        { 50, 20, 2, 0 }, // OBJECT6
-        { 50, 20, 2, 0 }, // OBJECT7
-        { 50, 20, 2, 0 }  // OBJECT8
-    };
+    public static readonly int[,] symbolPayRate_BestFriend = symbolPayRate;
 
     /// <summary>
     /// JUNGLEFORAGER pays: OBJECT1 pays less, as its 2x2 icon fills four cells at once.

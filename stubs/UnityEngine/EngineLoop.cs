@@ -179,11 +179,7 @@ namespace UnityEngine
             }
             CallAll("LateUpdate");
             CallAll("OnGUI");
-            foreach (var o in pendingDestroy.ToList())
-            {
-                DestroyNow(o);
-            }
-            pendingDestroy.Clear();
+            DestroyPending();
             if (pendingLevel != null)
             {
                 var level = pendingLevel;
@@ -194,12 +190,17 @@ namespace UnityEngine
                 }
                 SceneLoader.Load(level);
                 // A Destroy called in the new scene's Awake takes effect before that object's Start, as in Unity.
-                foreach (var o in pendingDestroy.ToList())
-                {
-                    DestroyNow(o);
-                }
-                pendingDestroy.Clear();
+                DestroyPending();
             }
+        }
+
+        private static void DestroyPending()
+        {
+            foreach (var o in pendingDestroy.ToList())
+            {
+                DestroyNow(o);
+            }
+            pendingDestroy.Clear();
         }
 
         private static void CallAll(string message)

@@ -165,7 +165,7 @@ namespace UnityEngine
         {
             foreach (string name in ((IDictionary)components).Keys)
             {
-                var go = name == root.name ? root : Blank(name, root);
+                var go = Blank(name, root);
                 foreach (JsonData entry in components[name])
                 {
                     var component = go.AddComponent(FindType((string)entry["type"]));

@@ -82,11 +82,7 @@ namespace Game.Tests
             Assert.Equal("Play_button", tile.transform.FindChild("statusText").GetComponent<UISprite>().spriteName);
 
             // Next run on the same data folder.
-            TestGame.Start(null);
-            Application.persistentDataPath = folder;
-            Global.PersistentDataPath = folder;
-            EngineLoop.Start("Init");
-            EngineLoop.RunSeconds(1f);
+            TestGame.Start("Init", 1f, folder);
             TestGame.Click("OnlineLevels0", 5f);
             Assert.Equal("MainGame", TestGame.Current);
             Assert.Equal(2, LevelManager.Instance.CurrentLevel.Index);

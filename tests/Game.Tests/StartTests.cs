@@ -20,11 +20,7 @@ namespace Game.Tests
             LocalUserAccount.GetInstance().totalcurrentcredits = 777;
             LocalUserAccount.GetInstance().SyncLocalUserAccount();
 
-            TestGame.Start(null);
-            UnityEngine.Application.persistentDataPath = folder;
-            Global.PersistentDataPath = folder;
-            UnityEngine.EngineLoop.Start("Init");
-            UnityEngine.EngineLoop.RunSeconds(1f);
+            TestGame.Start("Init", 1f, folder);
             Assert.Equal(777, LocalUserAccount.GetInstance().totalcurrentcredits);
         }
 

@@ -36,9 +36,10 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// A fresh game with a new data folder; loads the scene when one is given. Returns the folder.
+        /// A fresh game with a new data folder, or the given one of an earlier run; loads the scene when
+        /// one is given. Returns the folder.
         /// </summary>
-        public static string Start(string scene = "Init", float seconds = 1f)
+        public static string Start(string scene = "Init", float seconds = 1f, string folder = null)
         {
             EngineLoop.Reset();
             Parse.ParseStore.Reset();
@@ -48,7 +49,7 @@ namespace Game.Tests
             {
                 field.SetValue(null, value);
             }
-            string folder = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+            folder ??= Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
             Application.persistentDataPath = folder;
             Global.PersistentDataPath = folder;
