@@ -13,7 +13,7 @@ public class ExecuteTimer : MonoBehaviour
 	private static ExecuteTimer mInstance;
 
 	/// <summary>
-	/// The surviving instance; TaskManager runs its coroutines on it.
+	/// The surviving instance.
 	/// </summary>
 	public static ExecuteTimer Instance
 	{

@@ -2,8 +2,8 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// Runs coroutines for code that is no MonoBehaviour. They run on ExecuteTimer's object, which
-/// survives scene loads; one is made if the scene has none yet.
+/// Runs coroutines for code that is no MonoBehaviour. They run on an object of its own, kept across
+/// scene loads, so ExecuteTimer.StopAll at a scene change leaves them running.
 /// </summary>
 public class TaskManager
 {
@@ -54,15 +54,22 @@ public class TaskManager
         }
     }
 
+    private class Runner : MonoBehaviour
+    {
+    }
+
+    private static Runner mHost;
+
     private static MonoBehaviour Host
     {
         get
         {
-            if (ExecuteTimer.Instance == null)
+            if (mHost == null)
             {
-                new GameObject("ExecuteTimer").AddComponent<ExecuteTimer>();
+                mHost = new GameObject("TaskManager").AddComponent<Runner>();
+                Object.DontDestroyOnLoad(mHost.gameObject);
             }
-            return ExecuteTimer.Instance;
+            return mHost;
         }
     }
 

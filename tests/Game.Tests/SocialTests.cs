@@ -76,6 +76,17 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheSyncGoesOnAfterASceneChange()
+        {
+            LogIn();
+            TestGame.Click("OfflineLevels1", 6f);
+            Assert.Equal("MainGame", TestGame.Current);
+            GamePlayer.Instance.AddBonusCreditsToAccount(500);
+            EngineLoop.RunSeconds(31f);
+            Assert.Equal(1700, CloudCredits());
+        }
+
+        [Fact]
         public void AFailedSyncKeepsTheDeltasForTheNextOne()
         {
             LogIn();
