@@ -54,6 +54,7 @@ public class User
     {
         MyTaskCompletionSource<bool> taskSource = new MyTaskCompletionSource<bool>();
 
+        NetworkingHelper.OnNetworkingEvent -= OnFacebookEvent;
         NetworkingHelper.OnNetworkingEvent += OnFacebookEvent;
         FacebookHelper.LoginFacebook((isLogined) =>
             {

@@ -54,6 +54,24 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ASecondLoginListsEachFriendAndHelpRequestOnce()
+        {
+            LogIn();
+            TestGame.Click("HelpMeNotNowButton");
+            TestGame.Click("ProfilePicture");
+            TestGame.Click("fb_logout_btn");
+            TestGame.Click("ProfilePicture", 3f);
+            // The friend and help queries answer on pool threads.
+            for (int i = 0; i < 100; i++)
+            {
+                Thread.Sleep(5);
+                EngineLoop.RunFrames(1);
+            }
+            Assert.Single(User.FriendUserInfoList);
+            Assert.Single(User.HelpMeList);
+        }
+
+        [Fact]
         public void LoginRefusedLeavesThePlayerAGuest()
         {
             TestGame.Start();
