@@ -412,6 +412,19 @@ public class UpMenu : MonoBehaviour
 
 	public void SetControlsDisabled()
 	{
+		if (SceneManager.TargetScene.SceneName.Equals("MainGame"))
+		{
+			myTutorialBtn.gameObject.GetComponent<BoxCollider>().enabled = false;
+		}
+		mySetting.gameObject.GetComponent<BoxCollider>().enabled = false;
+		myBackBtn.gameObject.GetComponent<BoxCollider>().enabled = false;
+		myBuyCoin.gameObject.GetComponent<BoxCollider>().enabled = false;
+		ProfilePicture.gameObject.GetComponent<BoxCollider>().enabled = false;
+		if (!SceneManager.TargetScene.SceneName.Equals("FeedPuppy") && FriendsUIManager.Instance != null)
+		{
+			FriendsUIManager.Instance.FriendsPanelButton.GetComponent<BoxCollider>().enabled = false;
+			FriendsUIManager.Instance.FriendsPanelButton.GetComponent<UIButton>().state = UIButtonColor.State.Disabled;
+		}
 	}
 
 	public void SetControlsEnabled()

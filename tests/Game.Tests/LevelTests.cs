@@ -58,6 +58,14 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void BackIsRefusedWhileTheReelsRoll()
+        {
+            EnterEpisode1(0);
+            TestGame.Click("mySpinBtn", 0f);
+            Assert.False(UIHost.Click("myBackBtn"));
+        }
+
+        [Fact]
         public void EpisodeAboveGradeShowsLockRemind()
         {
             TestGame.Start("Init");
