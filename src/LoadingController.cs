@@ -13,6 +13,8 @@ public class LoadingController : MonoBehaviour
     IEnumerator Start()
     {
         SceneManager.CurrentScene = new Scene("Loading");
+        // One frame on Loading, so RestHelper.Update records the interval of the scene left.
+        yield return null;
         Scene target = SceneManager.TargetScene;
         if (target.SceneName == "MainGame")
         {

@@ -61,6 +61,15 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheStartRecordsTheInitToPreInterval()
+        {
+            TestGame.Start();
+            var scene = Query("sceneloading", "id='" + RestHelper.Instance.SceneLoadingRecordUuid + "'")[0];
+            Assert.True(scene.ContainsKey("Init_Pre_StartAt_1"));
+            Assert.True(scene.ContainsKey("Pre_StartAt_1"));
+        }
+
+        [Fact]
         public void SceneChangesSendFunnelEvents()
         {
             AnalyticsLog.Sent.Clear();
