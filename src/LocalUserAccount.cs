@@ -141,6 +141,15 @@ public class LocalUserAccount : UserAccount
     {
         Logger.Log("InitLocalUserAccount");
         
+        // The device account's deltas go into the Facebook account now: its own file keeps none of them,
+        // or the next login would merge them again.
+        if (mInstance.username != remoteUserAccount.username)
+        {
+            var deviceUserAccount = JsonMapper.ToObject<LocalUserAccount>(JsonMapper.ToJson(mInstance));
+            deviceUserAccount.RecordSyncingDeltaData();
+            deviceUserAccount.SyncDataAfterSavingToRemote();
+            DataAccess.Write(mInstance.username + "_LocalUserAccount.dat", JsonMapper.ToJson(deviceUserAccount));
+        }
         mInstance.UpdateUserInfoFromRemoteToLocal(remoteUserAccount);
     }
     /// <summary>

@@ -1,5 +1,8 @@
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Threading;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -57,6 +60,29 @@ namespace Game.Tests
             DataAccess.Delete("note.dat");
             Assert.False(DataAccess.Exists("note.dat"));
             Assert.Null(DataAccess.Read("note.dat"));
+        }
+
+        [Fact]
+        public void GuestCreditsAreMergedIntoTheFacebookAccountAtTheFirstLoginOnly()
+        {
+            TestGame.Start();
+            TestGame.Click("OfferPanelCloseBtn");
+            GamePlayer.Instance.AddBonusCreditsToAccount(500);
+            for (int login = 0; login < 2; login++)
+            {
+                TestGame.Click("ProfilePicture", 3f);
+                // Parse answers on pool threads: wait (in real time) for the first sync after login.
+                var clock = Stopwatch.StartNew();
+                while (LocalUserAccount.GetInstance().DeltaWonCredits != 0 && clock.Elapsed.TotalSeconds < 10)
+                {
+                    Thread.Sleep(5);
+                    EngineLoop.RunFrames(1);
+                }
+                Assert.Equal(1700, LocalUserAccount.GetInstance().totalcurrentcredits);
+                TestGame.Click("HelpMeNotNowButton");
+                TestGame.Click("ProfilePicture");
+                TestGame.Click("fb_logout_btn");
+            }
         }
     }
 }
