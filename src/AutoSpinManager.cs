@@ -18,9 +18,13 @@ public class AutoSpinManager : MonoBehaviour
     /// </summary>
     private static bool isShouldPlayAnimation = true;
 
-    private int leftAutoSpinTimes = 0;
-    private bool inAutoSpin = false;
-    private bool isLastAutoSpin = false;
+    /// <summary>
+    /// Static like FreeSpinManager's count, so a run outlives this instance: a bonus game reloads
+    /// MainGame, and TableController resumes the run from the new instance.
+    /// </summary>
+    private static int leftAutoSpinTimes = 0;
+    private static bool inAutoSpin = false;
+    private static bool isLastAutoSpin = false;
 
     void Awake()
     {

@@ -198,6 +198,30 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AutoRunGoesOnWithItsCountAfterTheBoxesGame()
+        {
+            var account = EnterLevel(4);
+            account.totalspinedcredits = 450; // no level-up, which would stop the auto run
+            TestGame.Click("autoAnimCheckBox");
+            int spent = account.totalspinedcredits;
+            TestGame.Click("myAutoBtn");
+            TestGame.Click("AutoButtons0", 3.7f);
+            ShowGrid("BONUS", new[] { 0, 0 }, new[] { 1, 1 }, new[] { 2, 2 });
+            EngineLoop.RunSeconds(7f);
+            Assert.Equal("BoxesGame", TestGame.Current);
+            TestGame.Click("MiddleBox", 1f);
+            TestGame.Click("OkButton", 6f);
+            Assert.Equal("MainGame", TestGame.Current);
+
+            for (int i = 0; i < 300 && AutoSpinManager.Instance.IsInAutoSpin(); i++)
+            {
+                EngineLoop.RunSeconds(1f);
+            }
+            Assert.Equal("0", DownMenu.Instance.myAutoSpinCountTxt.text);
+            Assert.Equal(spent + 10 * 30, account.totalspinedcredits);
+        }
+
+        [Fact]
         public void StoppedAutoSpinPlaysNoMoreSpins()
         {
             var account = EnterLevel(1);
