@@ -399,7 +399,7 @@ public class ResourcesManager : MonoBehaviour
         string resourceName = Constants.GetPlatformPrefix() + atlasName + ".assetbundle";
 		var resource = AddOrGetResource(resourceName, isMandatoryResourceWhenLoadingLevel: isMandatory);
         // The task completes only when OnAtlasLoadedEvent fires. That happens in
-        // LoadResourceContentsToCache, and only for content that carries a UIAtlas.
+        // LoadResourceContentsToCache, and only for the UIAtlas named after the resource.
         resource.OnAtlasLoadedEvent += taskSource.SetResult;
 		
 		lock(mResourcesLoadingQueue)
@@ -1031,7 +1031,9 @@ public class ResourcesManager : MonoBehaviour
                 Logger.Log(string.Format("Successfully load resource content {0} from resource {1}", resourceContentName, resource.ResourceName));
                 resourcesLoaded.Add(resourceContent);
                 var uiAtlas = (resourceContent as GameObject).GetComponent<UIAtlas>();
-                if (uiAtlas != null)
+                // An episode's downloaded bundle holds all four of its atlases: only the one named
+                // after this resource is its atlas (a load of Level4Animation must not end with Level4Bg).
+                if (uiAtlas != null && resource.ResourceName.Equals(Constants.GetPlatformPrefix() + resourceContentName + ".assetbundle"))
                 {
                     Logger.LogVerbose("Successfully load UIAtlas from local disk, UIAtlas: " + resourceContentName);
                     resource.OnAtlasLoaded(uiAtlas);

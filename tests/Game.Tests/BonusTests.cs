@@ -84,6 +84,31 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void FreeSpinsWithAnimationsOnADownloadedEpisodePlayToTheirFinish()
+        {
+            TestGame.Start();
+            var account = LocalUserAccount.GetInstance();
+            account.totalspinedcredits = 260000; // level 31: episode 4 is open
+            account.SyncLocalUserAccount();
+            TestGame.Click("OnlineLevels2", 3f);
+            TestGame.Click("OnlineLevels2", 6f);
+            Assert.Equal(4, LevelManager.Instance.CurrentLevel.Index);
+            account.FreeSpinSymbolCount = 4;
+            SpinShowing("SCATTER", new[] { 2, 1 });
+            for (int i = 0; i < 900 && !FreeSpinManager.Instance.IsInFreeSpin(); i++)
+            {
+                EngineLoop.RunFrames(1);
+            }
+            // The first free spin wins a line of the king's symbol, which plays his animation.
+            EngineLoop.RunSeconds(3.7f);
+            ShowGrid("OBJECT7", new[] { 0, 1 }, new[] { 1, 1 }, new[] { 2, 1 }, new[] { 3, 1 }, new[] { 4, 1 });
+
+            RunFreeSpins();
+            Assert.False(FreeSpinManager.Instance.IsInFreeSpin());
+            Assert.Equal(0, FreeSpinManager.TotalFreeSpinCredits);
+        }
+
+        [Fact]
         public void CollectedScatterCountStopsAtFive()
         {
             var account = EnterLevel(1);
