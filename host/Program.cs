@@ -11,6 +11,11 @@ public static class Program
         {
             Environment.SetEnvironmentVariable("BAASBOX_URL", BaasBox.LoopbackServer.Start());
         }
+        var platform = Environment.GetEnvironmentVariable("GAME_PLATFORM");
+        if (!string.IsNullOrEmpty(platform))
+        {
+            Application.platform = Enum.Parse<RuntimePlatform>(platform);
+        }
         EngineLoop.Start("Init");
         EngineLoop.RunSeconds(1f);
         string line;

@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Net.Http;
 using System.Text;
+using System.Text.RegularExpressions;
 using LitJson;
 
 namespace UnityEngine
@@ -43,7 +44,7 @@ namespace UnityEngine
             {
                 if (url.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
                 {
-                    bytes = File.ReadAllBytes(new Uri(url).LocalPath);
+                    bytes = File.ReadAllBytes(Placeholder(new Uri(url).LocalPath));
                 }
                 else if (url.StartsWith("http://", StringComparison.OrdinalIgnoreCase) || url.StartsWith("https://", StringComparison.OrdinalIgnoreCase))
                 {
@@ -59,6 +60,15 @@ namespace UnityEngine
                 error = e.Message;
             }
             bytes ??= new byte[0];
+        }
+
+        /// <summary>A placeholder bundle is the same on every platform: a streaming-assets bundle named with the
+        /// Android_, IOS_ or WebGL_ prefix reads the Web_ placeholder of that name.</summary>
+        private static string Placeholder(string path)
+        {
+            return path.StartsWith(Application.streamingAssetsPath) && !File.Exists(path)
+                ? Path.Combine(Application.streamingAssetsPath, Regex.Replace(Path.GetFileName(path), "^(Android|IOS|WebGL)_", "Web_"))
+                : path;
         }
 
         private void Fetch(Uri uri, byte[] postData, Dictionary<string, string> headers)
