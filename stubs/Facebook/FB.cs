@@ -87,14 +87,29 @@ public static class FB
 
     public static class Canvas
     {
+        private static bool mPayNext;
+
         /// <summary>
-        /// Billing: the order is never paid; the answer is Facebook's cancelled-order reply.
+        /// For tests only: the next order is paid.
+        /// </summary>
+        public static void PayNextOrder()
+        {
+            mPayNext = true;
+        }
+
+        /// <summary>
+        /// Billing: an order is not paid (the answer is Facebook's cancelled-order reply), except the one after
+        /// a test calls PayNextOrder.
         /// </summary>
         public static void Pay(string product, string action, int quantity, int? quantityMin, int? quantityMax, string requestId,
             string pricepointId, string testCurrency, FacebookDelegate callback)
         {
-            Console.WriteLine("[Facebook] payment for " + product + " not made");
-            callback(new FBResult("{\"error_code\":1383010,\"error_message\":\"User canceled the order.\"}", null));
+            bool paid = mPayNext;
+            mPayNext = false;
+            Console.WriteLine("[Facebook] payment for " + product + (paid ? " made" : " not made"));
+            callback(new FBResult(paid
+                ? "{\"payment_id\":" + (++mLastPostId) + ",\"quantity\":\"" + quantity + "\",\"status\":\"completed\"}"
+                : "{\"error_code\":1383010,\"error_message\":\"User canceled the order.\"}", null));
         }
     }
 }

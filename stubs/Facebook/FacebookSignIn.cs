@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Web;
 using LitJson;
 
 public static class FacebookSignIn
@@ -55,6 +56,22 @@ public static class FacebookSignIn
         if (path == "/me/picture" || path == "/" + Player.id + "/picture")
             return new Dictionary<string, object> { { "data", new Dictionary<string, object> { { "url", PictureUrl }, { "is_silhouette", false } } } };
         return null;
+    }
+
+    /// <summary>
+    /// The Graph API over HTTP, as the web build reads it through WWW: the JSON reply to the URL's path, or
+    /// Graph's error reply (error set) when the URL's access_token is not the signed-in player's or the path is
+    /// not one the stand-in answers.
+    /// </summary>
+    internal static string Graph(Uri url, out string error)
+    {
+        bool signedIn = FB.IsLoggedIn && HttpUtility.ParseQueryString(url.Query)["access_token"] == FB.AccessToken;
+        object answer = signedIn ? Graph(url.AbsolutePath) : null;
+        error = answer == null ? "400 Bad Request" : null;
+        return Facebook.MiniJSON.Json.Serialize(answer ?? new Dictionary<string, object>
+        {
+            { "error", new Dictionary<string, object> { { "message", signedIn ? "Unsupported get request" : "Invalid OAuth access token" }, { "type", "OAuthException" } } }
+        });
     }
 
     private static string PictureUrl

@@ -83,9 +83,10 @@ namespace UnityEngine
             return true;
         }
 
+        /// <summary>The page around the web build answers (stubs/Facebook/CanvasPage.cs).</summary>
         public static void ExternalCall(string functionName, params object[] args)
         {
-            Debug.Log("Application.ExternalCall " + functionName + "(" + string.Join(", ", args) + ")");
+            CanvasPage.Call(functionName, args);
         }
     }
 

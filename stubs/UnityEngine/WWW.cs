@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's WWW, WWWForm and AssetBundle: file:// and loopback http:// for real; bundles are placeholder files.
+// Stand-in for UnityEngine's WWW, WWWForm and AssetBundle: file:// and loopback http:// for real, the Graph API by the Facebook stand-in; bundles are placeholder files.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -20,8 +20,8 @@ namespace UnityEngine
     }
 
     /// <summary>The request runs to its end in the constructor; isDone (and progress 1) come on the next
-    /// frame, as a download takes at least one. Only file URLs and loopback hosts are fetched: any other
-    /// host answers with an error, as with no network.</summary>
+    /// frame, as a download takes at least one. Only file URLs and loopback hosts are fetched, and graph.facebook.com
+    /// is answered by the Facebook stand-in: any other host answers with an error, as with no network.</summary>
     public class WWW : IDisposable
     {
         private static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
@@ -73,6 +73,12 @@ namespace UnityEngine
 
         private void Fetch(Uri uri, byte[] postData, Dictionary<string, string> headers)
         {
+            if (uri.Host == "graph.facebook.com")
+            {
+                bytes = Encoding.UTF8.GetBytes(FacebookSignIn.Graph(uri, out string graphError));
+                error = graphError;
+                return;
+            }
             if (!uri.IsLoopback)
             {
                 error = "Cannot connect to destination host";

@@ -1,0 +1,104 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Threading;
+using LitJson;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The mobile and web builds: each test sets Application.platform (the engine's, which TestGame does not
+    /// reset) and sets it back.
+    /// </summary>
+    public class PlatformTests
+    {
+        static void On(RuntimePlatform platform, Action test)
+        {
+            // TestGame's first start records the game's statics (platform names among them) as they are on the desktop.
+            TestGame.Start(null);
+            Application.platform = platform;
+            try
+            {
+                TestGame.Start();
+                TestGame.Click("OfferPanelCloseBtn");
+                test();
+            }
+            finally
+            {
+                Application.platform = RuntimePlatform.WindowsPlayer;
+            }
+        }
+
+        /// <summary>
+        /// Runs frames until done holds (Parse and the BaasBox server answer on other threads), for at most 10 real seconds.
+        /// </summary>
+        static void WaitFor(Func<bool> done)
+        {
+            var clock = Stopwatch.StartNew();
+            while (!done() && clock.Elapsed.TotalSeconds < 10)
+            {
+                Thread.Sleep(5);
+                EngineLoop.RunFrames(1);
+            }
+        }
+
+        static JsonData Devices()
+        {
+            string answer = null;
+            BaasBoxRestHelper.Instance.QueryRecord(DeviceHelper.T_Device, "?where=hwid='" + PushwooshNotificationService.hwid + "'", text => answer = text);
+            WaitFor(() => answer != null);
+            return JsonMapper.ToObject(answer)["data"];
+        }
+
+        [Fact]
+        public void AndroidLoginPutsThePlayerOnTheDeviceRecordTheServerHolds()
+        {
+            On(RuntimePlatform.Android, () =>
+            {
+                // The device is known to the server from before, with no player on it.
+                bool created = false;
+                BaasBoxRestHelper.Instance.CreateRecord(DeviceHelper.T_Device, new Dictionary<string, object> { { "hwid", PushwooshNotificationService.hwid }, { "hwtype", "Android" } }, ok => created = ok);
+                WaitFor(() => created);
+                TestGame.Click("ProfilePicture", 3f);
+                JsonData devices = null;
+                WaitFor(() => (devices = Devices())[0].ContainsKey("fbid"));
+
+                Assert.Equal(1, devices.Count);
+                Assert.Equal("10000000000001", (string)devices[0]["fbid"]);
+                Assert.Equal("Android", (string)devices[0]["hwtype"]);
+            });
+        }
+
+        [Fact]
+        public void WebLoginGoesThroughThePageAndReadsTheGraphOverWww()
+        {
+            On(RuntimePlatform.WebGLPlayer, () =>
+            {
+                TestGame.Click("ProfilePicture", 3f);
+                WaitFor(() => User.IsLogined);
+
+                Assert.True(User.IsLogined);
+                Assert.Equal("10000000000001", FacebookUserProfile.ID);
+                Assert.Contains("Alex Player", UIHost.Show());
+            });
+        }
+
+        [Fact]
+        public void WebPurchaseThePagePaysCreditsItsPackOnce()
+        {
+            On(RuntimePlatform.WebGLPlayer, () =>
+            {
+                TestGame.Click("myBuyCoin");
+                int credits = LocalUserAccount.GetInstance().totalcurrentcredits;
+                FB.Canvas.PayNextOrder();
+                TestGame.Click("ChipsButton6", 0.5f);
+                Assert.Equal(credits + Constants.CoinsForEachPay.pack_5000_499USD, LocalUserAccount.GetInstance().totalcurrentcredits);
+
+                TestGame.Click("ChipsButton6", 0.5f);
+                Assert.Equal(credits + Constants.CoinsForEachPay.pack_5000_499USD, LocalUserAccount.GetInstance().totalcurrentcredits);
+            });
+        }
+    }
+}
