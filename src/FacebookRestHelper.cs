@@ -72,11 +72,11 @@ public class FacebookRestHelper
             fullUrl = facebookGraphPath + url;
         }
 
-        // This always appends with "?", so a url that already has a query string ends up with two
-        // '?' characters.
-        fullUrl = fullUrl + "?access_token=" + FacebookUserProfile.AccessToken;
-        // The token is masked in the log by cutting at the last "?access_token=" marker.
-        Logger.Log("url: " + fullUrl.Substring(0, fullUrl.LastIndexOf("?access_token=")) + "?access_token=***");
+        // A url that already has a query string gets the token after "&".
+        var tokenParameter = (fullUrl.Contains("?") ? "&" : "?") + "access_token=";
+        fullUrl = fullUrl + tokenParameter + FacebookUserProfile.AccessToken;
+        // The token is masked in the log by cutting at the last token marker.
+        Logger.Log("url: " + fullUrl.Substring(0, fullUrl.LastIndexOf(tokenParameter)) + tokenParameter + "***");
 
         TaskManager.CreateTask(FacebookGraphEnumerator(fullUrl, data, onUpdated)).Start();
     }

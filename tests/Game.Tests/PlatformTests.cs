@@ -77,11 +77,12 @@ namespace Game.Tests
             On(RuntimePlatform.WebGLPlayer, () =>
             {
                 TestGame.Click("ProfilePicture", 3f);
-                WaitFor(() => User.IsLogined);
+                WaitFor(() => FacebookUserProfile.PictureTexture2D != null);
 
                 Assert.True(User.IsLogined);
                 Assert.Equal("10000000000001", FacebookUserProfile.ID);
                 Assert.Contains("Alex Player", UIHost.Show());
+                Assert.NotNull(FacebookUserProfile.PictureTexture2D);
             });
         }
 
