@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Diagnostics;
 using System.Threading;
 using LitJson;
@@ -57,10 +56,9 @@ namespace Game.Tests
         {
             On(RuntimePlatform.Android, () =>
             {
-                // The device is known to the server from before, with no player on it.
-                bool created = false;
-                BaasBoxRestHelper.Instance.CreateRecord(DeviceHelper.T_Device, new Dictionary<string, object> { { "hwid", PushwooshNotificationService.hwid }, { "hwtype", "Android" } }, ok => created = ok);
-                WaitFor(() => created);
+                // The server knows the device from before, with no player on it.
+                DeviceHelper.CreateUpdateRemoteDeviceBaasBox(PushwooshNotificationService.hwid, null, null, null);
+                WaitFor(() => Devices().Count == 1 && !Devices()[0].ContainsKey("fbid"));
                 TestGame.Click("ProfilePicture", 3f);
                 JsonData devices = null;
                 WaitFor(() => (devices = Devices())[0].ContainsKey("fbid"));
