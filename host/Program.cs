@@ -29,14 +29,22 @@ public static class Program
             switch (words[0])
             {
                 case "click" when words.Length > 1:
-                    var name = line.Trim().Substring(5).Trim();
-                    if (Click(name))
+                    var button = line.Trim().Substring(5).Trim();
+                    var name = button;
+                    // "click NAME N": the N-th active object of a repeated name.
+                    int nth = 1;
+                    if (words.Length > 2 && int.TryParse(words[words.Length - 1], out var n))
+                    {
+                        name = string.Join(" ", words, 1, words.Length - 2);
+                        nth = n;
+                    }
+                    if (Click(name, nth))
                     {
                         EngineLoop.RunFrames(5);
                     }
                     else
                     {
-                        Console.WriteLine("no such button: " + name);
+                        Console.WriteLine("no such button: " + button);
                     }
                     break;
                 case "wait" when words.Length > 1:
@@ -61,11 +69,11 @@ public static class Program
     }
 
     // A script's exception in a click handler is logged, as the player does, and the game goes on.
-    private static bool Click(string name)
+    private static bool Click(string name, int nth)
     {
         try
         {
-            return UIHost.Click(name);
+            return UIHost.Click(name, nth);
         }
         catch (Exception e)
         {

@@ -7,10 +7,10 @@ using UnityEngine;
 
 public static class UIHost
 {
-    // The NGUI click on the active object of that name: false (and nothing happens) if none takes clicks.
-    public static bool Click(string name)
+    // The NGUI click on the nth active object of that name: false (and nothing happens) if none takes clicks.
+    public static bool Click(string name, int nth = 1)
     {
-        var go = Clickables().FirstOrDefault(g => g.name == name);
+        var go = Clickables().Where(g => g.name == name).ElementAtOrDefault(nth - 1);
         if (go == null)
         {
             return false;
@@ -27,7 +27,7 @@ public static class UIHost
         return true;
     }
 
-    // The texts of the active labels, one a line, then a line naming the objects that take clicks.
+    // The texts of the active labels, one a line, then a line naming the objects that take clicks ("NAME xN" for N of a name).
     public static string Show()
     {
         var lines = UnityEngine.Object.FindObjectsOfType<UILabel>()
@@ -35,7 +35,8 @@ public static class UIHost
             .OrderBy(l => PathOf(l.transform), StringComparer.Ordinal)
             .Select(l => l.text)
             .ToList();
-        var names = Clickables().Select(g => g.name).Distinct().OrderBy(n => n, StringComparer.Ordinal);
+        var names = Clickables().GroupBy(g => g.name).Select(g => g.Count() > 1 ? g.Key + " x" + g.Count() : g.Key)
+            .OrderBy(n => n, StringComparer.Ordinal);
         lines.Add("clickable: " + string.Join(", ", names));
         return string.Join(Environment.NewLine, lines);
     }
