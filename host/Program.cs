@@ -54,11 +54,19 @@ public static class Program
                     Console.WriteLine(UIHost.Show());
                     break;
                 case "simulate" when words.Length > 1:
-                    if (words.Length > 2)
+                    if (!Enum.TryParse<Simulator.SimulatorMode>(words[1], true, out var mode) || !Enum.IsDefined(mode))
                     {
-                        Simulator.runCnt = int.Parse(words[2]);
+                        Console.WriteLine("no such mode: " + words[1]);
+                        break;
                     }
-                    Simulator.Run(Enum.Parse<Simulator.SimulatorMode>(words[1], true));
+                    int spins = Simulator.runCnt;
+                    if (words.Length > 2 && (!int.TryParse(words[2], out spins) || spins < 1))
+                    {
+                        Console.WriteLine("not a spin count: " + words[2]);
+                        break;
+                    }
+                    Simulator.runCnt = spins;
+                    Simulator.Run(mode);
                     break;
                 default:
                     Console.WriteLine("unknown command: " + line);
