@@ -57,21 +57,41 @@ namespace UnityEngine
         public int renderQueue { get; set; }
     }
 
+    /// <summary>Blank: every clip lasts Length seconds.</summary>
     public class AudioClip : Object
     {
+        internal const float Length = 1f;
     }
 
-    /// <summary>Play state only; nothing is heard.</summary>
+    /// <summary>Play state only; nothing is heard. A clip that starts prints its name; one that does not loop ends after its length.</summary>
     public class AudioSource : Behaviour
     {
+        private bool playing;
+        private float end;
+
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
         public bool loop { get; set; }
-        public bool isPlaying { get; private set; }
+
+        public bool isPlaying
+        {
+            get { return playing && (loop || Time.time < end - 1e-4f); }
+            private set { playing = value; }
+        }
 
         public void Play()
         {
             isPlaying = clip != null;
+            end = Time.time + AudioClip.Length;
+            Started(clip);
+        }
+
+        private static void Started(AudioClip started)
+        {
+            if (started != null)
+            {
+                Debug.Log("[Audio] " + started.name);
+            }
         }
 
         public void Pause()
@@ -86,6 +106,7 @@ namespace UnityEngine
 
         public void PlayOneShot(AudioClip clip, float volumeScale = 1f)
         {
+            Started(clip);
         }
     }
 

@@ -95,9 +95,14 @@ namespace Game.Tests
         [Fact]
         public void TheKingsWordsSoundUntilTheMusicSwitchMutesEffects()
         {
-            EnterMainGame();
+            EnterMainGame(seconds: 1f);
             var source = (AudioSource)typeof(SoundManager).GetMethod("GetAudioSource", BindingFlags.Instance | BindingFlags.NonPublic)
                 .Invoke(SoundManager.Instance, new object[] { Sound.KingAttack });
+            // A blank clip sounds for a second: watch for it while the greeting starts.
+            for (int i = 0; i < 150 && !source.isPlaying; i++)
+            {
+                EngineLoop.RunFrames(1);
+            }
             Assert.True(source.isPlaying);
 
             TestGame.Click("mySoundSwitchBtn");
