@@ -8,6 +8,7 @@ using UnityEngine;
 public static class UIHost
 {
     // The NGUI click on the nth active object of that name: false (and nothing happens) if none takes clicks.
+    // The click holds Fire1 down in the next frame, as a tap on the screen does.
     public static bool Click(string name, int nth = 1)
     {
         var go = Clickables().Where(g => g.name == name).ElementAtOrDefault(nth - 1);
@@ -15,6 +16,7 @@ public static class UIHost
         {
             return false;
         }
+        Input.fire1Frame = Time.frameCount + 1;
         var listener = go.GetComponents<UIEventListener>().FirstOrDefault();
         if (listener != null && listener.onClick != null)
         {

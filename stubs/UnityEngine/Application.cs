@@ -175,9 +175,11 @@ namespace UnityEngine
         K
     }
 
-    /// <summary>Headless: no key or button is ever held.</summary>
+    /// <summary>Headless: no key is ever held; Fire1 is held in the frame after a host click.</summary>
     public static class Input
     {
+        internal static int fire1Frame = -1;
+
         public static bool GetKey(KeyCode key)
         {
             return false;
@@ -185,7 +187,7 @@ namespace UnityEngine
 
         public static bool GetButton(string buttonName)
         {
-            return false;
+            return buttonName == "Fire1" && Time.frameCount == fire1Frame;
         }
     }
 

@@ -130,6 +130,7 @@ namespace UnityEngine
             pendingLevel = null;
             SceneLoader.animatorEvents = null;
             Time.frameCount = 0;
+            Input.fire1Frame = -1;
             Time.time = 0f;
             // A fixed seed after a reset, so a test plays the same spins each run.
             Random.generator = new System.Random(0);
