@@ -32,6 +32,10 @@ namespace UnityEngine
         /// <summary>While above zero, added components wait for Activate before their Awake (scene load, Instantiate).</summary>
         internal static int holdAwake;
         internal static string pendingLevel;
+        /// <summary>The project's Script Execution Order (an editor setting): these scripts get Start and the frame's
+        /// messages before the others, which keep the order they were added in. SoundManager makes its sources in
+        /// Start, and scripts ask it for sounds in theirs (the map's music, MainUI.Start).</summary>
+        internal static readonly string[] executionOrder = { "SoundManager" };
 
         /// <summary>Loads the first scene (as the player does at launch).</summary>
         public static void Start(string firstScene)
@@ -141,7 +145,7 @@ namespace UnityEngine
             Time.frameCount++;
             Time.time += FrameTime;
             scheduler.RunQueued();
-            foreach (var m in behaviours.ToList())
+            foreach (var m in InOrder())
             {
                 if (m.live && !m.started && !m.destroyed)
                 {
@@ -204,9 +208,18 @@ namespace UnityEngine
             pendingDestroy.Clear();
         }
 
+        private static List<MonoBehaviour> InOrder()
+        {
+            return behaviours.OrderBy(m =>
+            {
+                int i = Array.IndexOf(executionOrder, m.GetType().Name);
+                return i < 0 ? executionOrder.Length : i;
+            }).ToList();
+        }
+
         private static void CallAll(string message)
         {
-            foreach (var m in behaviours.ToList())
+            foreach (var m in InOrder())
             {
                 if (m.live && m.started && !m.destroyed)
                 {
