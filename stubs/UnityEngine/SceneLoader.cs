@@ -82,16 +82,17 @@ namespace UnityEngine
                         values[m] = Has(entry, "values") ? entry["values"] : null;
                     }
                 }
-                foreach (var m in scripts)
-                {
-                    Fill(m, values[m]);
-                }
+                // Components first, so a root script's field can name a child's script.
                 for (int i = 0; i < roots.Count; i++)
                 {
                     if (Has(scene["objects"][i], "components"))
                     {
                         AddComponents(roots[i], scene["objects"][i]["components"]);
                     }
+                }
+                foreach (var m in scripts)
+                {
+                    Fill(m, values[m]);
                 }
                 for (int i = 0; i < roots.Count; i++)
                 {
@@ -160,7 +161,8 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Editor-made components on blank objects under a root: {"blank name": [{"type": T, "values": {...}}]}.</summary>
+        /// <summary>Editor-made components on blank objects under a root: {"blank name": [{"type": T, "values": {...}}]}.
+        /// Type Transform sets the object's own transform; values set fields or properties (e.g. a collider's enabled).</summary>
         private static void AddComponents(GameObject root, JsonData components)
         {
             foreach (string name in ((IDictionary)components).Keys)
@@ -168,7 +170,8 @@ namespace UnityEngine
                 var go = Blank(name, root);
                 foreach (JsonData entry in components[name])
                 {
-                    var component = go.AddComponent(FindType((string)entry["type"]));
+                    var type = FindType((string)entry["type"]);
+                    var component = type == typeof(Transform) ? go.transform : go.AddComponent(type);
                     if (IsGameScript(component.GetType()))
                     {
                         // A game script on a child (a row template): its fields are filled like a root script's.
@@ -182,6 +185,12 @@ namespace UnityEngine
                     foreach (string key in ((IDictionary)entry["values"]).Keys)
                     {
                         var field = component.GetType().GetField(key, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                        if (field == null)
+                        {
+                            var property = component.GetType().GetProperty(key);
+                            property.SetValue(component, Value(property.PropertyType, key, entry["values"][key], go));
+                            continue;
+                        }
                         field.SetValue(component, Value(field.FieldType, key, entry["values"][key], go));
                     }
                 }
@@ -252,6 +261,21 @@ namespace UnityEngine
 
         private static object Value(Type type, string name, JsonData value, GameObject owner)
         {
+            if (IsGameScript(type) && value.IsString)
+            {
+                // A game script field's value names the object holding that script.
+                return Blank((string)value, owner).GetComponents<Component>().FirstOrDefault(type.IsInstanceOfType);
+            }
+            if (type.IsValueType && value.IsArray)
+            {
+                // A Vector3 or Vector4 as [x, y, z(, w)].
+                var floats = new object[value.Count];
+                for (int i = 0; i < value.Count; i++)
+                {
+                    floats[i] = Value(typeof(float), name, value[i], owner);
+                }
+                return Activator.CreateInstance(type, floats);
+            }
             if (typeof(Object).IsAssignableFrom(type) || type.IsArray && typeof(Object).IsAssignableFrom(type.GetElementType()))
             {
                 return Make(type, value.IsString ? (string)value : name, owner, value.IsString ? null : value);
