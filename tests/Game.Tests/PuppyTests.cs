@@ -105,6 +105,7 @@ namespace Game.Tests
             }
             Assert.True(source.isPlaying);
 
+            TestGame.Click("mySetting");
             TestGame.Click("mySoundSwitchBtn");
             Assert.False(LocalUserAccount.GetInstance().OpenMusic);
             Assert.Null(SoundManager.Instance.PlaySound(Sound.PuppyBark));
@@ -117,8 +118,9 @@ namespace Game.Tests
             EngineLoop.RunSeconds(301f);
             Assert.False(PopupWindowManager.Instance.IsPopupWindowShowing);
 
+            TestGame.Click("myTutorialBtn");
             TestGame.Click("levelTutorialBtn");
-            for (int i = 0; i < 8; i++)
+            for (int i = 0; i < 7; i++)
             {
                 TestGame.Click("TutorialMask");
             }
