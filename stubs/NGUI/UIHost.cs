@@ -33,7 +33,7 @@ public static class UIHost
     public static string Show()
     {
         var lines = UnityEngine.Object.FindObjectsOfType<UILabel>()
-            .Where(l => l.enabled && !string.IsNullOrEmpty(l.text))
+            .Where(l => l.enabled && !string.IsNullOrEmpty(l.text) && InView(l.transform))
             .OrderBy(l => PathOf(l.transform), StringComparer.Ordinal)
             .Select(l => l.text)
             .ToList();
@@ -43,8 +43,8 @@ public static class UIHost
         return string.Join(Environment.NewLine, lines);
     }
 
-    // Active objects with a click receiver (a listener's onClick or a script's OnClick()) whose
-    // collider and button, where present, are enabled.
+    // Active objects inside their panels' clip regions with a click receiver (a listener's onClick
+    // or a script's OnClick()) whose collider and button, where present, are enabled.
     static List<GameObject> Clickables()
     {
         var objects = UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().Select(b => b.gameObject).Distinct();
@@ -62,7 +62,7 @@ public static class UIHost
             {
                 return false;
             }
-            return go.GetComponents<Collider>().All(c => c.enabled);
+            return go.GetComponents<Collider>().All(c => c.enabled) && InView(go.transform);
         }).OrderBy(go => PathOf(go.transform), StringComparer.Ordinal).ToList();
     }
 
@@ -70,6 +70,25 @@ public static class UIHost
     {
         return go.GetComponents<MonoBehaviour>().Where(b => b.enabled && b.GetType().GetMethod("OnClick",
             BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null);
+    }
+
+    // NGUI clipping: inside the clip region (centre x, centre y, width, height) of every clipping
+    // panel at or above it.
+    static bool InView(Transform t)
+    {
+        for (var p = t; p != null; p = p.parent)
+        {
+            foreach (var panel in p.GetComponents<UIPanel>().Where(c => c.clipping != UIDrawCall.Clipping.None))
+            {
+                var at = t.position - p.position;
+                var region = panel.baseClipRegion;
+                if (Math.Abs(at.x - region.x) > region.z / 2 || Math.Abs(at.y - region.y) > region.w / 2)
+                {
+                    return false;
+                }
+            }
+        }
+        return true;
     }
 
     static string PathOf(Transform t)

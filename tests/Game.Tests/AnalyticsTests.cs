@@ -52,6 +52,7 @@ namespace Game.Tests
         public void EnteringAnEpisodeRecordsSceneAndBundleLoading()
         {
             TestGame.Start();
+            TestGame.Click("OfferPanelCloseBtn");
             TestGame.Click("OfflineLevels1", 3f);
             var scenes = Query("sceneloading", "id='" + RestHelper.Instance.SceneLoadingRecordUuid + "'");
             Assert.True(scenes[0].ContainsKey("Pre_MainGame_StartAt_1"));

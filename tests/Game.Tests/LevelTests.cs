@@ -17,6 +17,7 @@ namespace Game.Tests
         {
             TestGame.Start("Init");
             Account.totalspinedcredits = spun;
+            TestGame.Click("OfferPanelCloseBtn");
             TestGame.Click("OfflineLevels1", 5f);
             Assert.Equal("MainGame", TestGame.Current);
         }
@@ -69,6 +70,7 @@ namespace Game.Tests
         public void EpisodeAboveGradeShowsLockRemind()
         {
             TestGame.Start("Init");
+            TestGame.Click("OfferPanelCloseBtn");
             TestGame.Click("OnlineLevels0", 1f);
             Assert.Equal("Pre", TestGame.Current);
             Assert.Equal("This episode is locked. You can play episode 1.", MainUI.Instance.NotifyMessage.text);
@@ -81,6 +83,7 @@ namespace Game.Tests
             string folder = TestGame.Start("Init");
             Account.totalspinedcredits = 20000;
             Account.SyncLocalUserAccount();
+            TestGame.Click("OfferPanelCloseBtn");
             TestGame.Click("OnlineLevels0", 3f);
             Assert.Equal("Pre", TestGame.Current);
             Assert.True(File.Exists(Path.Combine(folder, "Web_Level2Animation.assetbundle")));
@@ -91,6 +94,7 @@ namespace Game.Tests
 
             // Next run on the same data folder.
             TestGame.Start("Init", 1f, folder);
+            TestGame.Click("OfferPanelCloseBtn");
             TestGame.Click("OnlineLevels0", 5f);
             Assert.Equal("MainGame", TestGame.Current);
             Assert.Equal(2, LevelManager.Instance.CurrentLevel.Index);

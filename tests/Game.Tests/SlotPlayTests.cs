@@ -24,6 +24,7 @@ namespace Game.Tests
             TestGame.Start();
             Account.totalcurrentcredits = credits;
             Account.totalspinedcredits = spined;
+            TestGame.Click("OfferPanelCloseBtn");
             TestGame.Click("OfflineLevels1", 5f);
             Assert.Equal("MainGame", TestGame.Current);
         }

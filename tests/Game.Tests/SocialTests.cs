@@ -42,11 +42,11 @@ namespace Game.Tests
         {
             LogIn();
             Assert.True(User.IsLogined);
-            Assert.Contains("Alex Player", UIHost.Show());
             Assert.NotNull(FacebookUserProfile.PictureTexture2D);
 
             TestGame.Click("HelpMeNotNowButton");
             TestGame.Click("ProfilePicture");
+            Assert.Contains("Alex Player", UIHost.Show());
             TestGame.Click("fb_logout_btn");
             TestGame.Click("ProfilePicture", 3f);
             Assert.True(User.IsLogined);
@@ -163,6 +163,7 @@ namespace Game.Tests
         public void InvitingFriendsFromTheFriendsPanelSendsThemHelpRequests()
         {
             LogIn();
+            TestGame.Click("HelpMeNotNowButton");
             TestGame.Click("OfflineLevels1", 6f);
             Assert.Equal("MainGame", TestGame.Current);
             TestGame.Click("FriendsPanelButton");
@@ -180,6 +181,7 @@ namespace Game.Tests
         public void BuyingChipsForAFriendSendsNoGiftWhileBillingIsUnpaid()
         {
             LogIn();
+            TestGame.Click("HelpMeNotNowButton");
             TestGame.Click("OfflineLevels1", 6f);
             TestGame.Click("FriendsPanelButton");
             var row = UnityEngine.Object.FindObjectsOfType<FriendInfoRow>().Single(r => r.FriendName.text == "Sam Friend");

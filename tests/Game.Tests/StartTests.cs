@@ -28,6 +28,7 @@ namespace Game.Tests
         public void EnteringEpisodeOnePassesThroughLoadingToMainGame()
         {
             TestGame.Start();
+            TestGame.Click("OfferPanelCloseBtn");
             Assert.True(UIHost.Click("OfflineLevels1"));
             UnityEngine.EngineLoop.RunFrames(2);
             Assert.Equal("Loading", TestGame.Current);
