@@ -90,6 +90,9 @@ namespace Game.Tests
             var account = LocalUserAccount.GetInstance();
             account.totalspinedcredits = 260000; // level 31: episode 4 is open
             account.SyncLocalUserAccount();
+            TestGame.Click("OfferPanelCloseBtn");
+            TestGame.Click("rightArrow");
+            TestGame.Click("rightArrow");
             TestGame.Click("OnlineLevels2", 3f);
             TestGame.Click("OnlineLevels2", 6f);
             Assert.Equal(4, LevelManager.Instance.CurrentLevel.Index);

@@ -79,6 +79,8 @@ namespace Game.Tests
 
                 Assert.True(User.IsLogined);
                 Assert.Equal("10000000000001", FacebookUserProfile.ID);
+                TestGame.Click("HelpMeNotNowButton");
+                TestGame.Click("ProfilePicture");
                 Assert.Contains("Alex Player", UIHost.Show());
                 Assert.NotNull(FacebookUserProfile.PictureTexture2D);
             });

@@ -97,6 +97,7 @@ namespace Game.Tests
         public void TheSyncGoesOnAfterASceneChange()
         {
             LogIn();
+            TestGame.Click("HelpMeNotNowButton");
             TestGame.Click("OfflineLevels1", 6f);
             Assert.Equal("MainGame", TestGame.Current);
             GamePlayer.Instance.AddBonusCreditsToAccount(500);
