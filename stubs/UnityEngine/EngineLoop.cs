@@ -145,7 +145,7 @@ namespace UnityEngine
             Time.frameCount++;
             Time.time += FrameTime;
             scheduler.RunQueued();
-            foreach (var m in InOrder())
+            foreach (var m in behaviours.ToList())
             {
                 if (m.live && !m.started && !m.destroyed)
                 {
@@ -208,18 +208,22 @@ namespace UnityEngine
             pendingDestroy.Clear();
         }
 
-        private static List<MonoBehaviour> InOrder()
+        /// <summary>Adds a behaviour after those that come before it or level with it in the execution order.</summary>
+        internal static void Add(MonoBehaviour m)
         {
-            return behaviours.OrderBy(m =>
-            {
-                int i = Array.IndexOf(executionOrder, m.GetType().Name);
-                return i < 0 ? executionOrder.Length : i;
-            }).ToList();
+            int at = behaviours.FindIndex(b => Rank(b) > Rank(m));
+            behaviours.Insert(at < 0 ? behaviours.Count : at, m);
+        }
+
+        private static int Rank(MonoBehaviour m)
+        {
+            int i = Array.IndexOf(executionOrder, m.GetType().Name);
+            return i < 0 ? executionOrder.Length : i;
         }
 
         private static void CallAll(string message)
         {
-            foreach (var m in InOrder())
+            foreach (var m in behaviours.ToList())
             {
                 if (m.live && m.started && !m.destroyed)
                 {

@@ -99,7 +99,7 @@ namespace UnityEngine
             components.Add(c);
             if (c is MonoBehaviour m && !isAsset)
             {
-                EngineLoop.behaviours.Add(m);
+                EngineLoop.Add(m);
                 EngineLoop.Refresh(m);
             }
             return c;
