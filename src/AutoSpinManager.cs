@@ -47,8 +47,7 @@ public class AutoSpinManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Starts a run of autoSpinNum spins: shows the stop button and the count, then plays the
-    /// first spin at once.
+    /// Starts a run of autoSpinNum spins: shows the count, then plays the first spin at once.
     /// </summary>
     public void SetAutoSpinNum(int autoSpinNum)
     {
@@ -57,7 +56,6 @@ public class AutoSpinManager : MonoBehaviour
         isLastAutoSpin = false;
         Global.isStopAuto = false;
 
-        DownMenu.Instance.SetStopAutoBtnVisible(true);
         DownMenu.Instance.SetStopAutoBtnEnabled(true);
         DownMenu.Instance.autoSpinPanel.SetActive(true);
         DownMenu.Instance.UpdateAutoSpinCount(leftAutoSpinTimes);
@@ -80,8 +78,9 @@ public class AutoSpinManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Plays the next spin of the run. The label shows the spins left after this one. A spin the
-    /// player cannot pay for ends the run; the spin handler then shows the run-out-of-chips notice.
+    /// Plays the next spin of the run and shows the stop button, also in the MainGame a bonus game
+    /// reloads. The label shows the spins left after this one. A spin the player cannot pay for
+    /// ends the run; the spin handler then shows the run-out-of-chips notice.
     /// </summary>
     public void PlayAutoSpin()
     {
@@ -98,6 +97,7 @@ public class AutoSpinManager : MonoBehaviour
         {
             leftAutoSpinTimes--;
             isLastAutoSpin = leftAutoSpinTimes == 0;
+            DownMenu.Instance.SetStopAutoBtnVisible(true);
             DownMenu.Instance.UpdateAutoSpinCount(leftAutoSpinTimes);
         }
         spinBtnClick(false);

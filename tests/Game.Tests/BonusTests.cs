@@ -203,6 +203,7 @@ namespace Game.Tests
             }
             Assert.Equal("0", DownMenu.Instance.myAutoSpinCountTxt.text);
             Assert.Equal(spent + 10 * 30, account.totalspinedcredits);
+            Assert.False(DownMenu.Instance.myStopAutoBtn.activeSelf);
         }
 
         [Fact]
@@ -225,13 +226,13 @@ namespace Game.Tests
             Assert.NotEqual("9", FreeSpinManager.Instance.FreeSpinPlayCount.text);
         }
 
-        [Fact]
-        public void AutoRunGoesOnWithItsCountAfterTheBoxesGame()
+        /// <summary>Level 4, auto animations off, 450 spent: a run of 10 whose first spin opens the
+        /// boxes game, and the return to MainGame after a pick.</summary>
+        static LocalUserAccount AutoRunBackFromTheBoxesGame()
         {
             var account = EnterLevel(4);
             account.totalspinedcredits = 450; // no level-up, which would stop the auto run
             TestGame.Click("autoAnimCheckBox");
-            int spent = account.totalspinedcredits;
             TestGame.Click("myAutoBtn");
             TestGame.Click("AutoButtons0", 3.7f);
             ShowGrid("BONUS", new[] { 0, 0 }, new[] { 1, 1 }, new[] { 2, 2 });
@@ -240,13 +241,32 @@ namespace Game.Tests
             TestGame.Click("MiddleBox", 1f);
             TestGame.Click("OkButton", 6f);
             Assert.Equal("MainGame", TestGame.Current);
+            return account;
+        }
 
+        [Fact]
+        public void AutoRunGoesOnWithItsCountAfterTheBoxesGame()
+        {
+            var account = AutoRunBackFromTheBoxesGame();
             for (int i = 0; i < 300 && AutoSpinManager.Instance.IsInAutoSpin(); i++)
             {
                 EngineLoop.RunSeconds(1f);
             }
             Assert.Equal("0", DownMenu.Instance.myAutoSpinCountTxt.text);
-            Assert.Equal(spent + 10 * 30, account.totalspinedcredits);
+            Assert.Equal(450 + 10 * 30, account.totalspinedcredits);
+        }
+
+        [Fact]
+        public void AutoRunResumedAfterTheBoxesGameCanBeStopped()
+        {
+            var account = AutoRunBackFromTheBoxesGame();
+            TestGame.Click("myStopAutoBtn");
+            int played = (account.totalspinedcredits - 450) / 30;
+            Assert.InRange(played, 2, 9);
+            EngineLoop.RunSeconds(30f);
+            Assert.False(AutoSpinManager.Instance.IsInAutoSpin());
+            Assert.Equal(450 + played * 30, account.totalspinedcredits);
+            Assert.Contains(" mySpinBtn,", UIHost.Show());
         }
 
         [Fact]
