@@ -13,6 +13,15 @@ namespace Game.Tests
         /// <summary>
         /// A fresh game on the map, logged in with the stand-in player by the profile picture.
         /// </summary>
+        /// <summary>Logs in, says no to the friend's help request and enters episode 1.</summary>
+        static void LogInToMainGame()
+        {
+            LogIn();
+            TestGame.Click("HelpMeNotNowButton");
+            TestGame.Click("OfflineLevels1", 6f);
+            Assert.Equal("MainGame", TestGame.Current);
+        }
+
         static void LogIn()
         {
             TestGame.Start();
@@ -96,10 +105,7 @@ namespace Game.Tests
         [Fact]
         public void TheSyncGoesOnAfterASceneChange()
         {
-            LogIn();
-            TestGame.Click("HelpMeNotNowButton");
-            TestGame.Click("OfflineLevels1", 6f);
-            Assert.Equal("MainGame", TestGame.Current);
+            LogInToMainGame();
             GamePlayer.Instance.AddBonusCreditsToAccount(500);
             EngineLoop.RunSeconds(31f);
             Assert.Equal(1700, CloudCredits());
@@ -163,10 +169,7 @@ namespace Game.Tests
         [Fact]
         public void InvitingFriendsFromTheFriendsPanelSendsThemHelpRequests()
         {
-            LogIn();
-            TestGame.Click("HelpMeNotNowButton");
-            TestGame.Click("OfflineLevels1", 6f);
-            Assert.Equal("MainGame", TestGame.Current);
+            LogInToMainGame();
             TestGame.Click("FriendsPanelButton");
             Assert.Contains("Lee Newcomer", UIHost.Show());
             var row = UnityEngine.Object.FindObjectsOfType<FriendInfoRow>().Single(r => r.FriendName.text == "Lee Newcomer");
@@ -181,9 +184,7 @@ namespace Game.Tests
         [Fact]
         public void BuyingChipsForAFriendSendsNoGiftWhileBillingIsUnpaid()
         {
-            LogIn();
-            TestGame.Click("HelpMeNotNowButton");
-            TestGame.Click("OfflineLevels1", 6f);
+            LogInToMainGame();
             TestGame.Click("FriendsPanelButton");
             var row = UnityEngine.Object.FindObjectsOfType<FriendInfoRow>().Single(r => r.FriendName.text == "Sam Friend");
             UIEventListener.Get(row.SelectBox).onClick(row.SelectBox);
