@@ -214,10 +214,11 @@ public class FacebookIAPHandler : MonoBehaviour
         for (int i = 0; i < products.Length; ++i)
         {
             products[i].price = new Dictionary<string, double>(); // need to initialize price dictionary before querying Facebook
+            int index = i; // the reply comes after the loop, when i is products.Length
 
             FacebookHelper.API("/" + products[i].objectID + "", Facebook.HttpMethod.GET, null, MakeFacebookIAPProductDelegate(i),response => 
                {
-                   if (string.IsNullOrEmpty(response.Error) && DeserializeFacebookIAPProduct(response.Text, ref products[i]))
+                   if (string.IsNullOrEmpty(response.Error) && DeserializeFacebookIAPProduct(response.Text, ref products[index]))
                         {
                             numFacebookIAPProductReturned++;
                             CheckIfHaveAllPaymentData();
