@@ -265,8 +265,8 @@ public class FacebookJavaScriptSdkHelperObject : MonoBehaviour
     public void FacebookLoginCallback(string result)
     {
         Logger.LogVerbose("The FacebookLoginCallback is called, result: " + (result == null ? "null" : "received"));
-        // If result is not a JSON object, resultData is null. Each lookup then returns empty,
-        // expiresIn becomes 0, and login is reported as successful with empty credentials.
+        // If result is not a JSON object, resultData is null and each lookup returns empty; a reply
+        // without a user id or access token is a failed login.
         var resultData = Facebook.MiniJSON.Json.Deserialize(result) as Dictionary<string, object>;
         string error = getDataValueForKey(resultData, "error");
         string accessToken = getDataValueForKey(resultData, "accessToken");
@@ -277,7 +277,7 @@ public class FacebookJavaScriptSdkHelperObject : MonoBehaviour
         DateTime accessTokenExpririesAt = DateTime.Now.AddSeconds(expiresIn);
 
         NetworkingEvent loginResult;
-        if (!string.IsNullOrEmpty(error))
+        if (!string.IsNullOrEmpty(error) || string.IsNullOrEmpty(userID) || string.IsNullOrEmpty(accessToken))
         {
             loginResult = NetworkingEvent.FB_LoginFailed;
         }

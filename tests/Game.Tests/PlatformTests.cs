@@ -87,6 +87,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void WebLoginAnsweredWithNoUserIsAFailedLogin()
+        {
+            On(RuntimePlatform.WebGLPlayer, () =>
+            {
+                // The page answers "null" (no authResponse) before the stand-in's answer, which then comes too late.
+                Assert.True(UIHost.Click("ProfilePicture"));
+                for (int i = 0; i < 90 && (FacebookJavaScriptSdkHelper.Instance == null || FacebookJavaScriptSdkHelper.Instance.loginTaskSource == null); i++)
+                    EngineLoop.RunFrames(1);
+                GameObject.Find("FacebookJavaScriptSdkHelperObject").SendMessage("FacebookLoginCallback", "null");
+                EngineLoop.RunSeconds(3f);
+
+                Assert.False(User.IsLogined);
+                Assert.Equal(string.Empty, FacebookUserProfile.ID);
+            });
+        }
+
+        [Fact]
         public void WebPurchaseThePagePaysCreditsItsPackOnce()
         {
             On(RuntimePlatform.WebGLPlayer, () =>
