@@ -125,16 +125,16 @@ public class FacebookUIHelper : MonoBehaviour
                     FunnelHelper.CreateGAFunnelEvent("Post3_FBPost:failure:" + FunnelHelper.Post_Type, true);
                 }
 
-                AfterPostProcessing();
+                AfterPostProcessing(t.Result == NetworkingEvent.FB_PostSuccess);
             });
             Logger.Log("End post to facebook wall");
 
         };
 
-        // With no popup the feed type is not stored, so PostToFaceBookFeedType keeps its previous
-        // value and AfterPostProcessing and the reward use that value.
+        // With no popup the feed type is stored here, for AfterPostProcessing and the reward.
         if (!showPopupWindow)
         {
+            PostToFaceBookFeedType = feedType;
             if (User.IsLogined)
             {
                 feedAction.Invoke();
@@ -411,10 +411,10 @@ public class FacebookUIHelper : MonoBehaviour
     }
 
     /// <summary>
-    /// Runs after every post outcome. It resets the stored feed type to None and reports false to
-    /// the caller's callback even when the post succeeded.
+    /// Runs after every post outcome. It resets the stored feed type to None and reports to the
+    /// caller's callback whether the post succeeded.
     /// </summary>
-    private void AfterPostProcessing()
+    private void AfterPostProcessing(bool isPosted)
     {
         switch (PostToFaceBookFeedType)
         {
@@ -439,7 +439,7 @@ public class FacebookUIHelper : MonoBehaviour
         PostToFaceBookFeedType = FeedType.None;
         if (mOnPostResult != null)
         {
-            mOnPostResult(false);
+            mOnPostResult(isPosted);
             mOnPostResult = null;
         }
     }

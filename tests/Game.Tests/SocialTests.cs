@@ -151,6 +151,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AShareWithoutItsPopupGivesItsTypesRewardAndReportsThePost()
+        {
+            LogIn();
+            int credits = LocalUserAccount.GetInstance().totalcurrentcredits;
+            bool? posted = null;
+            FacebookUIHelper.Instance.FeedAsync(false, FeedType.FirstLoginFaceBook, onPostResult: result => posted = result);
+            EngineLoop.RunSeconds(1f);
+            Assert.Equal(credits + 5000, LocalUserAccount.GetInstance().totalcurrentcredits);
+            Assert.True(posted);
+        }
+
+        [Fact]
         public void HelpingAFriendSavesTheRequestDoneAndPostsTheirEarnings()
         {
             LogIn();
