@@ -203,11 +203,9 @@ public class FacebookUIHelper : MonoBehaviour
             else
             {
                 Logger.Log("Feed failed due to facebook not logged in yet.");
-                // Unlike the other login paths, the result is not checked here, so the feed is
-                // attempted even when login fails.
                 User.LoginAsync().ContinueWith(t =>
                 {
-                    feedAction.Invoke();
+                    if (t.Result) feedAction.Invoke();
                 });
             }
             return;
