@@ -56,14 +56,17 @@ public class FacebookUnitySdkHelper : IFacebookHelper
         FB.Init(() =>
             {
                 // A session left over from before init is reported through the login callback here
-                // too. Unlike the login path, it passes the SDK expiry without the 60-day
-                // fallback.
+                // too, with the same 60-day fallback as the login path.
                 if (FB.IsLoggedIn)
                 {
                     Logger.LogVerbose("Facebook already logined when Init Facebook SDK.");
                     if (mOnFacebookLogined != null)
                     {
-                        mOnFacebookLogined(FB.UserId, FB.AccessToken, FB.AccessTokenExpiresAt);
+                        DateTime accessTokenExpririesAt = FB.AccessTokenExpiresAt;
+                        if (accessTokenExpririesAt.Equals(new DateTime()))
+                            accessTokenExpririesAt = DateTime.UtcNow + new TimeSpan(60,0,0,0);
+
+                        mOnFacebookLogined(FB.UserId, FB.AccessToken, accessTokenExpririesAt);
                     }
                 }
 
