@@ -78,6 +78,8 @@ public class FriendHelpManager : MonoBehaviour
             ExplainLabel.SetActive(false);
             return;
         }
+        CongratulationLabel.SetActive(false);
+        ExplainLabel.SetActive(true);
         foreach (var helpFriendInfo in helpMeList)
         {
             var helpFriendRow = Instantiate(HelpFriendInfoRowTemplate).GetComponent<HelpFriendInfoRow>();
