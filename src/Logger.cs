@@ -144,7 +144,7 @@ public class Logger : MonoBehaviour
     } 
 
     List<LogInfo> tempLogList = null;
-    if (LogInfoList.Any())
+    if (LogInfoList.Count > 0)
     {
       // The queue is locked because OnLog can add to it while it is being copied here. Only the
       // first 200 messages are kept, and the rest are dropped when the list is cleared.
@@ -162,11 +162,11 @@ public class Logger : MonoBehaviour
     {
       var textComponents = this.UITable.gameObject.GetComponentsInChildren<UILabel>();
       // When the new labels would push the total above 200, the same number of the oldest labels
-      // is removed first.
+      // (or all of them, when fewer are shown) is removed first.
       if (textComponents != null && tempLogList.Count + textComponents.Length > mMaxLogItemCount)
       {
         var textGameObjects = textComponents.Select(c => c.gameObject).ToArray();
-        for (int i = 0; i < tempLogList.Count; i++)
+        for (int i = 0; i < tempLogList.Count && i < textGameObjects.Length; i++)
         {
           DestroyImmediate(textGameObjects[i], true);
         }
@@ -180,7 +180,7 @@ public class Logger : MonoBehaviour
           instance.transform.parent = this.UITable.transform;
           instance.gameObject.SetActive(true);
           instance.transform.localScale = new Vector3(1, 1, 1);
-          instance.text = logInfo.Message.ToString();
+          instance.text = Convert.ToString(logInfo.Message);
           switch (logInfo.Type)
           {
             case LogType.Info:
@@ -428,27 +428,27 @@ public class Logger : MonoBehaviour
     switch (logInfo.Type)
     {
       case LogType.Error:
-        logMessage = "%c" + logInfo.Message.ToString();
+        logMessage = "%c" + logInfo.Message;
         logStyle = "color: red; font-size: large";
         break;
 
       case LogType.Warning:
-        logMessage = "%c" + logInfo.Message.ToString();
+        logMessage = "%c" + logInfo.Message;
         logStyle = "color: yellow; font-size: large";
         break;
 
       case LogType.Verbose:
-        logMessage = "%c" + logInfo.Message.ToString();
+        logMessage = "%c" + logInfo.Message;
         logStyle = "color: green";
         break;
 
       case LogType.Info:
-        logMessage = "%c" + logInfo.Message.ToString();
+        logMessage = "%c" + logInfo.Message;
         logStyle = "color: blue";
         break;
         
       default:
-        logMessage = "%c" + logInfo.Message.ToString();
+        logMessage = "%c" + logInfo.Message;
         logStyle = "color: blue";
         break;
     }

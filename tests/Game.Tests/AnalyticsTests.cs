@@ -162,6 +162,16 @@ namespace Game.Tests
                 var label = Assert.Single(Logger.Instance.UITable.gameObject.GetComponentsInChildren<UILabel>());
                 Assert.Equal("disk full", label.text);
                 Assert.Equal((Color)new Color32(255, 0, 0, 255), label.color);
+
+                // A burst of 200 in one frame replaces the one label shown.
+                for (int i = 0; i < 200; i++)
+                {
+                    Logger.Log("line " + i);
+                }
+                EngineLoop.RunFrames(1);
+                var labels = Logger.Instance.UITable.gameObject.GetComponentsInChildren<UILabel>();
+                Assert.Equal(200, labels.Length);
+                Assert.Equal("line 199", labels[199].text);
             }
             finally
             {
