@@ -97,8 +97,8 @@ public class UpMenu : MonoBehaviour
 			fbLogoutBtn.SetActive(false);
 		}
 		UpdateUserPicture();
-		// This handler is never removed in OnDestroy, so after this object is destroyed the static
-		// event still holds a reference to it.
+		// OnDestroy removes this handler, so the static event does not keep calling into a
+		// destroyed menu.
 		NetworkingHelper.OnNetworkingEvent += OnFacebookEvent;
 		if (SceneManager.TargetScene.SceneName.Equals("MainGame"))
 		{
@@ -199,6 +199,7 @@ public class UpMenu : MonoBehaviour
 	{
 		GamePlayer.OnSlotsUIDataUpdated = null;
 		UpgradeManager.OnUpgradeEvent -= OnUpgradeEvent;
+		NetworkingHelper.OnNetworkingEvent -= OnFacebookEvent;
 	}
 
 	public void PopupFBLogonRequiredDialog()

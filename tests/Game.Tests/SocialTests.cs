@@ -208,5 +208,19 @@ namespace Game.Tests
             Assert.DoesNotContain(Rows("DynamicInfo"), r => Convert.ToInt32(r["Type"]) == (int)DynamicInfoType.SendGift);
             Assert.Equal(credits, LocalUserAccount.GetInstance().totalcurrentcredits);
         }
+
+        [Fact]
+        public void ALoginRefusedOnTheMapAfterAnEpisodeShowsTheMapsMessage()
+        {
+            TestGame.Start();
+            TestGame.Click("RightButton");
+            TestGame.Click("OfferPanelCloseBtn");
+            TestGame.Click("OfflineLevels1", 5f);
+            TestGame.Click("myBackBtn", 3f);
+            TestGame.Click("OfferPanelCloseBtn");
+            FacebookSignIn.RefuseLogin = true;
+            TestGame.Click("ProfilePicture", 3f);
+            Assert.Equal("Login facebook failed!", PopupWindowManager.Instance.PopupMessage.text);
+        }
     }
 }
