@@ -62,8 +62,8 @@ public class MonetizationManager : MonoBehaviour
     
     /// <summary>
     /// Level 1 shows one tip every 11 seconds; other levels show strike items after 120 s, more
-    /// chips 60 s later and next episode 120 s after that, then repeat. It ends only when notices
-    /// are disabled on level 1.
+    /// chips 60 s later and next episode 120 s after that, then repeat. StopShowingNotice stops it,
+    /// and on level 1 it also ends when notices are disabled.
     /// </summary>
     IEnumerator ShowContextButton() {   
         while (true)
@@ -206,9 +206,8 @@ public class MonetizationManager : MonoBehaviour
 
     public void StopShowingNotice()
     {
-        // The coroutine started by this class is named "ShowContextButton", so this string does
-        // not stop it; the loop only ends through the notice flag checked on level 1.
-        this.StopCoroutine("ShowMonetizationOption");
+        // ShowNoticeInMessageBox starts the loop again once the win's lines have been shown.
+        this.StopCoroutine("ShowContextButton");
         Global.CanShowNoticeInMessageBox = false;
         HideAllMonetizationBtns();
     }

@@ -140,6 +140,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void NoticesStoppedOnEpisode2ShowNoOfferButtons()
+        {
+            TestGame.Start();
+            LevelManager.Instance.LoadLevel(2);
+            EngineLoop.RunSeconds(5f);
+            Assert.Equal(2, LevelManager.Instance.CurrentLevel.Index);
+            MonetizationManager.Instance.StopShowingNotice();
+            EngineLoop.RunSeconds(130f);
+            Assert.False(MonetizationManager.Instance.GetSpankBtn.activeSelf);
+        }
+
+        [Fact]
         public void OfferPanelShowsItsCountdownWhichRuns()
         {
             TestGame.Start();
