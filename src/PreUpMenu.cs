@@ -200,6 +200,7 @@ public class PreUpMenu : MonoBehaviour {
 					TimeSpan intervalTime = getDailyBonusTime2.Subtract(nowtime2).Duration();
 					if (intervalTime.TotalSeconds < 1) {
 						isShowDaliyBonce = true;
+						isClickDaliyBonce = true;
 						DailyBonusTree.SetActive(true);
 						CollectBonusBtn.GetComponent<UISprite>().enabled = true;
 						if (mAreControllsEnabled) {
@@ -370,8 +371,8 @@ public class PreUpMenu : MonoBehaviour {
 		} else if (button == CollectBonusBtn) {
 			// collect bonus
 			if (isClickDaliyBonce) {
-				// Both flags block a second collect until the countdown ends. isClickDaliyBonce is
-				// not reset here.
+				// Both flags block a second collect until the countdown ends, when
+				// SetDailyBonusNumber sets them again.
 				isShowDaliyBonce = false;
 				isClickDaliyBonce = false;
 				Global.lastestDailyBonusTime = Global.CurrentTime;

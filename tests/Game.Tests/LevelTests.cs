@@ -114,6 +114,7 @@ namespace Game.Tests
         public void HourlyBonusIsCollectedOnTheMap()
         {
             TestGame.Start("Init");
+            Account.totalspinedcredits = 200;
             Account.getDailyBonusTime = DateTime.UtcNow.AddHours(-5);
             SceneManager.LoadScene(new Scene("Pre"));
             EngineLoop.RunSeconds(1f);
@@ -124,6 +125,12 @@ namespace Game.Tests
             int credits = GamePlayer.Instance.GetTotalCurrentCredits();
             TestGame.Click("CollectBonusBtn", 2f);
             Assert.Equal(credits + UpgradeManager.GetCurrentGrade().HourlyBonus, GamePlayer.Instance.GetTotalCurrentCredits());
+
+            // Four hours later in the same run, the next bonus is collected too.
+            Global.CurrentTime = Account.getDailyBonusTime.AddHours(4).AddSeconds(-2);
+            EngineLoop.RunSeconds(3f);
+            TestGame.Click("CollectBonusBtn", 2f);
+            Assert.Equal(credits + 2 * UpgradeManager.GetCurrentGrade().HourlyBonus, GamePlayer.Instance.GetTotalCurrentCredits());
         }
 
         [Fact]
