@@ -339,7 +339,7 @@ public class PreUpMenu : MonoBehaviour {
 		mAreControllsEnabled = true;
 		mySetting.gameObject.GetComponent<BoxCollider>().enabled = true;
 		myBuyCoin.gameObject.GetComponent<BoxCollider>().enabled = true;
-		CollectBonusBtn.GetComponent<BoxCollider>().enabled = true;
+		CollectBonusBtn.GetComponent<BoxCollider>().enabled = isShowDaliyBonce;
 		MainUI.Instance.ProfilePicture.gameObject.GetComponent<BoxCollider>().enabled = true;
 		SetLevelsBoxColliderEnabled();
 	}
