@@ -252,6 +252,7 @@ public class PreUpMenu : MonoBehaviour {
 			if (Global.getDailyBonusTime == null) {
 				Global.lastestDailyBonusTime = Global.CurrentTime;
 				Global.getDailyBonusTime = Global.CurrentTime;
+				LocalUserAccount.GetInstance().getDailyBonusTime = Global.CurrentTime;
 				if (!isShowDaliyBonce) {
 					DailyBonusTree.SetActive(false);
 					CollectBonusBtn.GetComponent<UISprite>().enabled = false;
