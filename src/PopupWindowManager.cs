@@ -437,11 +437,12 @@ public class PopupWindowManager : MonoBehaviour
 		
 		//自动隐藏
 		if (autoCloseSeconds != null) {
-			// This timer only hides the window: the flag, mask and close callback stay as they
-			// were.
+			// Closes the window as its buttons do, unless it was closed already.
 			ExecuteTimer.ExecuteAfterSeconds(autoCloseSeconds.Value, 
 			                                 () => {
-												PopupWindowWithImage.SetActive(false);
+												if (PopupWindowWithImage.activeSelf) {
+													ClosePopupWindowWithImage();
+												}
 			});
 		}
 	}
