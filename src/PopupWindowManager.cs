@@ -709,6 +709,12 @@ public class PopupWindowManager : MonoBehaviour
 	//function for open facebook login first
 	public void OpenFirstLoginPopupWindow()
 	{
+		// While another window shows, the offer waits for the next call.
+		if (IsPopupWindowShowing) 
+		{
+			return;
+		}
+
 		ShowNormalPopupWindow("You have successfully logged into Facebook.\n\nGet 5,000 chips now for letting your friends know about this fun game.You'll get an additional 1,000 chips for each friend joining the game.");
 		// Both buttons must come after ShowNormalPopupWindow, which hides all buttons.
 		ShowMiddleButton("Share", PopupWindowManager.ButtonColor.Blue, () => { 
@@ -727,7 +733,6 @@ public class PopupWindowManager : MonoBehaviour
 		});
 		ShowRightButton("No Thanks", ClosePopupWindow);
 		
-		// Cleared and saved even when the window did not open because another was already showing.
 		LocalUserAccount.GetInstance().IsFirstLoginFacebook = false;
 		LocalUserAccount.GetInstance().SyncLocalUserAccount();
 	}
