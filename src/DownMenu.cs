@@ -669,9 +669,12 @@ public class DownMenu : MonoBehaviour
         {
             currentBetIndex = Global.LatestBetIndex;
         }
-        // A saved index beyond a shorter new ladder falls back to the first bet, but
-        // currentBetIndex itself is left unchanged.
-        SelectedBetNum = currentBetIndex < betNum.Length ? betNum[currentBetIndex] : betNum[0];
+        // A saved index beyond a shorter new ladder falls back to the first bet.
+        if (currentBetIndex >= betNum.Length)
+        {
+            currentBetIndex = 0;
+        }
+        SelectedBetNum = betNum[currentBetIndex];
         UpdateBetUI();
 
         if (currentBetIndex == 0)

@@ -59,6 +59,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void LevelUpToAShorterBetListTakesItsFirstBet()
+        {
+            // Level 19 bets 2 to 25 a line; level 20, from 92,000 spun, offers 5, 15 and 25.
+            EnterEpisode1(91990);
+            for (int i = 0; i < 5; i++)
+            {
+                TestGame.Click("myRaiseBetBtn");
+            }
+            Assert.Equal(25, DownMenu.SelectedBetNum);
+            TestGame.Click("mySpinBtn", 12f);
+            Assert.Equal(20, UpgradeManager.GetCurrentGrade().Level);
+            Assert.Equal(5, DownMenu.SelectedBetNum);
+            Assert.Equal("150", DownMenu.Instance.myTottalBetTxt.text);
+        }
+
+        [Fact]
         public void BackIsRefusedWhileTheReelsRoll()
         {
             EnterEpisode1(0);
