@@ -125,7 +125,8 @@ public class WheelController : MonoBehaviour
     System.Collections.IEnumerator Move(float maxVelocity)
     {
         // The wild overlay is cleared only after Stop has counted more than five showings; below
-        // that the next spin keeps the wild sprites in place.
+        // that the next spin keeps the wild sprites in place. The first reel clears it; the other
+        // reels, finding it cleared, reset their own counts for the next wild feature.
         if (WheelController.ShouldShowWild && wildCount > 5)
         {
             wildCount = 0;
@@ -139,6 +140,10 @@ public class WheelController : MonoBehaviour
                 GameObject GameObject = TableController.Instance.WildWheels[wheelsName].transform.FindChild(iconName).GetComponent<UISprite>().gameObject;
                 GameObject.GetComponent<UISprite>().spriteName = string.Empty;
             }
+        }
+        else if (!WheelController.ShouldShowWild)
+        {
+            wildCount = 0;
         }
 
         int iconLength = User.Slots.AllReel5x32Locations[WheelNumber - 1].Length;

@@ -171,5 +171,29 @@ namespace Game.Tests
             Assert.All(User.Slots.Display5x3Locations.Skip(1).Take(3), reel => Assert.All(reel, s => Assert.Equal(Symbols.WILD, s)));
             Assert.Equal(30 * 20, SpinResult.Instance.TotalWin);
         }
+
+        [Fact]
+        public void ASecondBonusOnEpisode2TurnsItsCellsWildAgain()
+        {
+            TestGame.Start();
+            TestGame.Click("RightButton");
+            Account.totalspinedcredits = 450; // level 3: eleven spins of 30 reach no level-up
+            LevelManager.Instance.LoadLevel(2);
+            EngineLoop.RunSeconds(5f);
+            SpinOnStrips(Symbols.OBJECT5, Symbols.BONUS, Symbols.BONUS, Symbols.BONUS, Symbols.OBJECT6);
+
+            // Six spins show the wilds (huge wins, whose share offer is closed); the seventh clears them.
+            for (int spin = 0; spin < 7; spin++)
+            {
+                SpinOnStrips(Symbols.OBJECT5, Symbols.OBJECT7, Symbols.OBJECT7, Symbols.OBJECT7, Symbols.OBJECT6);
+                UIHost.Click("FBCloseButton");
+                EngineLoop.RunSeconds(0.2f);
+            }
+            Assert.False(WheelController.ShouldShowWild);
+
+            SpinOnStrips(Symbols.OBJECT5, Symbols.BONUS, Symbols.BONUS, Symbols.BONUS, Symbols.OBJECT6);
+            SpinOnStrips(Symbols.OBJECT5, Symbols.OBJECT7, Symbols.OBJECT7, Symbols.OBJECT7, Symbols.OBJECT6);
+            Assert.All(User.Slots.Display5x3Locations.Skip(1).Take(3), reel => Assert.All(reel, s => Assert.Equal(Symbols.WILD, s)));
+        }
     }
 }
