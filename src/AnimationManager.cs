@@ -1678,11 +1678,14 @@ public class AnimationManager : MonoBehaviour
         }
 
         // The clip is cleared on the next frame, after StopAnimation has returned, and the spin
-        // state is sampled then.
+        // state is sampled then. A win started above keeps its clip, so it plays to its end.
         ExecuteTimer.ExecuteForNextUpdate(() =>
         {
             //Level9 FreeSpin and AutoSpin Condition
-            this.mAnimationClip = AnimClip.None;
+            if (this.mAnimationClip != AnimClip.GameWin)
+            {
+                this.mAnimationClip = AnimClip.None;
+            }
             if (FreeSpinManager.Instance.IsInFreeSpin() || AutoSpinManager.Instance.IsInAutoSpin())
             {
                 if (FreeSpinManager.Instance.IsLastFreeSpin() || AutoSpinManager.Instance.IsLastAutoSpin())

@@ -39,6 +39,32 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AWinInTheIdleLoopsLastFramesPlaysWhenTheLoopEnds()
+        {
+            EnterMainGame(playedTutorial: true);
+            TestGame.Click("SkipLevelGreetingWordsGameObj", 1f);
+            var animations = AnimationManager.Instance;
+            var king = animations.King.GetComponent<UISprite>();
+            for (int i = 0; i < 300 && !(animations.mAnimationClip == AnimClip.KingPuppyIdle && king.spriteName == "King_34"); i++)
+            {
+                EngineLoop.RunFrames(1);
+            }
+            Assert.Equal("King_34", king.spriteName);
+
+            // Frames 33 to 40 hold the win back until the loop ends; the win then plays out.
+            animations.PlayGameWinAnimation();
+            bool sawGameWin = false, sawIdleAfterIt = false;
+            for (int i = 0; i < 10 * 30; i++)
+            {
+                EngineLoop.RunFrames(1);
+                sawGameWin |= animations.mAnimationClip == AnimClip.GameWin;
+                sawIdleAfterIt |= sawGameWin && animations.mAnimationClip == AnimClip.KingPuppyIdle;
+            }
+            Assert.True(sawGameWin);
+            Assert.True(sawIdleAfterIt);
+        }
+
+        [Fact]
         public void StrikeBackAddsTheCreditsItShowsAndEndsWithTheShare()
         {
             EnterMainGame();
