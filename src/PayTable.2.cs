@@ -72,8 +72,8 @@ public class PayTable
                 && twoSymbol == SlotsConstants.Symbols.WILD
                 && threeSymbol == SlotsConstants.Symbols.WILD
                 && fourSymbol == SlotsConstants.Symbols.WILD
-                && fiveSymbol != SlotsConstants.Symbols.WILD && fiveSymbol != SlotsConstants.Symbols.BONUS && fiveSymbol != SlotsConstants.Symbols.SCATTER &&
-                symbolPayRate[(int)fiveSymbol, 0] <= symbolPayRate[0, 1]
+                && fiveSymbol != SlotsConstants.Symbols.WILD && (fiveSymbol == SlotsConstants.Symbols.BONUS || fiveSymbol == SlotsConstants.Symbols.SCATTER ||
+                symbolPayRate[(int)fiveSymbol, 0] <= symbolPayRate[0, 1])
             )
             {
                 int currentPayTableValue = symbolPayRate[time, i];

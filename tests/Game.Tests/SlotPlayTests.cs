@@ -90,6 +90,15 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void FourWildsBeforeABonusPayTheFourWildPayout()
+        {
+            EnterEpisode1();
+            // A BONUS cannot extend the run: each line pays the four wilds' 150.
+            SpinOnStrips(Symbols.WILD, Symbols.WILD, Symbols.WILD, Symbols.WILD, Symbols.BONUS);
+            Assert.Equal(30 * 150, SpinResult.Instance.TotalWin);
+        }
+
+        [Fact]
         public void RaisedBetIsTheNextSpinsDebit()
         {
             // 7,500 chips spun is level 8, whose bet list is 1, 2, 5, 10.
