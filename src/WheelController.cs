@@ -385,9 +385,8 @@ public class WheelController : MonoBehaviour
         switch (WheelNumber)
         {
             case 3: reel_symbols_wheelIndex = wheelIndexBase0; reel_symbols_wheelIndexPlusOne = reel_symbols_wheelIndex + 1; break;
-            // On reel 4 both columns read the left reel index, so reel 4 reads only reel 3's strip
-            // here.
-            case 4: reel_symbols_wheelIndex = wheelIndexBase0 - 1; reel_symbols_wheelIndexPlusOne = reel_symbols_wheelIndex; break;
+            // On reel 4 the block's left column is reel 3, so both strips are read here too.
+            case 4: reel_symbols_wheelIndex = wheelIndexBase0 - 1; reel_symbols_wheelIndexPlusOne = reel_symbols_wheelIndex + 1; break;
             default: return null;
         }
         symbol_wheelIndex_rowAbove = User.Slots.AllReel5x32Locations[reel_symbols_wheelIndex][RowAboveIndexBase0];
@@ -429,7 +428,7 @@ public class WheelController : MonoBehaviour
         switch (WheelNumber)
         {
             case 3: reel_symbols_wheelIndex = wheelIndexBase0; reel_symbols_wheelIndexPlusOne = reel_symbols_wheelIndex + 1; break;
-            case 4: reel_symbols_wheelIndex = wheelIndexBase0 - 1; reel_symbols_wheelIndexPlusOne = reel_symbols_wheelIndex; break;
+            case 4: reel_symbols_wheelIndex = wheelIndexBase0 - 1; reel_symbols_wheelIndexPlusOne = reel_symbols_wheelIndex + 1; break;
             default: return null;
         }
         symbol_wheelIndex_row = User.Slots.AllReel5x32Locations[reel_symbols_wheelIndex][RowIndexBase0];

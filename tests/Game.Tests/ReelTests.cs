@@ -1,3 +1,5 @@
+using System;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -32,6 +34,34 @@ namespace Game.Tests
                     Assert.Equal(strip[(i + randomReel.moveLength) % 32], randomReel.GetSymbolByKey(i));
                 }
             }
+        }
+
+        [Fact]
+        public void ReelFourJoinsALargeIconOnlyWhenItsOwnStripHoldsTheSymbol()
+        {
+            TestGame.Start();
+            // Reel 3's strip is all OBJECT1 and reel 4's all OBJECT5.
+            int[,] table = SlotsConstants.RETURN_REEL_DISTRIBUTION_KINGSCASINO_200;
+            var saved = (int[,])table.Clone();
+            try
+            {
+                for (int stop = 0; stop < 32; stop++)
+                {
+                    table[2, stop] = (int)SlotsConstants.Symbols.OBJECT1;
+                    table[3, stop] = (int)SlotsConstants.Symbols.OBJECT5;
+                }
+                User.Slots = new Slots(SlotsConstants.ReturnRateEnum.KINGSCASINO_Rate200);
+            }
+            finally
+            {
+                Array.Copy(saved, table, saved.Length);
+            }
+
+            var wheel = new GameObject("Wheel4").AddComponent<WheelController>();
+            wheel.WheelNumber = 4;
+            var icon = new GameObject("icon1").AddComponent<UISprite>();
+            Assert.Null(wheel.GetLargeIconInfo2x2(icon, 4, SlotsConstants.Symbols.OBJECT1));
+            Assert.Null(wheel.GetLargeIconInfo2x1(icon, 4, SlotsConstants.Symbols.OBJECT1));
         }
     }
 }
