@@ -315,6 +315,7 @@ public class FreeSpinManager : MonoBehaviour
     //change to freespin mode
     public void EnterFreeGameMode()
     {
+        HighlightVine.gameObject.SetActive(true);
         HighlightBgFrame.gameObject.SetActive(true);
         DownMenu.Instance.myTottalBetTxt.gameObject.SetActive(false);
         DownMenu.Instance.myFreeSpinBtn.gameObject.SetActive(true);

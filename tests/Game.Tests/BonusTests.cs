@@ -84,6 +84,26 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ASecondFreeSpinRunShowsTheVineAgain()
+        {
+            var account = EnterLevel(1);
+            FreeSpinManager.Instance.SetPlayAnimation(false);
+            GameObject vine = FreeSpinManager.Instance.HighlightVine.gameObject;
+            for (int run = 0; run < 2; run++)
+            {
+                account.FreeSpinSymbolCount = 4;
+                SpinShowing("SCATTER", new[] { 2, 1 });
+                for (int i = 0; i < 300 && !FreeSpinManager.Instance.IsInFreeSpin(); i++)
+                {
+                    EngineLoop.RunFrames(1);
+                }
+                Assert.True(vine.activeSelf);
+                RunFreeSpins();
+                Assert.False(vine.activeSelf);
+            }
+        }
+
+        [Fact]
         public void FreeSpinsWithAnimationsOnADownloadedEpisodePlayToTheirFinish()
         {
             TestGame.Start();
