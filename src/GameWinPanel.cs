@@ -30,12 +30,19 @@ public class GameWinPanel : MonoBehaviour {
     public static GameWinPanel instance;
     public Vector3 gameWinTextPosition;
     public Vector3 winCreditsPosition;
+    private Vector3 preCoinPosition;
+    private Vector3 coinDownPosition;
+    private Vector3 coinDown2Position;
 
     void Awake() {
 		// Base positions restored by Stop(). SetCreditsNum shifts the credits row left from
 		// winCreditsPosition.
 		winCreditsPosition = new Vector3(5100, -130);
 		gameWinTextPosition = new Vector3 (5050, 116, 0);
+		// The coin effects' own positions, which a bonus win shifts and Stop() restores.
+		preCoinPosition = preCoin.transform.localPosition;
+		coinDownPosition = coinDown.transform.localPosition;
+		coinDown2Position = coinDown2.transform.localPosition;
         // Stop() resets positions and deactivates the panel. It runs before instance is assigned,
         // so the panel starts hidden.
         Stop();
@@ -76,6 +83,7 @@ public class GameWinPanel : MonoBehaviour {
         if (lac != 0) {
             this.lac.gameObject.GetComponent<UISprite>().color = new Color(1, 1, 1, 1);
             this.lac.gameObject.GetComponent<UISprite>().spriteName = lac + "";
+            winCreditsObject.gameObject.transform.localPosition = winCreditsPosition;
             IsEditedCreditsPosition = true;
         }
         // The first visible digit sets the row offset. Each missing leading digit shifts it 50
@@ -197,8 +205,8 @@ public class GameWinPanel : MonoBehaviour {
             this.gameWinTextObject.gameObject.GetComponent<UISprite>().spriteName = "BigWin";
             this.gameWinTextObject.gameObject.transform.localScale = new Vector3(1f, 1f, 1);
         } else if (SpinResult.Instance.WinBonus){
-			// For a bonus, the coin effects and credits row shift left again on every call. Stop()
-			// restores only the text and credits positions, not these three.
+			// For a bonus, the coin effects and credits row shift left from where they are. Stop()
+			// puts them back.
 			Vector3 PreCoinLocalPosition = this.preCoin.gameObject.transform.localPosition;
 			Vector3 coinDownLocalPosition = this.coinDown.gameObject.transform.localPosition;
 			Vector3 coinDown2LocalPosition = this.coinDown2.gameObject.transform.localPosition;
@@ -274,6 +282,9 @@ public class GameWinPanel : MonoBehaviour {
     public void Stop() {
         this.gameWinTextObject.gameObject.transform.localPosition = gameWinTextPosition;
         this.winCreditsObject.gameObject.transform.localPosition = winCreditsPosition;
+        this.preCoin.gameObject.transform.localPosition = preCoinPosition;
+        this.coinDown.gameObject.transform.localPosition = coinDownPosition;
+        this.coinDown2.gameObject.transform.localPosition = coinDown2Position;
         // The coroutine was started by name, so it must be stopped by the same name.
         StopCoroutine("PlayEnumerator");
         gameObject.SetActive(false);

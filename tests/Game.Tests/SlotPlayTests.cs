@@ -182,27 +182,28 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ASecondBonusOnEpisode2TurnsItsCellsWildAgain()
+        public void ASecondBonusOnEpisode2TurnsItsCellsWildAgainWithItsCoinsInPlace()
         {
             TestGame.Start();
             TestGame.Click("RightButton");
-            Account.totalspinedcredits = 450; // level 3: eleven spins of 30 reach no level-up
+            Account.totalspinedcredits = 450; // level 3: ten spins of 30 reach no level-up
             LevelManager.Instance.LoadLevel(2);
             EngineLoop.RunSeconds(5f);
-            SpinOnStrips(Symbols.OBJECT5, Symbols.BONUS, Symbols.BONUS, Symbols.BONUS, Symbols.OBJECT6);
+            // Three OBJECT5 and a column of BONUS: a normal win with the bonus, which turns reel 4 wild.
+            SpinOnStrips(Symbols.OBJECT5, Symbols.OBJECT5, Symbols.OBJECT5, Symbols.BONUS, Symbols.OBJECT6);
+            float coinsX = GameWinPanel.instance.preCoin.transform.localPosition.x;
 
-            // Six spins show the wilds (huge wins, whose share offer is closed); the seventh clears them.
+            // Six losing spins show the wilds; the seventh clears them.
             for (int spin = 0; spin < 7; spin++)
             {
-                SpinOnStrips(Symbols.OBJECT5, Symbols.OBJECT7, Symbols.OBJECT7, Symbols.OBJECT7, Symbols.OBJECT6);
-                UIHost.Click("FBCloseButton");
-                EngineLoop.RunSeconds(0.2f);
+                SpinOnStrips(Symbols.OBJECT6, Symbols.OBJECT7, Symbols.OBJECT7, Symbols.OBJECT7, Symbols.OBJECT6);
             }
             Assert.False(WheelController.ShouldShowWild);
 
-            SpinOnStrips(Symbols.OBJECT5, Symbols.BONUS, Symbols.BONUS, Symbols.BONUS, Symbols.OBJECT6);
-            SpinOnStrips(Symbols.OBJECT5, Symbols.OBJECT7, Symbols.OBJECT7, Symbols.OBJECT7, Symbols.OBJECT6);
-            Assert.All(User.Slots.Display5x3Locations.Skip(1).Take(3), reel => Assert.All(reel, s => Assert.Equal(Symbols.WILD, s)));
+            SpinOnStrips(Symbols.OBJECT5, Symbols.OBJECT5, Symbols.OBJECT5, Symbols.BONUS, Symbols.OBJECT6);
+            Assert.Equal(coinsX, GameWinPanel.instance.preCoin.transform.localPosition.x);
+            SpinOnStrips(Symbols.OBJECT6, Symbols.OBJECT7, Symbols.OBJECT7, Symbols.OBJECT7, Symbols.OBJECT6);
+            Assert.All(User.Slots.Display5x3Locations[3], s => Assert.Equal(Symbols.WILD, s));
         }
     }
 }
