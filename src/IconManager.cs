@@ -292,6 +292,9 @@ public class IconManager : MonoBehaviour
                 var go = improvedIcon.transform.FindChild("scaleObject").gameObject;
                 improvedIcon.GetComponent<UISprite>().enabled = true;
                 // Reverses the highlight: the base sprite is shown again and the overlay hidden.
+                // PlayIconWheelScale hid the passed icon's sprite, which is another cell's for a
+                // large icon.
+                icon.GetComponent<UISprite>().enabled = true;
                 go.GetComponent<UISprite>().enabled = false;
             }
         }
