@@ -132,7 +132,8 @@ public class UpgradeManager
         int levelBeforeSpin = GetAchievedLevel(totalSpinedChips);
 
         float result = 0f;
-        if (levelBeforeSpin == 101)
+        // Past the last threshold (level 99 is the top) there is no next level to fill toward.
+        if (totalSpinedChips >= AllLevelUpExperiences[9][9])
         {
             result = 0f;
         }

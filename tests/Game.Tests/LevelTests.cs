@@ -75,6 +75,16 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ProgressPastTheLastLevelStaysWithinTheBar()
+        {
+            TestGame.Start();
+            Account.totalspinedcredits = 50000000;
+            Grade grade = UpgradeManager.GetCurrentGrade();
+            Assert.Equal(99, grade.Level);
+            Assert.InRange(grade.Progress, 0f, 1f);
+        }
+
+        [Fact]
         public void BackIsRefusedWhileTheReelsRoll()
         {
             EnterEpisode1(0);
