@@ -1572,6 +1572,11 @@ public class AnimationManager : MonoBehaviour
                 atlasName = "KingRandomRun";
                 break;
 
+            // The run-back atlas is set on the sprite from the scene, not loaded by name.
+            case AnimClip.KingRunBack:
+                atlasName = KingRunBackAtlas.name;
+                break;
+
             case AnimClip.StrikeBackLoopIdle:
                 atlasName = "IdleLoop";
                 break;

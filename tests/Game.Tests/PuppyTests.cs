@@ -65,6 +65,16 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheKingsRunBackShowsItsFrames()
+        {
+            EnterMainGame(playedTutorial: true);
+            AnimationManager.Instance.PlayAnimation(AnimClip.KingRunBack);
+            EngineLoop.RunFrames(5);
+            Assert.StartsWith("RunBack_", AnimationManager.Instance.King.GetComponent<UISprite>().spriteName);
+            Assert.False(AnimationManager.Instance.KingRoot.activeSelf);
+        }
+
+        [Fact]
         public void StrikeBackAddsTheCreditsItShowsAndEndsWithTheShare()
         {
             EnterMainGame();
