@@ -329,8 +329,8 @@ public class Slots
 		}
 		catch (Exception exception)
 		{
-			// The exception text is discarded, so a failed spin shows up only as a null return.
-			exception.ToString();
+			// The exception is logged, and a failed spin shows up as a null return.
+			Logger.LogError(exception);
 		}
 		return null;
 	}
