@@ -152,6 +152,11 @@ public class UpgradeManager
             // by all of them.
             ExecuteTimer.ExecuteInMainThread(() =>
             {
+                // Every listener may have left (a scene change) before this runs.
+                if (OnUpgradeEvent == null)
+                {
+                    return;
+                }
                 Grade current = GetCurrentGrade();
 
                 foreach (OnUpgradeCallback callback in OnUpgradeEvent.GetInvocationList())
