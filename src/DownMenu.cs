@@ -349,6 +349,8 @@ public class DownMenu : MonoBehaviour
     {
         // The label is reset to 0 even for a zero win; only a positive win starts the count-up.
         this.myWinTxt.text = "0";
+        // A count-up still running for an earlier win stops, so it cannot overwrite this one.
+        StopCoroutine("WinTxtAnim");
         if (totalWin > 0)
         {
             StartCoroutine("WinTxtAnim", totalWin);
