@@ -505,7 +505,7 @@ public class AnimationManager : MonoBehaviour
                 {
                     // KingPuppyStop is requested first so the previous clip is cleared before the
                     // new one starts.
-                    PlayAnimation(AnimClip.KingPuppyStop);
+                    PlayAnimation(AnimClip.KingPuppyStop, onAnimationFinished);
                     this.StartAnimation(animationClip);
                 }
                 break;
@@ -523,7 +523,7 @@ public class AnimationManager : MonoBehaviour
                 if (!Global.isPlayingLoopIdel)
                 {
                     // Stop all animation, except for play king's running back animation.
-                    this.PlayAnimation(AnimClip.KingPuppyStop);
+                    this.PlayAnimation(AnimClip.KingPuppyStop, onAnimationFinished);
                     this.StartAnimation(animationClip);
                 }
 
@@ -662,6 +662,10 @@ public class AnimationManager : MonoBehaviour
             // must be null before a later game reloads it.
             string unloadName = mStrikeKingAtlas.name;
             mStrikeKingAtlas = null;
+            ResourcesManager.Instance.UnloadAtlas(unloadName);
+            // The run atlas loaded for the chase goes too; the next chase loads it again.
+            unloadName = mKingRandomRunAtlas.name;
+            mKingRandomRunAtlas = null;
             ResourcesManager.Instance.UnloadAtlas(unloadName);
 
             if (UpMenu.Instance != null)
