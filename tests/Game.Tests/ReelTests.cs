@@ -63,5 +63,25 @@ namespace Game.Tests
             Assert.Null(wheel.GetLargeIconInfo2x2(icon, 4, SlotsConstants.Symbols.OBJECT1));
             Assert.Null(wheel.GetLargeIconInfo2x1(icon, 4, SlotsConstants.Symbols.OBJECT1));
         }
+
+        [Fact]
+        public void EveryReelRollsOnAnEpisodeWithLargeIcons()
+        {
+            TestGame.Start();
+            LocalUserAccount.GetInstance().totalspinedcredits = 260000; // level 31: episode 3 is open
+            LocalUserAccount.GetInstance().SyncLocalUserAccount();
+            TestGame.Click("OfferPanelCloseBtn");
+            TestGame.Click("rightArrow");
+            TestGame.Click("OnlineLevels1", 3f);
+            TestGame.Click("OnlineLevels1", 6f);
+            Assert.Equal(3, LevelManager.Instance.CurrentLevel.Index);
+
+            // Reels 3 and 4 read each icon's row from its name while they roll.
+            TestGame.Click("mySpinBtn", 1f);
+            foreach (var wheel in TableController.Instance.myAllWheels)
+            {
+                Assert.NotEqual(0f, wheel.transform.localPosition.y);
+            }
+        }
     }
 }
