@@ -34,7 +34,8 @@ public class LimitedTimeOfferManager
     if (mGetLimitedTimeOfferTask != null)
     {
       mGetLimitedTimeOfferTask.Stop();
-      mGetLimitedTimeOfferTask.Start();
+      // The finished enumerator cannot run again: a new fetch starts, as on a first call.
+      GetLimitedTimeOffer();
     }
     else
     {

@@ -190,6 +190,18 @@ namespace Game.Tests
             Assert.True(holiday.GetPicture() != null);
         }
 
+        [Fact]
+        public void LoginFetchesTheOfferAgain()
+        {
+            string picture = Path.Combine(TestGame.Start(), "RegularDeal.png");
+            RunUntil(() => File.Exists(picture));
+            File.Delete(picture);
+            TestGame.Click("OfferPanelCloseBtn");
+            TestGame.Click("ProfilePicture", 3f);
+            RunUntil(() => File.Exists(picture));
+            Assert.True(File.Exists(picture));
+        }
+
         static LimitedTimeOffer Refetch(Action change)
         {
             change();
