@@ -177,6 +177,7 @@ public class LimitedTimeOfferManager
         else
         {
           Logger.LogError("Get LimitedTimeOffers failed");
+          taskSource.SetResult(null);
         }
       });
 
