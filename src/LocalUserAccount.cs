@@ -85,6 +85,8 @@ public class LocalUserAccount : UserAccount
 
         var key = localUserName + "_LocalUserAccount.dat";
         var value = DataAccess.Read(key);
+        // Without a readable file the account starts anew below, instead of keeping the one loaded before.
+        mInstance = null;
         if (!string.IsNullOrEmpty(value))
         {
             try

@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using Parse;
@@ -139,6 +140,17 @@ namespace Game.Tests
             Assert.False(User.IsLogined);
             Assert.Contains("1,200", UIHost.Show());
             Assert.DoesNotContain("1,700", UIHost.Show());
+        }
+
+        [Fact]
+        public void LogoutWithoutTheDeviceAccountsFileStartsANewGuest()
+        {
+            LogIn();
+            File.Delete(Path.Combine(Global.PersistentDataPath, Global.DeviceUniqueIdentifier + "_LocalUserAccount.dat"));
+            TestGame.Click("HelpMeNotNowButton");
+            TestGame.Click("ProfilePicture");
+            TestGame.Click("fb_logout_btn");
+            Assert.Equal(Global.DeviceUniqueIdentifier, LocalUserAccount.GetInstance().username);
         }
 
         [Fact]
