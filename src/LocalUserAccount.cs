@@ -331,6 +331,8 @@ public class LocalUserAccount : UserAccount
         if (!User.IsLogined)
         {
             Logger.Log("[User.IsLogined = false] in SyncLocalUserAccount(remoteUserAccount)");
+            // A retry that finds the player logged out ends the sync, so later syncs are not held back.
+            mIsSyncingUserAccount = false;
             return;
         }
         Logger.Log("[User.IsLogined = true] in SyncLocalUserAccount");
