@@ -276,7 +276,7 @@ public class ParseUnitySdkHelper : IParseHelper
                     localData[key] = datetimeValue;
                 }
 
-                if (!ParseUser.CurrentUser.ContainsKey(key) || !localData[key].Equals(ParseUser.CurrentUser[key]))
+                if (!ParseUser.CurrentUser.ContainsKey(key) || !Equals(localData[key], ParseUser.CurrentUser[key]))
                     ParseUser.CurrentUser[key] = localData[key];
             }
         }

@@ -104,6 +104,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AFieldTheCloudHoldsEmptyDoesNotStopTheSync()
+        {
+            LogIn();
+            ParseObject row = Rows("_User").Single();
+            row["location"] = null;
+            row.SaveAsync().Wait();
+            GamePlayer.Instance.AddBonusCreditsToAccount(500);
+            EngineLoop.RunSeconds(31f);
+            Assert.Equal(1700, CloudCredits());
+        }
+
+        [Fact]
         public void TheSyncGoesOnAfterASceneChange()
         {
             LogInToMainGame();
