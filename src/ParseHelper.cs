@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Reflection;
 using System.Collections.Generic;
 
@@ -108,7 +109,8 @@ public class ParseHelper
                     else
                     {
                         Logger.LogVerbose("LoginParse failed. \ttask.IsSuccess is false");
-                        LoginParse(onLogined);
+                        // Tried again after a pause, on a task that outlives scene loads.
+                        TaskManager.CreateTask(RetryLoginParse()).Start();
                     }
                 });
         }
@@ -118,6 +120,12 @@ public class ParseHelper
             {
                 onLogined();
             }
+        }
+
+        IEnumerator RetryLoginParse()
+        {
+            yield return new UnityEngine.WaitForSeconds(5);
+            LoginParse(onLogined);
         }
     }
     /// <summary>
