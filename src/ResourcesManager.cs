@@ -548,8 +548,14 @@ public class ResourcesManager : MonoBehaviour
 		if (resource.PreDownloadTask != null && resource.PreDownloadTask.Running)
         {
             // Stops the background download before a foreground download of the same bundle
-            // begins.
+            // begins. The stopped download is released, and the pre-download after it starts.
             resource.PreDownloadTask.Stop();
+            resource.ResourceDownloadTask.Dispose();
+            resource.ResourceDownloadTask = null;
+            if (resource.NextPreDownloadResource != null)
+            {
+                PreDownloadResource(resource.NextPreDownloadResource);
+            }
         }
         lock (mPreDownloadResourceList)
         {
