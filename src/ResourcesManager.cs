@@ -892,6 +892,8 @@ public class ResourcesManager : MonoBehaviour
             {
                 Logger.LogWarning(log);
             }
+            downloadTask.Dispose();
+            resource.ResourceDownloadTask = null;
             AddResourceToRetryList(resource);
         }
 
