@@ -1177,7 +1177,7 @@ public class ResourcesManager : MonoBehaviour
 						resource.ResourceRemoteDownloadStatus = Resource.RemoteDownloadStatus.StartDownload;
 					}
     			}
-				catch (KeyNotFoundException)
+				catch (Exception e) when (e is KeyNotFoundException || e is InvalidOperationException)
 				{
 					Logger.Log("Do NOT find resource file");
 					resource.ResourceRemoteDownloadStatus = Resource.RemoteDownloadStatus.Failed;
