@@ -1290,10 +1290,11 @@ public class ResourcesManager : MonoBehaviour
 		}	
         try
         {
-            // If Write throws, Close is skipped, so the stream stays open until it is collected.
-            var fileStream = File.Create(path);
-            fileStream.Write(resourceBytes, 0, resourceBytes.Length);
-            fileStream.Close();
+            // The stream is closed even when Write throws.
+            using (var fileStream = File.Create(path))
+            {
+                fileStream.Write(resourceBytes, 0, resourceBytes.Length);
+            }
             isSaveSuccess = true;
 
             Logger.Log(string.Format("Successfully to save resource '{0}' to local disk", resourceName));
