@@ -407,8 +407,8 @@ public class ParseRestSdkHelper : IParseHelper
             headers.Add("SessionToken", sessionToken);
             // key and value are put into the JSON with no escaping, so a quote inside either one
             // breaks the query.
-            var query = "where={\"" + key + "\":\"" + value + "\"}";
-            query = WWW.EscapeURL(query);
+            var query = "{\"" + key + "\":\"" + value + "\"}";
+            query = "where=" + WWW.EscapeURL(query);
             var url = ParseRestHelper.classURL + "/" + className + "?" + query;
             ParseRestHelper.CallParseRestAPI(url, headers, "GET",
                 (string t) =>
@@ -527,9 +527,9 @@ public class ParseRestSdkHelper : IParseHelper
         // toUserIds always has at least two entries, so trimming without a length check is fine
         // here.
         toUserIdsStr = toUserIdsStr.Substring(0, toUserIdsStr.Length - 2) + "]";
-        // order and limit are placed inside the where JSON, not as separate query parameters. Type
+        // order and limit are query parameters of their own, beside the escaped where JSON. Type
         // is sent as the string "1".
-        var paramString = "where={\"From\":{\"$in\":"+fromUserIds+"}, \"To\":{\"$in\":"+ toUserIdsStr + "}, \"Type\":\"" + 1 + "\", \"Done\":false, \"order\":\"-updatedAt\", \"limit\":"+ 50 +"}";
+        var paramString = "where=" + WWW.EscapeURL("{\"From\":{\"$in\":"+fromUserIds+"}, \"To\":{\"$in\":"+ toUserIdsStr + "}, \"Type\":\"" + 1 + "\", \"Done\":false}") + "&order=-updatedAt&limit=" + 50;
         return GetDataFromQueryAsync(typeof(DynamicInfo).Name, paramString);
     }
 
@@ -551,7 +551,7 @@ public class ParseRestSdkHelper : IParseHelper
             toUserIdsStr = toUserIdsStr + "\"" + id + "\", ";
         }
         toUserIdsStr = toUserIdsStr.Substring(0, toUserIdsStr.Length - 2) + "]";
-        var paramString = "where={\"To\":{\"$in\":"+ toUserIdsStr + "}, \"Type\":{\"$in\":"+typeIdsStr+"}, \"From\":\"" + facebookId + "\", \"order\":\"-updatedAt\", \"limit\":" + 50 + "}";
+        var paramString = "where=" + WWW.EscapeURL("{\"To\":{\"$in\":"+ toUserIdsStr + "}, \"Type\":{\"$in\":"+typeIdsStr+"}, \"From\":\"" + facebookId + "\"}") + "&order=-updatedAt&limit=" + 50;
         return GetDataFromQueryAsync(typeof(DynamicInfo).Name, paramString);
     }
 
@@ -564,7 +564,7 @@ public class ParseRestSdkHelper : IParseHelper
             friendIdsStr = friendIdsStr + "\"" + id + "\", ";
         }
         friendIdsStr = (friendIdsStr.Length > 1 ? friendIdsStr.Substring(0, friendIdsStr.Length - 2) : friendIdsStr) + "]";
-        var paramString = "where={\"FacebookID\":{\"$in\":" + friendIdsStr + "}, \"order\":\"-updatedAt\"}";
+        var paramString = "where=" + WWW.EscapeURL("{\"FacebookID\":{\"$in\":" + friendIdsStr + "}}") + "&order=-updatedAt";
         // This queries the DynamicInfo class for a FacebookID field.
         return GetDataFromQueryAsync(typeof(DynamicInfo).Name, paramString);
     }
@@ -585,9 +585,7 @@ public class ParseRestSdkHelper : IParseHelper
             Logger.Log("Start to call ParseRestHelper.Instance.CallParseRestAPI, className: " + className);
             // No session token is sent with these class queries.
             var headers = new Dictionary<string, object>();
-            // The whole query is escaped, including "where=", so the service receives the equals
-            // sign percent-encoded.
-            query = WWW.EscapeURL(query);
+            // Each caller escapes the values of its query, so "=" and "&" reach the service as they are.
             var url = ParseRestHelper.classURL + "/" + className + "?" + query;
             ParseRestHelper.CallParseRestAPI(url, headers, "GET",
                 (string t) =>
