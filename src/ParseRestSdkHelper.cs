@@ -528,8 +528,8 @@ public class ParseRestSdkHelper : IParseHelper
         // here.
         toUserIdsStr = toUserIdsStr.Substring(0, toUserIdsStr.Length - 2) + "]";
         // order and limit are query parameters of their own, beside the escaped where JSON. Type
-        // is sent as the string "1".
-        var paramString = "where=" + WWW.EscapeURL("{\"From\":{\"$in\":"+fromUserIds+"}, \"To\":{\"$in\":"+ toUserIdsStr + "}, \"Type\":\"" + 1 + "\", \"Done\":false}") + "&order=-updatedAt&limit=" + 50;
+        // is sent as the number 1, as it is saved.
+        var paramString = "where=" + WWW.EscapeURL("{\"From\":{\"$in\":"+fromUserIds+"}, \"To\":{\"$in\":"+ toUserIdsStr + "}, \"Type\":" + 1 + ", \"Done\":false}") + "&order=-updatedAt&limit=" + 50;
         return GetDataFromQueryAsync(typeof(DynamicInfo).Name, paramString);
     }
 
@@ -541,8 +541,8 @@ public class ParseRestSdkHelper : IParseHelper
         var typeIdsStr = "[";
         foreach (var typeId in typeIds)
         {
-            // Type ids are quoted, so they are matched as strings such as "1", not as numbers.
-            typeIdsStr = typeIdsStr + "\"" + typeId + "\", ";
+            // Type ids are numbers, as they are saved.
+            typeIdsStr = typeIdsStr + typeId + ", ";
         }
         typeIdsStr = typeIdsStr.Substring(0, typeIdsStr.Length - 2) + "]";
         var toUserIdsStr = "[";
@@ -565,8 +565,8 @@ public class ParseRestSdkHelper : IParseHelper
         }
         friendIdsStr = (friendIdsStr.Length > 1 ? friendIdsStr.Substring(0, friendIdsStr.Length - 2) : friendIdsStr) + "]";
         var paramString = "where=" + WWW.EscapeURL("{\"FacebookID\":{\"$in\":" + friendIdsStr + "}}") + "&order=-updatedAt";
-        // This queries the DynamicInfo class for a FacebookID field.
-        return GetDataFromQueryAsync(typeof(DynamicInfo).Name, paramString);
+        // The players' cards are the rows of UserInfo.
+        return GetDataFromQueryAsync(typeof(UserInfo).Name, paramString);
     }
 
 	public MyTask<List<DataObject>> GetAllLimitedTimeOffersAsync()
