@@ -465,34 +465,41 @@ public class ParseRestSdkHelper : IParseHelper
                         if (string.IsNullOrEmpty(t))
                         {
                             Logger.LogError("SaveParseObjectAsync failed.");
+                            taskSource.SetResult(dataObject);
                             return;
                         }
                         var resultObject = new object();
                         try
                         {
-                            resultObject = Json.Deserialize(t);
+                            // The reply wraps the real payload as a JSON string under "result".
+                            resultObject = Json.Deserialize(ParseHelper.getDataValueForKey(Json.Deserialize(t) as Dictionary<string, object>, "result"));
                         }
                         catch (Exception ex)
                         {
                             Logger.LogError(ex);
+                            taskSource.SetResult(dataObject);
                             return;
                         }
 
                         var resultDict = resultObject as Dictionary<string, object>;
-                        if (resultDict == null)
+                        DateTime updatedAt;
+                        // A reply without updatedAt, such as an error, is a failed save.
+                        if (resultDict == null || !DateTime.TryParse(ParseHelper.getDataValueForKey(resultDict, "updatedAt"), out updatedAt))
                         {
                             Logger.LogError("Failed to Deserialize in ParseRestSdkHelper:SaveParseObjectAsync");
+                            taskSource.SetResult(dataObject);
                             return;
                         }
-                        var updatedAt = ParseHelper.getDataValueForKey(resultDict, "updatedAt");
                         // Remove comes before Add, so replacing an existing key does not throw.
                         dataObject.Remove("updatedAt");
-                        dataObject.Add("updatedAt", DateTime.Parse(updatedAt));
+                        dataObject.Add("updatedAt", updatedAt);
                         taskSource.SetSuccess();
+                        taskSource.SetResult(dataObject);
                     });
-                // The result is set right away with the unchanged object, before the PUT finishes.
-                // The callback later changes updatedAt on that same instance. When ObjectId is
-                // null the task is never completed.
+            }
+            else
+            {
+                // With no ObjectId there is no row to update, so the save fails at once.
                 taskSource.SetResult(dataObject);
             }
         }
