@@ -309,10 +309,9 @@ public class ParseRestSdkHelper : IParseHelper
                             {
                                 try
                                 {
-                                    // The 'Z' suffix is a literal here, so the time is written as
-                                    // it stands with no UTC conversion. A local 14:30 would be
-                                    // sent as "...T14:30:00.000Z".
-                                    parseDateTime.Add("iso", dateTimeStr.ToString("yyyy'-'MM'-'dd'T'HH':'mm':'ss'.'fff'Z'"));
+                                    // The time is converted to UTC before the literal 'Z' is
+                                    // appended. A 14:30 at UTC+2 is sent as "...T12:30:00.000Z".
+                                    parseDateTime.Add("iso", dateTimeStr.ToUniversalTime().ToString("yyyy'-'MM'-'dd'T'HH':'mm':'ss'.'fff'Z'"));
                                     dictObj[key] = parseDateTime;
                                 }
                                 catch (Exception e)
