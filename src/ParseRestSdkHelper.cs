@@ -683,8 +683,7 @@ public class ParseRestSdkHelper : IParseHelper
     }
 
     /// <summary>
-    /// Returns true for an empty reply or a top-level "error" field. Malformed JSON throws from
-    /// JsonMapper, and a throw in a callback with no catch leaves the task never completed.
+    /// Returns true for an empty reply, a reply that is not JSON, or a top-level "error" field.
     /// </summary>
     private static bool CheckErrorForResult(string result)
     {
@@ -692,11 +691,19 @@ public class ParseRestSdkHelper : IParseHelper
         var status = false;
         if (!string.IsNullOrEmpty(result))
         {
-            var resultObj = JsonMapper.ToObject<Dictionary<string, object>>(result);
-            var error = ParseHelper.getDataValueForKey(resultObj, "error");
-            if (!string.IsNullOrEmpty(error))
+            try
             {
-                Logger.LogError("CheckError, error: " + error);
+                var resultObj = JsonMapper.ToObject<Dictionary<string, object>>(result);
+                var error = ParseHelper.getDataValueForKey(resultObj, "error");
+                if (!string.IsNullOrEmpty(error))
+                {
+                    Logger.LogError("CheckError, error: " + error);
+                    status = true;
+                }
+            }
+            catch (JsonException e)
+            {
+                Logger.LogError("CheckError, the reply is not JSON: " + e.Message);
                 status = true;
             }
         }else
