@@ -36,6 +36,8 @@ public class ParseRestHelper {
 	private static IEnumerator ParseRestAPIEnumerator(string url, Dictionary<string, object> data, string method, Action<string> onUpdated = null) {
 		byte[] encodingData = null;
 
+		// A request with no data of its own still sends its method and url.
+		data = data ?? new Dictionary<string, object>();
         if(data != null) {
 			// Attach REST functions to the data.
 			Dictionary<string, object> dataDictionary = new Dictionary<string, object>(data);
