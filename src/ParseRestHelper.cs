@@ -69,8 +69,9 @@ public class ParseRestHelper {
 			if(!string.IsNullOrEmpty(error)) {
 				Logger.LogError(error);
 			}
+			// A failed request answers null, which the callers take for a failure.
 			if(onUpdated != null) {
-				onUpdated(result);
+				onUpdated(null);
 			}
 		}
         cloudRequest.Dispose();
