@@ -6,6 +6,26 @@ namespace Game.Tests
 {
     public class ReelTests
     {
+        /// <summary>Gives the game reels whose third strip is all of one symbol and fourth all of another.</summary>
+        static void SetStrips(SlotsConstants.Symbols third, SlotsConstants.Symbols fourth)
+        {
+            int[,] table = SlotsConstants.RETURN_REEL_DISTRIBUTION_KINGSCASINO_200;
+            var saved = (int[,])table.Clone();
+            try
+            {
+                for (int stop = 0; stop < 32; stop++)
+                {
+                    table[2, stop] = (int)third;
+                    table[3, stop] = (int)fourth;
+                }
+                User.Slots = new Slots(SlotsConstants.ReturnRateEnum.KINGSCASINO_Rate200);
+            }
+            finally
+            {
+                Array.Copy(saved, table, saved.Length);
+            }
+        }
+
         [Fact]
         public void ShuffleReelRotatesEachStripOfATable()
         {
@@ -40,23 +60,7 @@ namespace Game.Tests
         public void ReelFourJoinsALargeIconOnlyWhenItsOwnStripHoldsTheSymbol()
         {
             TestGame.Start();
-            // Reel 3's strip is all OBJECT1 and reel 4's all OBJECT5.
-            int[,] table = SlotsConstants.RETURN_REEL_DISTRIBUTION_KINGSCASINO_200;
-            var saved = (int[,])table.Clone();
-            try
-            {
-                for (int stop = 0; stop < 32; stop++)
-                {
-                    table[2, stop] = (int)SlotsConstants.Symbols.OBJECT1;
-                    table[3, stop] = (int)SlotsConstants.Symbols.OBJECT5;
-                }
-                User.Slots = new Slots(SlotsConstants.ReturnRateEnum.KINGSCASINO_Rate200);
-            }
-            finally
-            {
-                Array.Copy(saved, table, saved.Length);
-            }
-
+            SetStrips(SlotsConstants.Symbols.OBJECT1, SlotsConstants.Symbols.OBJECT5);
             var wheel = new GameObject("Wheel4").AddComponent<WheelController>();
             wheel.WheelNumber = 4;
             var icon = new GameObject("icon1").AddComponent<UISprite>();
@@ -65,7 +69,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void EveryReelRollsOnAnEpisodeWithLargeIcons()
+        public void EpisodeWithLargeIconsRollsEveryReelAndHighlightsItsBlocks()
         {
             TestGame.Start();
             LocalUserAccount.GetInstance().totalspinedcredits = 260000; // level 31: episode 3 is open
@@ -82,6 +86,16 @@ namespace Game.Tests
             {
                 Assert.NotEqual(0f, wheel.transform.localPosition.y);
             }
+            EngineLoop.RunSeconds(11f);
+
+            // With reels 3 and 4 all OBJECT1, a cell of reel 4 is highlighted through reel 3's
+            // cell of its 2x2 block; stopping the highlight shows the cell's own sprite again.
+            SetStrips(SlotsConstants.Symbols.OBJECT1, SlotsConstants.Symbols.OBJECT1);
+            UISprite cell = TableController.Instance.myAllWheels[3].myIcons[4];
+            IconManager.Instance.PlayIconWheelScale(new[] { cell });
+            Assert.False(cell.enabled);
+            IconManager.Instance.StopIconWheelAnimation(new[] { cell });
+            Assert.True(cell.enabled);
         }
     }
 }
