@@ -34,13 +34,9 @@ public class LimitedTimeOfferManager
     if (mGetLimitedTimeOfferTask != null)
     {
       mGetLimitedTimeOfferTask.Stop();
-      // The finished enumerator cannot run again: a new fetch starts, as on a first call.
-      GetLimitedTimeOffer();
     }
-    else
-    {
-      GetLimitedTimeOffer();
-    }
+    // The finished enumerator cannot run again: a new fetch starts, as on a first call.
+    GetLimitedTimeOffer();
   }
 
   private static bool mIsGettingOffer = false;
