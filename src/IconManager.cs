@@ -223,7 +223,7 @@ public class IconManager : MonoBehaviour
                 // row 0 becomes "icon1".
                 int bg = pos[0];
                 string iconName = string.Format("icon{0}", pos[1] + 1);
-                var go = ((UISprite)obj[bg].transform.FindChild(iconName).GetComponent<UISprite>()).gameObject;
+                var go = obj[bg].transform.FindChild(iconName).GetComponent<UISprite>().gameObject;
                 go.GetComponent<UISprite>().atlas = symbolAtlas;
                 go.GetComponent<UISprite>().spriteName = "WILD_BG";
             }
