@@ -447,7 +447,7 @@ public class Slots
 			payLine.symbols = new PayLine.PayLineSymbol[5];
 			for (int j = 0; j < 5; j++)
 			{
-				SlotsConstants.Symbols symbol = this.display5x3Locations[j][(int)SlotsConstants.payLines[i, j]];
+				SlotsConstants.Symbols symbol = this.display5x3Locations[j][SlotsConstants.payLines[i, j]];
 				PayLine.PayLineSymbol payLineSymbol = new PayLine.PayLineSymbol();
 				payLineSymbol.symbol = symbol;
 				// Starts false for every symbol; PayTable.GetCredit receives this array and is the
