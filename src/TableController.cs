@@ -1055,7 +1055,7 @@ public class TableController : MonoBehaviour {
         }
         else if (SpinResult.Instance.WinType == WinType.NormalWin)
             yield return new WaitForSeconds(2f);
-        else if (SpinResult.Instance.WinType == 0)
+        else if (SpinResult.Instance.WinType == WinType.SmallWin)
         {
             UpMenu.Instance.addCoinAfterFlyAnimation(2000);
             yield return new WaitForSeconds(2f);
