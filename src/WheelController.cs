@@ -226,8 +226,7 @@ public class WheelController : MonoBehaviour
             // Closes 18% of the remaining gap each frame, e.g. -250 becomes -205 after one frame.
             v.y = Mathf.Lerp(v.y, 0, 0.18f);
 			transform.localPosition = v;
-            DateTime time2 = DateTime.Now;
-            TimeSpan ts = time2 - time1;
+            TimeSpan ts = DateTime.Now - time1;
 			// Ends when within one unit of rest or after 0.3 s of wall-clock time, whichever comes
 			// first, so a low frame rate cannot stretch the stop.
 			if(Mathf.Abs(v.y) <= 1 || ts.TotalSeconds >= 0.3f)
