@@ -366,7 +366,6 @@ public class WheelController : MonoBehaviour
     /// </summary>
     public LargeIconInfo GetLargeIconInfo2x2(UISprite myIcon, int wheelNumber, SlotsConstants.Symbols lookforObjectSymbol)
     {
-        LargeIconInfo largeIconInfo = null;
         int wheelIndexBase0 = wheelNumber - 1;
         int rowIndexBase0 = GetIconRowIndexBase0(myIcon);
         // Wraps the strip index into 0..31; adding 32 keeps the left side of % non-negative, e.g.
@@ -394,9 +393,7 @@ public class WheelController : MonoBehaviour
         symbol_wheelIndexPlusOne_row = User.Slots.AllReel5x32Locations[reel_symbols_wheelIndexPlusOne][RowIndexBase0];
         if (symbol_wheelIndex_rowAbove == lookforObjectSymbol && symbol_wheelIndex_row == lookforObjectSymbol && symbol_wheelIndexPlusOne_rowAbove == lookforObjectSymbol && symbol_wheelIndexPlusOne_row == lookforObjectSymbol)
         {
-            largeIconInfo = new LargeIconInfo(reel_symbols_wheelIndex, rowIndexBase0 - 1);
-
-            return largeIconInfo;
+            return new LargeIconInfo(reel_symbols_wheelIndex, rowIndexBase0 - 1);
         }
         symbol_wheelIndex_rowAbove = User.Slots.AllReel5x32Locations[reel_symbols_wheelIndex][RowIndexBase0];
         symbol_wheelIndex_row = User.Slots.AllReel5x32Locations[reel_symbols_wheelIndex][RowBelowIndexBase0];
@@ -415,7 +412,6 @@ public class WheelController : MonoBehaviour
     /// </summary>
     public LargeIconInfo GetLargeIconInfo2x1(UISprite myIcon, int wheelNumber, SlotsConstants.Symbols lookforObjectSymbol)
     {
-        LargeIconInfo largeIconInfo = null;
         int wheelIndexBase0 = wheelNumber - 1;
         int rowIndexBase0 = GetIconRowIndexBase0(myIcon);
         int RowIndexBase0 = (reelPositionStart - (rowIndexBase0) + 32) % 32;
@@ -434,9 +430,7 @@ public class WheelController : MonoBehaviour
         symbol_wheelIndexPlusOne_row = User.Slots.AllReel5x32Locations[reel_symbols_wheelIndexPlusOne][RowIndexBase0];
         if (symbol_wheelIndex_row == lookforObjectSymbol && symbol_wheelIndexPlusOne_row == lookforObjectSymbol)
         {
-            largeIconInfo = new LargeIconInfo(reel_symbols_wheelIndex, rowIndexBase0);
-
-            return largeIconInfo;
+            return new LargeIconInfo(reel_symbols_wheelIndex, rowIndexBase0);
         }
           return null;
     }
@@ -446,7 +440,6 @@ public class WheelController : MonoBehaviour
     /// </summary>
     public LargeIconInfo GetLargeIconInfo1x2(UISprite myIcon, int wheelNumber, SlotsConstants.Symbols lookforObjectSymbol)
     {
-        LargeIconInfo largeIconInfo = null;
         int wheelIndexBase0 = wheelNumber - 1;
         int rowIndexBase0 = GetIconRowIndexBase0(myIcon);
         int RowAboveIndexBase0 = (reelPositionStart - (rowIndexBase0 - 1) + 32) % 32;
@@ -457,15 +450,13 @@ public class WheelController : MonoBehaviour
         SlotsConstants.Symbols symbol_wheelIndex_row = User.Slots.AllReel5x32Locations[wheelIndexBase0][RowIndexBase0];
         if (symbol_wheelIndex_rowAbove == lookforObjectSymbol && symbol_wheelIndex_row == lookforObjectSymbol)
         {
-            largeIconInfo = new LargeIconInfo(wheelIndexBase0, rowIndexBase0 - 1);
-            return largeIconInfo;
+            return new LargeIconInfo(wheelIndexBase0, rowIndexBase0 - 1);
         }
         symbol_wheelIndex_rowAbove = User.Slots.AllReel5x32Locations[wheelIndexBase0][RowIndexBase0];
         symbol_wheelIndex_row = User.Slots.AllReel5x32Locations[wheelIndexBase0][RowBelowIndexBase0];
         if (symbol_wheelIndex_rowAbove == lookforObjectSymbol && symbol_wheelIndex_row == lookforObjectSymbol)
         {
-             largeIconInfo = new LargeIconInfo(wheelIndexBase0, rowIndexBase0);
-            return largeIconInfo;
+            return new LargeIconInfo(wheelIndexBase0, rowIndexBase0);
         }
         return null;
     }
@@ -476,7 +467,6 @@ public class WheelController : MonoBehaviour
     /// </summary>
     public LargeIconInfo GetLargeIconInfo1x3(UISprite myIcon, int wheelNumber, SlotsConstants.Symbols lookforObjectSymbol)
     {
-        LargeIconInfo largeIconInfo = null;
         int wheelIndexBase0 = wheelNumber - 1;
         int rowIndexBase0 = GetIconRowIndexBase0(myIcon);
         int RowIndexTopBase0 = (reelPositionStart - (rowIndexBase0 - 2) + 32) % 32;
@@ -494,24 +484,21 @@ public class WheelController : MonoBehaviour
         symbol3 = User.Slots.AllReel5x32Locations[wheelIndexBase0][RowIndexBase0];
         if (symbol1 == lookforObjectSymbol && symbol2 == lookforObjectSymbol && symbol3 == lookforObjectSymbol)
         {
-            largeIconInfo = new LargeIconInfo(wheelIndexBase0, rowIndexBase0 - 2);
-             return largeIconInfo;
+            return new LargeIconInfo(wheelIndexBase0, rowIndexBase0 - 2);
         }
         symbol1 = User.Slots.AllReel5x32Locations[wheelIndexBase0][RowIndexAboveBase0];
         symbol2 = User.Slots.AllReel5x32Locations[wheelIndexBase0][RowIndexBase0];
         symbol3 = User.Slots.AllReel5x32Locations[wheelIndexBase0][RowIndexBelowBase0];
         if (symbol1 == lookforObjectSymbol && symbol2 == lookforObjectSymbol && symbol3 == lookforObjectSymbol)
         {
-           largeIconInfo = new LargeIconInfo(wheelIndexBase0, rowIndexBase0 - 1);
-            return largeIconInfo;
+            return new LargeIconInfo(wheelIndexBase0, rowIndexBase0 - 1);
         }
         symbol1 = User.Slots.AllReel5x32Locations[wheelIndexBase0][RowIndexBase0];
         symbol2 = User.Slots.AllReel5x32Locations[wheelIndexBase0][RowIndexBelowBase0];
         symbol3 = User.Slots.AllReel5x32Locations[wheelIndexBase0][RowIndexBottomBase0];
         if (symbol1 == lookforObjectSymbol && symbol2 == lookforObjectSymbol && symbol3 == lookforObjectSymbol)
         {
-             largeIconInfo = new LargeIconInfo(wheelIndexBase0, rowIndexBase0);
-            return largeIconInfo;
+            return new LargeIconInfo(wheelIndexBase0, rowIndexBase0);
         }
         return null;
     }
