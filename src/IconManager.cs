@@ -252,7 +252,6 @@ public class IconManager : MonoBehaviour
         {
             foreach (UISprite icon in wheelIcons)
             {
-                UISprite baseIcon = icon;
                 // The text after the first five characters of the parent's name is read as a
                 // one-based reel number, so "Wheel3" gives 3 and reel index 2.
                 int wheelIndex = System.Convert.ToInt32(icon.transform.parent.gameObject.name.Substring(5, icon.transform.parent.gameObject.name.Length - 5));
@@ -285,7 +284,6 @@ public class IconManager : MonoBehaviour
         {
             foreach (UISprite icon in wheelIcons)
             {
-                UISprite baseIcon = icon;
                 int wheelIndex = System.Convert.ToInt32(icon.transform.parent.gameObject.name.Substring(5, icon.transform.parent.gameObject.name.Length - 5));
                 UISprite improvedIcon = GetIconToHighlight(icon, wheelIndex - 1);
                 
@@ -370,8 +368,6 @@ public class IconManager : MonoBehaviour
     {        
         foreach (UISprite icon in wheelIcons)
         {
-            //reset for base pos icon
-            UISprite baseIcon = icon;
             //for every wheel.
             int wheelIndex = System.Convert.ToInt32(icon.transform.parent.gameObject.name.Substring(5, icon.transform.parent.gameObject.name.Length - 5));
             UISprite improvedIcon = GetIconToHighlight(icon, wheelIndex - 1);
@@ -416,8 +412,6 @@ public class IconManager : MonoBehaviour
     {
         foreach (UISprite icon in wheelIcons)
         {                        
-            //reset for base pos icon
-            UISprite baseIcon = icon;
             int wheelIndex = System.Convert.ToInt32(icon.transform.parent.gameObject.name.Substring(5, icon.transform.parent.gameObject.name.Length - 5));            
             UISprite improvedIcon = GetIconToHighlight(icon, wheelIndex - 1);
             
