@@ -305,7 +305,6 @@ public class WheelController : MonoBehaviour
     void SetIcon(UISprite myIcon, int wheelNumber)
     {
         LargeIconInfo largeIconInfo = null;
-        SlotsConstants.Symbols lookforObjectSymbol = SlotsConstants.Symbols.WILD;
 
         foreach (LargeIconDefinition largeIconDefinition in SlotsConstants.LARGE_ICON_DEFINITION)
         {
