@@ -67,16 +67,15 @@ public class GameWinPanel : MonoBehaviour {
         this.myriabit.gameObject.GetComponent<UISprite>().color = new Color(1, 1, 1, 0);
         this.lac.gameObject.GetComponent<UISprite>().color = new Color(1, 1, 1, 0);
 
-        int winCreditsTemp = winCredits;
-        int unit = winCreditsTemp % 10;
-        int tens = (winCreditsTemp / 10) % 10;
-        int hundreds = (winCreditsTemp / 100) % 10;
-        int thousands = (winCreditsTemp / 1000) % 10;
-        int myriabit = (winCreditsTemp / 10000) % 10;
-        int lac = (winCreditsTemp / 100000) % 10;
+        int unit = winCredits % 10;
+        int tens = (winCredits / 10) % 10;
+        int hundreds = (winCredits / 100) % 10;
+        int thousands = (winCredits / 1000) % 10;
+        int myriabit = (winCredits / 10000) % 10;
+        int lac = (winCredits / 100000) % 10;
 
         // The comma shows only from four digits upward, e.g. for 1000 but not for 999.
-        thousandsComma.GetComponent<UISprite>().enabled = (winCreditsTemp >= 1000);
+        thousandsComma.GetComponent<UISprite>().enabled = (winCredits >= 1000);
 
         // Each test includes all higher digits, so inner zeros still show once a higher digit is
         // non-zero. For 10203 the digits 1, 0, 2, 0, 3 all appear.
