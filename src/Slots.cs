@@ -383,12 +383,12 @@ public class Slots
 	public SlotsConstants.Symbols[][] SpinReels()
 	{
 		// The int overload of Random.Range excludes its maximum, so this returns 0 to 31.
-		int num = UnityEngine.Random.Range(0, 32);
-		int num2 = UnityEngine.Random.Range(0, 32);
-		int num3 = UnityEngine.Random.Range(0, 32);
-		int num4 = UnityEngine.Random.Range(0, 32);
-		int num5 = UnityEngine.Random.Range(0, 32);
-		if (num < 0 || num > 31 || num2 < 0 || num2 > 31 || num3 < 0 || num3 > 31 || num4 < 0 || num4 > 31 || num5 < 0 || num5 > 31)
+		int reel1Center = UnityEngine.Random.Range(0, 32);
+		int reel2Center = UnityEngine.Random.Range(0, 32);
+		int reel3Center = UnityEngine.Random.Range(0, 32);
+		int reel4Center = UnityEngine.Random.Range(0, 32);
+		int reel5Center = UnityEngine.Random.Range(0, 32);
+		if (reel1Center < 0 || reel1Center > 31 || reel2Center < 0 || reel2Center > 31 || reel3Center < 0 || reel3Center > 31 || reel4Center < 0 || reel4Center > 31 || reel5Center < 0 || reel5Center > 31)
 		{
 			throw new Exception("Get spin location error!");
 		}
@@ -396,33 +396,33 @@ public class Slots
 		{
 			new SlotsConstants.Symbols[]
 			{
-				this.reel1.GetSymbolByKey((num - 1 >= 0) ? (num - 1) : 31),
-				this.reel1.GetSymbolByKey(num),
-				this.reel1.GetSymbolByKey((num + 1 <= 31) ? (num + 1) : 0)
+				this.reel1.GetSymbolByKey((reel1Center - 1 >= 0) ? (reel1Center - 1) : 31),
+				this.reel1.GetSymbolByKey(reel1Center),
+				this.reel1.GetSymbolByKey((reel1Center + 1 <= 31) ? (reel1Center + 1) : 0)
 			},
 			new SlotsConstants.Symbols[]
 			{
-				this.reel2.GetSymbolByKey((num2 - 1 >= 0) ? (num2 - 1) : 31),
-				this.reel2.GetSymbolByKey(num2),
-				this.reel2.GetSymbolByKey((num2 + 1 <= 31) ? (num2 + 1) : 0)
+				this.reel2.GetSymbolByKey((reel2Center - 1 >= 0) ? (reel2Center - 1) : 31),
+				this.reel2.GetSymbolByKey(reel2Center),
+				this.reel2.GetSymbolByKey((reel2Center + 1 <= 31) ? (reel2Center + 1) : 0)
 			},
 			new SlotsConstants.Symbols[]
 			{
-				this.reel3.GetSymbolByKey((num3 - 1 >= 0) ? (num3 - 1) : 31),
-				this.reel3.GetSymbolByKey(num3),
-				this.reel3.GetSymbolByKey((num3 + 1 <= 31) ? (num3 + 1) : 0)
+				this.reel3.GetSymbolByKey((reel3Center - 1 >= 0) ? (reel3Center - 1) : 31),
+				this.reel3.GetSymbolByKey(reel3Center),
+				this.reel3.GetSymbolByKey((reel3Center + 1 <= 31) ? (reel3Center + 1) : 0)
 			},
 			new SlotsConstants.Symbols[]
 			{
-				this.reel4.GetSymbolByKey((num4 - 1 >= 0) ? (num4 - 1) : 31),
-				this.reel4.GetSymbolByKey(num4),
-				this.reel4.GetSymbolByKey((num4 + 1 <= 31) ? (num4 + 1) : 0)
+				this.reel4.GetSymbolByKey((reel4Center - 1 >= 0) ? (reel4Center - 1) : 31),
+				this.reel4.GetSymbolByKey(reel4Center),
+				this.reel4.GetSymbolByKey((reel4Center + 1 <= 31) ? (reel4Center + 1) : 0)
 			},
 			new SlotsConstants.Symbols[]
 			{
-				this.reel5.GetSymbolByKey((num5 - 1 >= 0) ? (num5 - 1) : 31),
-				this.reel5.GetSymbolByKey(num5),
-				this.reel5.GetSymbolByKey((num5 + 1 <= 31) ? (num5 + 1) : 0)
+				this.reel5.GetSymbolByKey((reel5Center - 1 >= 0) ? (reel5Center - 1) : 31),
+				this.reel5.GetSymbolByKey(reel5Center),
+				this.reel5.GetSymbolByKey((reel5Center + 1 <= 31) ? (reel5Center + 1) : 0)
 			}
 		};
 	}
