@@ -204,36 +204,36 @@ public class Slots
 		}
 		// Each table must have 5 rows of at least 32 entries, and every entry must be a valid
 		// Symbols value.
-		SlotsConstants.Symbols[] array = new SlotsConstants.Symbols[32];
-		SlotsConstants.Symbols[] array2 = new SlotsConstants.Symbols[32];
-		SlotsConstants.Symbols[] array3 = new SlotsConstants.Symbols[32];
-		SlotsConstants.Symbols[] array4 = new SlotsConstants.Symbols[32];
-		SlotsConstants.Symbols[] array5 = new SlotsConstants.Symbols[32];
+		SlotsConstants.Symbols[] reel1Symbols = new SlotsConstants.Symbols[32];
+		SlotsConstants.Symbols[] reel2Symbols = new SlotsConstants.Symbols[32];
+		SlotsConstants.Symbols[] reel3Symbols = new SlotsConstants.Symbols[32];
+		SlotsConstants.Symbols[] reel4Symbols = new SlotsConstants.Symbols[32];
+		SlotsConstants.Symbols[] reel5Symbols = new SlotsConstants.Symbols[32];
 		for (int i = 0; i < 32; i++)
 		{
-			array[i] = (SlotsConstants.Symbols)Slots.RETURN_REEL_DISTRIBUTION_TABLE[0, i];
+			reel1Symbols[i] = (SlotsConstants.Symbols)Slots.RETURN_REEL_DISTRIBUTION_TABLE[0, i];
 		}
 		for (int j = 0; j < 32; j++)
 		{
-			array2[j] = (SlotsConstants.Symbols)Slots.RETURN_REEL_DISTRIBUTION_TABLE[1, j];
+			reel2Symbols[j] = (SlotsConstants.Symbols)Slots.RETURN_REEL_DISTRIBUTION_TABLE[1, j];
 		}
 		for (int k = 0; k < 32; k++)
 		{
-			array3[k] = (SlotsConstants.Symbols)Slots.RETURN_REEL_DISTRIBUTION_TABLE[2, k];
+			reel3Symbols[k] = (SlotsConstants.Symbols)Slots.RETURN_REEL_DISTRIBUTION_TABLE[2, k];
 		}
 		for (int l = 0; l < 32; l++)
 		{
-			array4[l] = (SlotsConstants.Symbols)Slots.RETURN_REEL_DISTRIBUTION_TABLE[3, l];
+			reel4Symbols[l] = (SlotsConstants.Symbols)Slots.RETURN_REEL_DISTRIBUTION_TABLE[3, l];
 		}
 		for (int m = 0; m < 32; m++)
 		{
-			array5[m] = (SlotsConstants.Symbols)Slots.RETURN_REEL_DISTRIBUTION_TABLE[4, m];
+			reel5Symbols[m] = (SlotsConstants.Symbols)Slots.RETURN_REEL_DISTRIBUTION_TABLE[4, m];
 		}
-		this.reel1 = new Reel(array);
-		this.reel2 = new Reel(array2);
-		this.reel3 = new Reel(array3);
-		this.reel4 = new Reel(array4);
-		this.reel5 = new Reel(array5);
+		this.reel1 = new Reel(reel1Symbols);
+		this.reel2 = new Reel(reel2Symbols);
+		this.reel3 = new Reel(reel3Symbols);
+		this.reel4 = new Reel(reel4Symbols);
+		this.reel5 = new Reel(reel5Symbols);
 		// Runs before the grid is filled, so the first grid shows shuffled reels rather than the
 		// raw table order.
 		this.ShuffleReels();
