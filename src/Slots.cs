@@ -486,7 +486,7 @@ public class Slots
 	/// </summary>
 	public BonusResult GetBonusSymbol()
 	{
-		int i = 0;
+		int bonusCount = 0;
 		LinkedList<int[]> linkedList = new LinkedList<int[]>();
 		for (int j = 0; j < this.display5x3Locations.Length; j++)
 		{
@@ -502,11 +502,11 @@ public class Slots
 						k
 					};
 					linkedList.AddLast(item);
-					i++;
+					bonusCount++;
 				}
 			}
 		}
-		if (i < 3)
+		if (bonusCount < 3)
 		{
 			return null;
 		}
@@ -523,7 +523,7 @@ public class Slots
 	/// </summary>
 	public FreeSpinResult GetFreeSpinSymbol()
 	{
-		int i = 0;
+		int scatterCount = 0;
 		LinkedList<int[]> linkedList = new LinkedList<int[]>();
 		for (int j = 0; j < this.display5x3Locations.Length; j++)
 		{
@@ -537,17 +537,17 @@ public class Slots
 						k
 					};
 					linkedList.AddLast(item);
-					i++;
+					scatterCount++;
 				}
 			}
 		}
-		if (i <= 0)
+		if (scatterCount <= 0)
 		{
 			return null;
 		}
 		return new FreeSpinResult
 		{
-			freeSpinSymbolCnt = i,
+			freeSpinSymbolCnt = scatterCount,
 			freeSymbolPosition = linkedList.ToArray()
 		};
 	}
