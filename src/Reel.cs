@@ -60,11 +60,11 @@ public class Reel
     /// </summary>
     public string GetSymbolsList()
     {
-        string rtn = string.Empty;
+        string symbolsList = string.Empty;
         for (int i = 0; i < symbols.Length; ++i)
         {
-            rtn += (int)symbols[i] + ", ";
+            symbolsList += (int)symbols[i] + ", ";
         }
-        return rtn;
+        return symbolsList;
     }
 }
