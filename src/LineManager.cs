@@ -91,7 +91,7 @@ public class LineManager : MonoBehaviour
 	/// </summary>
 	bool ShouldPlayShadowAnimation(UISprite[] wheelIcons)
     {
-		bool returnBool = false;
+		bool shouldPlay = false;
 		
 		if(wheelIcons != null)
 		{
@@ -105,7 +105,7 @@ public class LineManager : MonoBehaviour
 						if(spriteName.StartsWith("OBJECT1") || spriteName.StartsWith("OBJECT2") 
 					   || spriteName.StartsWith("OBJECT4") || spriteName.StartsWith("OBJECT5"))
 						{
-						   returnBool = true; 
+						   shouldPlay = true; 
 						}
 						break;
 					}
@@ -114,7 +114,7 @@ public class LineManager : MonoBehaviour
 						if(spriteName.StartsWith("OBJECT3") || spriteName.StartsWith("OBJECT5") 
 					   || spriteName.StartsWith("OBJECT6"))
 						{
-						   returnBool = true; 
+						   shouldPlay = true; 
 						}
 						break;
 					}
@@ -123,7 +123,7 @@ public class LineManager : MonoBehaviour
 						if(spriteName.StartsWith("OBJECT1") || spriteName.StartsWith("OBJECT6") 
 					   || spriteName.StartsWith("OBJECT8"))
 						{
-						   returnBool = true; 
+						   shouldPlay = true; 
 						}
 						break;
 					}
@@ -131,7 +131,7 @@ public class LineManager : MonoBehaviour
 					{
 						if(spriteName.StartsWith("OBJECT6") || spriteName.StartsWith("OBJECT7"))
 						{
-						   returnBool = true; 
+						   shouldPlay = true; 
 						}
 						break;
 					}
@@ -140,7 +140,7 @@ public class LineManager : MonoBehaviour
 						if(spriteName.StartsWith("OBJECT2") || spriteName.StartsWith("OBJECT5")
 					   || spriteName.StartsWith("OBJECT8"))
 						{
-						   returnBool = true; 
+						   shouldPlay = true; 
 						}
 						break;
 					}
@@ -149,7 +149,7 @@ public class LineManager : MonoBehaviour
 						if(spriteName.StartsWith("OBJECT3") || spriteName.StartsWith("OBJECT4")
 					   || spriteName.StartsWith("OBJECT5"))
 						{
-						   returnBool = true; 
+						   shouldPlay = true; 
 						}
 						break;
 					}
@@ -157,7 +157,7 @@ public class LineManager : MonoBehaviour
 				}
 	        }
 		}
-		return returnBool;
+		return shouldPlay;
 	}
 
 	/// <summary>
@@ -166,7 +166,7 @@ public class LineManager : MonoBehaviour
 	/// </summary>
 	bool ShouldPlayScaleAnimation(UISprite[] wheelIcons)
     {
-		bool returnBool = true;
+		bool shouldPlay = true;
 
 		if(wheelIcons != null)
 		{
@@ -181,7 +181,7 @@ public class LineManager : MonoBehaviour
 						|| spriteName.StartsWith("OBJECT8") || spriteName.StartsWith("OBJECT2")
 						|| spriteName.StartsWith("OBJECT3") || spriteName.StartsWith("OBJECT4"))
 						{
-							returnBool =  false;
+							shouldPlay =  false;
 						}
 						break;
 					}
@@ -189,14 +189,14 @@ public class LineManager : MonoBehaviour
 					{
 						if(spriteName.StartsWith("OBJECT7"))
 						{
-							returnBool =  false;
+							shouldPlay =  false;
 						}
 						break;
 					}
 				}
 	        }
 		}
-        return returnBool;
+        return shouldPlay;
     }
 
     private void Start()
