@@ -206,13 +206,13 @@ public class SpinResult
 			break;
 		}
 
-		foreach (var t in gamePlayer.GetSpinResult()) {
-			if (t.isWin) {
+		foreach (var payLine in gamePlayer.GetSpinResult()) {
+			if (payLine.isWin) {
 				// Walks each line from the last reel backwards and stops at the first non-wild
 				// paying symbol, so only that symbol of a line is a candidate.
-				for (var i = t.symbols.Length - 1; i >= 0; i--) {
-					if (t.symbols [i].iSPaySymbol) {
-						var iconIndex = SlotsConstants.payLines [t.lineNo - 1, i];
+				for (var i = payLine.symbols.Length - 1; i >= 0; i--) {
+					if (payLine.symbols [i].iSPaySymbol) {
+						var iconIndex = SlotsConstants.payLines [payLine.lineNo - 1, i];
 
 						mSprite = all5X3UISprites [i, iconIndex];
 
@@ -224,10 +224,10 @@ public class SpinResult
 							if (currentLevelIdx == 1) {
 								if (mSprite.spriteName.Equals (kings [0])) {
 									//如果符号中不是同类的大于等于2个，则跳过
-									if (t.symbols.Count (s => s.iSPaySymbol && s.symbol != SlotsConstants.Symbols.WILD) < 2) {
+									if (payLine.symbols.Count (s => s.iSPaySymbol && s.symbol != SlotsConstants.Symbols.WILD) < 2) {
 										break;
 									} else {
-										if (t.winCoins > currentCoin || (t.winCoins == currentCoin && mAnimatedSprite.transform.localPosition.y > mSprite.transform.localPosition.y)) {
+										if (payLine.winCoins > currentCoin || (payLine.winCoins == currentCoin && mAnimatedSprite.transform.localPosition.y > mSprite.transform.localPosition.y)) {
 											// The king animation is suppressed while a free spin
 											// or bonus is pending; both flags are set by
 											// UpdateSpinResult before this method runs.
@@ -237,45 +237,45 @@ public class SpinResult
 											AnimatedIconIndex = iconIndex;
 
 											mAnimatedSprite = mSprite;
-											mAnimatedSymbol = t.symbols [i].symbol;
-											AnimatedLineNo = t.lineNo;
-											currentCoin = t.winCoins;
+											mAnimatedSymbol = payLine.symbols [i].symbol;
+											AnimatedLineNo = payLine.lineNo;
+											currentCoin = payLine.winCoins;
 										}
 									}
 									break;
 								} else if (mSprite.spriteName.Equals (kings [1])) {
 									//如果符号中不是同类的大于等于2个，则跳过
-									if (t.symbols.Count (s => s.iSPaySymbol && s.symbol != SlotsConstants.Symbols.WILD) < 2) {
+									if (payLine.symbols.Count (s => s.iSPaySymbol && s.symbol != SlotsConstants.Symbols.WILD) < 2) {
 										break;
 									} else {
-										if (t.winCoins > currentCoin || (t.winCoins == currentCoin && mAnimatedSprite.transform.localPosition.y > mSprite.transform.localPosition.y)) {
+										if (payLine.winCoins > currentCoin || (payLine.winCoins == currentCoin && mAnimatedSprite.transform.localPosition.y > mSprite.transform.localPosition.y)) {
 											NeedPlay = !IsFreeSpin && !WinBonus;
 
 											AnimatedWheelIndex = i;
 											AnimatedIconIndex = iconIndex;
 
 											mAnimatedSprite = mSprite;
-											mAnimatedSymbol = t.symbols [i].symbol;
-											AnimatedLineNo = t.lineNo;
-											currentCoin = t.winCoins;
+											mAnimatedSymbol = payLine.symbols [i].symbol;
+											AnimatedLineNo = payLine.lineNo;
+											currentCoin = payLine.winCoins;
 										}
 									}
 									break;
 								} else if (mSprite.spriteName.Equals (kings [2])) {
 									//如果符号中不是同类的大于等于2个，则跳过
-									if (t.symbols.Count (s => s.iSPaySymbol && s.symbol != SlotsConstants.Symbols.WILD) < 2) {
+									if (payLine.symbols.Count (s => s.iSPaySymbol && s.symbol != SlotsConstants.Symbols.WILD) < 2) {
 										break;
 									} else {
-										if (t.winCoins > currentCoin || (t.winCoins == currentCoin && mAnimatedSprite.transform.localPosition.y > mSprite.transform.localPosition.y)) {
+										if (payLine.winCoins > currentCoin || (payLine.winCoins == currentCoin && mAnimatedSprite.transform.localPosition.y > mSprite.transform.localPosition.y)) {
 											NeedPlay = !IsFreeSpin && !WinBonus;
 
 											AnimatedWheelIndex = i;
 											AnimatedIconIndex = iconIndex;
 
 											mAnimatedSprite = mSprite;
-											mAnimatedSymbol = t.symbols [i].symbol;
-											AnimatedLineNo = t.lineNo;
-											currentCoin = t.winCoins;
+											mAnimatedSymbol = payLine.symbols [i].symbol;
+											AnimatedLineNo = payLine.lineNo;
+											currentCoin = payLine.winCoins;
 										}
 									}
 									break;
@@ -285,19 +285,19 @@ public class SpinResult
 							} else {
 								if (mSprite.spriteName.Equals (kings [0])) {
 									//如果符号中不是同类的大于等于2个，则跳过
-									if (t.symbols.Count (s => s.iSPaySymbol && s.symbol != SlotsConstants.Symbols.WILD) < 2) {
+									if (payLine.symbols.Count (s => s.iSPaySymbol && s.symbol != SlotsConstants.Symbols.WILD) < 2) {
 										break;
 									} else {
-										if (t.winCoins > currentCoin || (t.winCoins == currentCoin && mAnimatedSprite.transform.localPosition.y > mSprite.transform.localPosition.y)) {
+										if (payLine.winCoins > currentCoin || (payLine.winCoins == currentCoin && mAnimatedSprite.transform.localPosition.y > mSprite.transform.localPosition.y)) {
 											NeedPlay = !IsFreeSpin && !WinBonus;
 
 											AnimatedWheelIndex = i;
 											AnimatedIconIndex = iconIndex;
 
 											mAnimatedSprite = mSprite;
-											mAnimatedSymbol = t.symbols [i].symbol;
-											AnimatedLineNo = t.lineNo;
-											currentCoin = t.winCoins;
+											mAnimatedSymbol = payLine.symbols [i].symbol;
+											AnimatedLineNo = payLine.lineNo;
+											currentCoin = payLine.winCoins;
 										}
 									}
 									break;
@@ -352,19 +352,19 @@ public class SpinResult
 
 
 		WinningLines = new List<WinningLine> ();
-		foreach (var t in gamePlayer.GetSpinResult()) {
-			if (t.isWin) {
+		foreach (var payLine in gamePlayer.GetSpinResult()) {
+			if (payLine.isWin) {
 				var tmpSpriteList = new List<UISprite> ();
-				for (var i = 0; i < t.symbols.Length; i++) {
-					if (t.symbols [i].iSPaySymbol) {
+				for (var i = 0; i < payLine.symbols.Length; i++) {
+					if (payLine.symbols [i].iSPaySymbol) {
 						// payLines rows are zero-based while line numbers start at 1; the value is
 						// the row hit on reel i.
-						var iconIndex = SlotsConstants.payLines [t.lineNo - 1, i];
+						var iconIndex = SlotsConstants.payLines [payLine.lineNo - 1, i];
 						tmpSpriteList.Add (all5X3UISprites [i, iconIndex]);
 					}
 				}
 				// Line payout is scaled by the last bet, e.g. 20 coins at bet 5 is stored as 100.
-				WinningLines.Add (new WinningLine (t.lineNo, t.winCoins * gamePlayer.GetLastBet (), tmpSpriteList.ToArray ()));
+				WinningLines.Add (new WinningLine (payLine.lineNo, payLine.winCoins * gamePlayer.GetLastBet (), tmpSpriteList.ToArray ()));
 			}
 		}
 
