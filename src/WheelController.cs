@@ -135,10 +135,10 @@ public class WheelController : MonoBehaviour
             for (int i = 0; i < count; i++)
             {
                 int[] po = SpinResult.Instance.bonusSymbolsPosition[i];
-                int wheelsName = po[0];
+                int wheelIndex = po[0];
                 string iconName = string.Format("icon{0}", po[1] + 1);
-                GameObject GameObject = TableController.Instance.WildWheels[wheelsName].transform.FindChild(iconName).GetComponent<UISprite>().gameObject;
-                GameObject.GetComponent<UISprite>().spriteName = string.Empty;
+                GameObject iconObject = TableController.Instance.WildWheels[wheelIndex].transform.FindChild(iconName).GetComponent<UISprite>().gameObject;
+                iconObject.GetComponent<UISprite>().spriteName = string.Empty;
             }
         }
         else if (!WheelController.ShouldShowWild)
@@ -202,10 +202,10 @@ public class WheelController : MonoBehaviour
             for (int i = 0; i < count; i++)
             {
                 int[] po = SpinResult.Instance.bonusSymbolsPosition[i];
-                int wheelsName = po[0];
+                int wheelIndex = po[0];
                 // Entries in bonusSymbolsPosition hold a 0-based reel in po[0] and a 0-based row
                 // in po[1]; the visible rows start at myIcons[3].
-                if (WheelNumber ==  (wheelsName + 1))
+                if (WheelNumber ==  (wheelIndex + 1))
                 {
                     // Index 0 of IconSpriteName is "WILD", matching Symbols.WILD.
                     myIcons[po[1] + 3].spriteName = IconSpriteName[0];
@@ -216,7 +216,7 @@ public class WheelController : MonoBehaviour
         if(WheelNumber == 1)
             SoundManager.Instance.StopSound(Sound.WheelMoving);
         SoundManager.Instance.PlaySound(Sound.SpinStop, false);
-	    DateTime time1 = DateTime.Now;
+	    DateTime startTime = DateTime.Now;
         // Starts the settle from a fixed offset below rest so every reel snaps with the same
         // bounce.
         transform.localPosition = new Vector3(transform.localPosition.x, -250, 0);
@@ -226,7 +226,7 @@ public class WheelController : MonoBehaviour
             // Closes 18% of the remaining gap each frame, e.g. -250 becomes -205 after one frame.
             v.y = Mathf.Lerp(v.y, 0, 0.18f);
 			transform.localPosition = v;
-            TimeSpan ts = DateTime.Now - time1;
+            TimeSpan ts = DateTime.Now - startTime;
 			// Ends when within one unit of rest or after 0.3 s of wall-clock time, whichever comes
 			// first, so a low frame rate cannot stretch the stop.
 			if(Mathf.Abs(v.y) <= 1 || ts.TotalSeconds >= 0.3f)
