@@ -41,12 +41,12 @@ public class PayTable
 
 
         //firstly determine mixed number
-        int time = 0;
+        int symbolIndex = 0;
         // WILD will be like  AABCCD aabccd
         for (int i = 0; i < 4; i++)
         {
             //if zero means over 
-            int payTableValue = symbolPayRate[time, i];
+            int payTableValue = symbolPayRate[symbolIndex, i];
             if (payTableValue == 0)
             {
                 break;
@@ -54,7 +54,7 @@ public class PayTable
             //Die to it does not have the same number and has the same number times, so have to use i == 1,  i==2,i ==3 
             if (i == 0 && oneSymbol == SlotsConstants.Symbols.WILD && twoSymbol == SlotsConstants.Symbols.WILD && threeSymbol == SlotsConstants.Symbols.WILD && fourSymbol == SlotsConstants.Symbols.WILD && fiveSymbol == SlotsConstants.Symbols.WILD)
             {
-                int currentPayTableValue = symbolPayRate[time, i];
+                int currentPayTableValue = symbolPayRate[symbolIndex, i];
                 if (currentPayTableValue > maxCoins)
                 {
                     maxCoins = currentPayTableValue;
@@ -76,7 +76,7 @@ public class PayTable
                 symbolPayRate[(int)fiveSymbol, 0] <= symbolPayRate[0, 1])
             )
             {
-                int currentPayTableValue = symbolPayRate[time, i];
+                int currentPayTableValue = symbolPayRate[symbolIndex, i];
                 if (currentPayTableValue > maxCoins)
                 {
                     maxCoins = currentPayTableValue;
@@ -103,7 +103,7 @@ public class PayTable
                     if (fiveSymbol != fourSymbol ||
                     (fiveSymbol == fourSymbol && symbolPayRate[(int)fiveSymbol, 0] <= symbolPayRate[0, 2]))
                     {
-                        int currentPayTableValue = symbolPayRate[time, i];
+                        int currentPayTableValue = symbolPayRate[symbolIndex, i];
                         if (currentPayTableValue > maxCoins)
                         {
                             maxCoins = currentPayTableValue;
@@ -122,7 +122,7 @@ public class PayTable
                 // payout applies directly.
                 if (fourSymbol == SlotsConstants.Symbols.BONUS || fourSymbol == SlotsConstants.Symbols.SCATTER)
                 {
-                    int currentPayTableValue = symbolPayRate[time, i];
+                    int currentPayTableValue = symbolPayRate[symbolIndex, i];
                     if (currentPayTableValue > maxCoins)
                     {
                         maxCoins = currentPayTableValue;
@@ -145,7 +145,7 @@ public class PayTable
                 symbolPayRate[(int)threeSymbol, 2] <= symbolPayRate[0, 3] && (fourSymbol != threeSymbol
                 || (fourSymbol == threeSymbol && symbolPayRate[(int)fourSymbol, 1] <= symbolPayRate[0, 3])))
             {
-                int currentPayTableValue = symbolPayRate[time, i];
+                int currentPayTableValue = symbolPayRate[symbolIndex, i];
                 if (currentPayTableValue > maxCoins)
                 {
                     maxCoins = currentPayTableValue;
@@ -160,11 +160,11 @@ public class PayTable
         }
 
         //Random number comparison
-        for (time = 1; time < symbolPayRate.GetUpperBound(0) + 1; time++)
+        for (symbolIndex = 1; symbolIndex < symbolPayRate.GetUpperBound(0) + 1; symbolIndex++)
         {
             for (int i = 0; i < 4; i++)
             {
-                int payTableValue = symbolPayRate[time, i];
+                int payTableValue = symbolPayRate[symbolIndex, i];
                 // A zero entry ends this symbol's row, so shorter runs are not scored for it.
                 if (payTableValue == 0)
                 {
@@ -174,14 +174,14 @@ public class PayTable
                 //one symbol no matter whether it is the same number of times, there must be a line, as long as the next number is the same or next number is 0
                 if (i == 0) {
                     //to five , one can generater result, one or one line can have result
-                    if ((oneSymbol == SlotsConstants.Symbols.WILD || oneSymbol == (SlotsConstants.Symbols)time)
-                        && (twoSymbol == SlotsConstants.Symbols.WILD || twoSymbol == (SlotsConstants.Symbols)time)
-                        && (threeSymbol == SlotsConstants.Symbols.WILD || threeSymbol == (SlotsConstants.Symbols)time)
-                        && (fourSymbol == SlotsConstants.Symbols.WILD || fourSymbol == (SlotsConstants.Symbols)time)
-                        && (fiveSymbol == SlotsConstants.Symbols.WILD || fiveSymbol == (SlotsConstants.Symbols)time)
+                    if ((oneSymbol == SlotsConstants.Symbols.WILD || oneSymbol == (SlotsConstants.Symbols)symbolIndex)
+                        && (twoSymbol == SlotsConstants.Symbols.WILD || twoSymbol == (SlotsConstants.Symbols)symbolIndex)
+                        && (threeSymbol == SlotsConstants.Symbols.WILD || threeSymbol == (SlotsConstants.Symbols)symbolIndex)
+                        && (fourSymbol == SlotsConstants.Symbols.WILD || fourSymbol == (SlotsConstants.Symbols)symbolIndex)
+                        && (fiveSymbol == SlotsConstants.Symbols.WILD || fiveSymbol == (SlotsConstants.Symbols)symbolIndex)
                         )
                     {
-                        int currentPayTableValue = symbolPayRate[time, i];
+                        int currentPayTableValue = symbolPayRate[symbolIndex, i];
                         if (currentPayTableValue > maxCoins)
                         {
                             maxCoins = currentPayTableValue;
@@ -197,14 +197,14 @@ public class PayTable
 
 				//AABCC
                 if (i == 1) {
-                    if ((oneSymbol == SlotsConstants.Symbols.WILD || oneSymbol == (SlotsConstants.Symbols)time)
-                        && (twoSymbol == SlotsConstants.Symbols.WILD || twoSymbol == (SlotsConstants.Symbols)time)
-                        && (threeSymbol == SlotsConstants.Symbols.WILD || threeSymbol == (SlotsConstants.Symbols)time)
-                        && (fourSymbol == SlotsConstants.Symbols.WILD || fourSymbol == (SlotsConstants.Symbols)time)
-                        && (fiveSymbol != SlotsConstants.Symbols.WILD && fiveSymbol != (SlotsConstants.Symbols)time)
+                    if ((oneSymbol == SlotsConstants.Symbols.WILD || oneSymbol == (SlotsConstants.Symbols)symbolIndex)
+                        && (twoSymbol == SlotsConstants.Symbols.WILD || twoSymbol == (SlotsConstants.Symbols)symbolIndex)
+                        && (threeSymbol == SlotsConstants.Symbols.WILD || threeSymbol == (SlotsConstants.Symbols)symbolIndex)
+                        && (fourSymbol == SlotsConstants.Symbols.WILD || fourSymbol == (SlotsConstants.Symbols)symbolIndex)
+                        && (fiveSymbol != SlotsConstants.Symbols.WILD && fiveSymbol != (SlotsConstants.Symbols)symbolIndex)
                         )
                     {
-                        int currentPayTableValue = symbolPayRate[time, i];
+                        int currentPayTableValue = symbolPayRate[symbolIndex, i];
                         if (currentPayTableValue > maxCoins)
                         {
                             maxCoins = currentPayTableValue;
@@ -219,12 +219,12 @@ public class PayTable
                 }
                 //AABCD
                 if (i == 2) {
-                    if ((oneSymbol == SlotsConstants.Symbols.WILD || oneSymbol == (SlotsConstants.Symbols)time)
-                        && (twoSymbol == SlotsConstants.Symbols.WILD || twoSymbol == (SlotsConstants.Symbols)time)
-                        && (threeSymbol == SlotsConstants.Symbols.WILD || threeSymbol == (SlotsConstants.Symbols)time)
-                        && (fourSymbol != SlotsConstants.Symbols.WILD && fourSymbol != (SlotsConstants.Symbols)time))
+                    if ((oneSymbol == SlotsConstants.Symbols.WILD || oneSymbol == (SlotsConstants.Symbols)symbolIndex)
+                        && (twoSymbol == SlotsConstants.Symbols.WILD || twoSymbol == (SlotsConstants.Symbols)symbolIndex)
+                        && (threeSymbol == SlotsConstants.Symbols.WILD || threeSymbol == (SlotsConstants.Symbols)symbolIndex)
+                        && (fourSymbol != SlotsConstants.Symbols.WILD && fourSymbol != (SlotsConstants.Symbols)symbolIndex))
                     {
-                        int currentPayTableValue = symbolPayRate[time, i];
+                        int currentPayTableValue = symbolPayRate[symbolIndex, i];
                         if (currentPayTableValue > maxCoins)
                         {
                             maxCoins = currentPayTableValue;
@@ -239,12 +239,12 @@ public class PayTable
                 }
                 //AAbcde
                 if (i == 3) {
-                    if ((oneSymbol == SlotsConstants.Symbols.WILD || oneSymbol == (SlotsConstants.Symbols)time)
-                        && (twoSymbol == SlotsConstants.Symbols.WILD || twoSymbol == (SlotsConstants.Symbols)time)
+                    if ((oneSymbol == SlotsConstants.Symbols.WILD || oneSymbol == (SlotsConstants.Symbols)symbolIndex)
+                        && (twoSymbol == SlotsConstants.Symbols.WILD || twoSymbol == (SlotsConstants.Symbols)symbolIndex)
                         && (threeSymbol != SlotsConstants.Symbols.WILD)
-						&& (threeSymbol != (SlotsConstants.Symbols)time))
+						&& (threeSymbol != (SlotsConstants.Symbols)symbolIndex))
                     {
-                        int currentPayTableValue = symbolPayRate[time, i];
+                        int currentPayTableValue = symbolPayRate[symbolIndex, i];
                         if (currentPayTableValue > maxCoins)
                         {
                             maxCoins = currentPayTableValue;
