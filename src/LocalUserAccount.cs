@@ -83,7 +83,7 @@ public class LocalUserAccount : UserAccount
     {
         Logger.Log("ReadLocalUserAccount, localUserName: " + localUserName);
 
-        var key = localUserName + "_LocalUserAccount.dat";
+        var key = localUserName + Constants.LocalUserAccountSuffix;
         var value = DataAccess.Read(key);
         // Without a readable file the account starts anew below, instead of keeping the one loaded before.
         mInstance = null;
@@ -150,7 +150,7 @@ public class LocalUserAccount : UserAccount
             var deviceUserAccount = JsonMapper.ToObject<LocalUserAccount>(JsonMapper.ToJson(mInstance));
             deviceUserAccount.RecordSyncingDeltaData();
             deviceUserAccount.SyncDataAfterSavingToRemote();
-            DataAccess.Write(mInstance.username + "_LocalUserAccount.dat", JsonMapper.ToJson(deviceUserAccount));
+            DataAccess.Write(mInstance.username + Constants.LocalUserAccountSuffix, JsonMapper.ToJson(deviceUserAccount));
         }
         mInstance.UpdateUserInfoFromRemoteToLocal(remoteUserAccount);
     }
@@ -540,7 +540,7 @@ public class LocalUserAccount : UserAccount
             SaveLocalUserAccountNameList(localUserAccountNameListNew);
         }
 
-        var key = username +  "_LocalUserAccount.dat";
+        var key = username +  Constants.LocalUserAccountSuffix;
         DataAccess.Write(key, value);
     }
     /// <summary>
