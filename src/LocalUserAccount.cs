@@ -214,7 +214,7 @@ public class LocalUserAccount : UserAccount
 
         remoteUserAccount.currentlevel = mInstance.currentlevel;
 
-        remoteUserAccount.email = string.IsNullOrEmpty(mInstance.email) ? FacebookUserProfile.ID + "@facebook.com" : mInstance.email;
+        remoteUserAccount.email = string.IsNullOrEmpty(mInstance.email) ? FacebookUserProfile.ID + Constants.EmailDefaultSuffix : mInstance.email;
 
         UpdateUserInfo(mInstance, remoteUserAccount);
     }
@@ -288,7 +288,7 @@ public class LocalUserAccount : UserAccount
                 SyncLocalUserAccount(null);
             }
 
-            yield return new WaitForSeconds(30);
+            yield return new WaitForSeconds(Constants.SyncPeriod);
         }
     }
     /// <summary>
