@@ -151,7 +151,7 @@ public class LimitedTimeOfferManager
           foreach (var dataObject in dataObjects)
           {
             // An offer without a "Type" field defaults to type value 1.
-            var type = (LimitedTimeOfferType)GetValue(dataObject, "Type", 1);
+            var type = (LimitedTimeOfferType)GetValue(dataObject, Constants.LimitedTimeOffersTypeKeyName, 1);
             var limitedTimeOffer = new LimitedTimeOffer
             {
               ObjectId = dataObject.ObjectId,

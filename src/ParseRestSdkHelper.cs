@@ -580,7 +580,7 @@ public class ParseRestSdkHelper : IParseHelper
         Logger.Log("GetAllLimitedTimeOffersAsync");
         // An empty query asks for every record of the class. The URL then ends in "?" with nothing
         // after it.
-        return GetDataFromQueryAsync("LimitedTimeOffers", string.Empty);
+        return GetDataFromQueryAsync(Constants.LimitedTimeOffersClassName, string.Empty);
 	}
 
     private MyTask<List<DataObject>> GetDataFromQueryAsync(string className, string query)

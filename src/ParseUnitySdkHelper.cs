@@ -359,7 +359,7 @@ public class ParseUnitySdkHelper : IParseHelper
     public MyTask<List<DataObject>> GetAllLimitedTimeOffersAsync()
     {
         Logger.Log("GetAllLimitedTimeOffersAsync");
-        ParseQuery<ParseObject> getAllOfferQuery = ParseObject.GetQuery("LimitedTimeOffers");
+        ParseQuery<ParseObject> getAllOfferQuery = ParseObject.GetQuery(Constants.LimitedTimeOffersClassName);
         return GetDataFromQueryAsync(getAllOfferQuery);
     }
 
