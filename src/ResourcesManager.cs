@@ -1152,7 +1152,7 @@ public class ResourcesManager : MonoBehaviour
 	{
 		string resourceParseFileName = string.Format(Constants.AssetBundleParse.LevelAssetBundleName, resource.LevelIndex);
 		
-		var query = ParseObject.GetQuery("AssetBundle").WhereEqualTo("FileName", resourceParseFileName);
+		var query = ParseObject.GetQuery(Constants.AssetBundleParse.ClassName).WhereEqualTo(Constants.AssetBundleParse.FileNameKey, resourceParseFileName);
 		// The continuation may run off the main thread, so it only sets the status. Update then
 		// starts the download.
 		query.FindAsync().ContinueWith( t => 
@@ -1164,7 +1164,7 @@ public class ResourcesManager : MonoBehaviour
 				try
 				{
 					//File
-					var resourceFile = queryResult.First().Get<ParseFile>("AssetBundle");
+					var resourceFile = queryResult.First().Get<ParseFile>(Constants.AssetBundleParse.AssetBundleKey);
                     resource.ResourceRemoteDownloadUrl = resourceFile.Url.AbsoluteUri;
 					
 					if (string.IsNullOrEmpty(resource.ResourceRemoteDownloadUrl))
