@@ -535,7 +535,7 @@ public class ParseRestSdkHelper : IParseHelper
         toUserIdsStr = toUserIdsStr.Substring(0, toUserIdsStr.Length - 2) + "]";
         // order and limit are query parameters of their own, beside the escaped where JSON. Type
         // is sent as the number 1, as it is saved.
-        var paramString = "where=" + WWW.EscapeURL("{\"From\":{\"$in\":"+fromUserIds+"}, \"To\":{\"$in\":"+ toUserIdsStr + "}, \"Type\":" + 1 + ", \"Done\":false}") + "&order=-updatedAt&limit=" + 50;
+        var paramString = "where=" + WWW.EscapeURL("{\"From\":{\"$in\":"+fromUserIds+"}, \"To\":{\"$in\":"+ toUserIdsStr + "}, \"Type\":" + (int)DynamicInfoType.HelpMeEarn + ", \"Done\":false}") + "&order=-updatedAt&limit=" + 50;
         return GetDataFromQueryAsync(typeof(DynamicInfo).Name, paramString);
     }
 
@@ -543,7 +543,7 @@ public class ParseRestSdkHelper : IParseHelper
     {
         Logger.Log("GetDynamicInfosAsync");
         var toUserIds = new[] { FacebookUserProfile.ID, "All" };
-        var typeIds = new[] { 1, 2 };
+        var typeIds = new[] { (int)DynamicInfoType.HelpMeEarn, (int)DynamicInfoType.HelpedMeEarn };
         var typeIdsStr = "[";
         foreach (var typeId in typeIds)
         {

@@ -327,7 +327,7 @@ public class ParseUnitySdkHelper : IParseHelper
         ParseQuery<ParseObject> helpMeListQuery = ParseObject.GetQuery(nameof(DynamicInfo))
                                                   .WhereContainedIn("From", allFriendIds)
                                                   .WhereContainedIn("To", toIds)
-                                                  .WhereEqualTo("Type", 1)
+                                                  .WhereEqualTo("Type", (int)DynamicInfoType.HelpMeEarn)
                                                   .WhereEqualTo("Done", false)
                                                   .OrderByDescending("updatedAt")
                                                   .Limit(50);
@@ -340,7 +340,7 @@ public class ParseUnitySdkHelper : IParseHelper
         Logger.Log("GetDynamicInfosAsync");
         ParseQuery<ParseObject> friendDynamicInfoQuery = ParseObject.GetQuery(nameof(DynamicInfo))
                                                     .WhereContainedIn("To", new[] { FacebookUserProfile.ID, "All" })
-                                                    .WhereContainedIn("Type", new[] { 1, 2 })
+                                                    .WhereContainedIn("Type", new[] { (int)DynamicInfoType.HelpMeEarn, (int)DynamicInfoType.HelpedMeEarn })
                                                     .OrderByDescending("updatedAt")
                                                     .Limit(50)
                                                     .WhereEqualTo("From", facebookId);
