@@ -73,7 +73,7 @@ public class RestHelper : MonoBehaviour
 				sceneLoadingEndKey = this.mCurrentRecordScene.SceneName;
                  
 				dictionary.Add(AddSuffix(sceneLoadingEndKey + "_EndAt"),RestHelper.GetUtcTime ());
-				dictionary.Add(AddSuffix(sceneLoadingEndKey + "_SpentTime"),(double)(DateTime.Now - this.mCurrentSceneStartTime).TotalSeconds);
+				dictionary.Add(AddSuffix(sceneLoadingEndKey + "_SpentTime"),(DateTime.Now - this.mCurrentSceneStartTime).TotalSeconds);
 
 				var loadingKey = this.mCurrentRecordScene.SceneName + "_" + SceneManager.TargetScene.SceneName;
 				dictionary.Add(AddSuffix(loadingKey + "_StartAt", true),RestHelper.GetUtcTime ());
@@ -82,7 +82,7 @@ public class RestHelper : MonoBehaviour
 			} else if (this.mCurrentRecordScene.SceneName.Equals ("Loading")) {
 				var currentSceneKey = SceneManager.PreviousScene.SceneName + "_" + SceneManager.TargetScene.SceneName;
 				dictionary.Add(AddSuffix(currentSceneKey + "_EndAt"),RestHelper.GetUtcTime ());
-				dictionary.Add( AddSuffix(currentSceneKey + "_SpentTime"),(double)(DateTime.Now - this.mCurrentSceneStartTime).TotalSeconds);
+				dictionary.Add( AddSuffix(currentSceneKey + "_SpentTime"),(DateTime.Now - this.mCurrentSceneStartTime).TotalSeconds);
 
 				var scenekey = SceneManager.CurrentScene.SceneName;
 				dictionary.Add(AddSuffix(scenekey + "_StartAt"), RestHelper.GetUtcTime ());
@@ -138,7 +138,7 @@ public class RestHelper : MonoBehaviour
 			// Passing false here keeps the suffix that Update will use when the scene ends, so
 			// each tick overwrites the same EndAt and SpentTime fields instead of adding new ones.
 			updateData.Add (this.AddSuffix (keyName + "_EndAt",false), RestHelper.GetUtcTime ());
-			updateData.Add (this.AddSuffix (keyName + "_SpentTime",false), (double)(DateTime.Now - this.mCurrentSceneStartTime).TotalSeconds);
+			updateData.Add (this.AddSuffix (keyName + "_SpentTime",false), (DateTime.Now - this.mCurrentSceneStartTime).TotalSeconds);
 			// Progress goes from 0..1 to a whole percent, so 0.456 is sent as 45.
 			if (isLoadingScene && Global.IsWebPlayer) {
 				var progress = Application.GetStreamProgressForLevel (SceneManager.TargetScene.SceneName);
