@@ -40,8 +40,8 @@ public class ParseRestSdkHelper : IParseHelper
 
             // The expiry is converted to UTC before 'Z' is appended. For example, 2024-01-01 09:00
             // at UTC+2 becomes "2024-01-01T07:00:00.000Z".
-            var localTime = accessTokenExpiresAt.ToUniversalTime();
-            var dateString = localTime.ToString("yyyy'-'MM'-'dd'T'HH':'mm':'ss'.'fff'Z'");
+            var utcTime = accessTokenExpiresAt.ToUniversalTime();
+            var dateString = utcTime.ToString("yyyy'-'MM'-'dd'T'HH':'mm':'ss'.'fff'Z'");
 
             var facebookData = new Dictionary<string, string>
             {
@@ -65,27 +65,27 @@ public class ParseRestSdkHelper : IParseHelper
                     // deserialized twice.
                     var resultObject = Json.Deserialize(t) as Dictionary<string, object>;
                     var result = ParseHelper.getDataValueForKey(resultObject, "result");
-                    var result2 = new Dictionary<string, object>();
+                    var resultData = new Dictionary<string, object>();
                     try
                     {
-                        result2 = Json.Deserialize(result) as Dictionary<string, object>;
+                        resultData = Json.Deserialize(result) as Dictionary<string, object>;
                     }
                     catch (Exception e)
                     {
                         Logger.LogError(e);
                     }
-                    if (result2 == null)
+                    if (resultData == null)
                     {
                         taskSource.SetResult(null);
                         return;
                     }
-                    parseUserData = result2;
+                    parseUserData = resultData;
 
-                    var error = ParseHelper.getDataValueForKey(result2, "error");
-                    var createdAt = ParseHelper.getDataValueForKey(result2, "createdAt");
-                    var updatedAt = ParseHelper.getDataValueForKey(result2, "updatedAt");
-                    objectId = ParseHelper.getDataValueForKey(result2, "objectId");
-                    sessionToken = ParseHelper.getDataValueForKey(result2, "sessionToken");
+                    var error = ParseHelper.getDataValueForKey(resultData, "error");
+                    var createdAt = ParseHelper.getDataValueForKey(resultData, "createdAt");
+                    var updatedAt = ParseHelper.getDataValueForKey(resultData, "updatedAt");
+                    objectId = ParseHelper.getDataValueForKey(resultData, "objectId");
+                    sessionToken = ParseHelper.getDataValueForKey(resultData, "sessionToken");
                     // The session token is kept inside the cached record because that record is
                     // sent as the PUT body in SaveRemoteUserAsync.
                     parseUserData["SessionToken"] = sessionToken;
@@ -102,7 +102,7 @@ public class ParseRestSdkHelper : IParseHelper
                         // NewUserAccount is caught there, and a default account comes back
                         // instead.
                         taskSource.SetSuccess();                        
-                        var userAccount = NewUserAccount(result2);
+                        var userAccount = NewUserAccount(resultData);
                         // A record that was just created has createdAt equal to updatedAt, so
                         // equal timestamps mark a first-time sign-in. This throws if createdAt is
                         // missing, because Equals is then called on null.
@@ -156,16 +156,16 @@ public class ParseRestSdkHelper : IParseHelper
                 {
                     var resultObject = JsonMapper.ToObject<Dictionary<string, object>>(t);
                     var result = ParseHelper.getDataValueForKey(resultObject, "result");
-                    var result2 =  Json.Deserialize(result) as Dictionary<string, object>;
+                    var resultData =  Json.Deserialize(result) as Dictionary<string, object>;
 
-                    var error = ParseHelper.getDataValueForKey(result2, "error");
+                    var error = ParseHelper.getDataValueForKey(resultData, "error");
                     var status = string.IsNullOrEmpty(error) ? "success" : "fail";
                     Logger.LogVerbose("parseRestHelperInstance.CallParseRestAPI completed. The result is: " + status);
 
                     if (string.IsNullOrEmpty(error))
                     {
                         taskSource.SetSuccess();
-                        taskSource.SetResult(NewUserAccount(result2));
+                        taskSource.SetResult(NewUserAccount(resultData));
                     }
                     else
                     {
@@ -216,14 +216,14 @@ public class ParseRestSdkHelper : IParseHelper
                                 return;
                             }
                             var result = ParseHelper.getDataValueForKey(resultObject, "result");
-                            var result2 = Json.Deserialize(result) as Dictionary<string, object>;
-                            if (result2 == null)
+                            var resultData = Json.Deserialize(result) as Dictionary<string, object>;
+                            if (resultData == null)
                             {
                                 Logger.LogError("Failed to Deserialize result in ParseRestSdkHelper:SaveRemoteUserAsync");
                                 taskSource.SetResult(false);
                                 return;
                             }
-                            var error = ParseHelper.getDataValueForKey(result2, "error");
+                            var error = ParseHelper.getDataValueForKey(resultData, "error");
                             var status = string.IsNullOrEmpty(error) ? "success" : "fail";
                             Logger.LogVerbose("ParseRestHelper.CallParseRestAPI completed. The result is: " + status);
                             if (string.IsNullOrEmpty(error))
@@ -304,14 +304,14 @@ public class ParseRestSdkHelper : IParseHelper
                             // {"__type":"Date","iso":"..."}. If TryParse fails, the original value
                             // stays in place and is still compared and sent.
                             var parseDateTime = new Dictionary<string, object>() { { "__type", "Date" } };
-                            DateTime dateTimeStr;
-                            if (DateTime.TryParse(dictObj[key].ToString(), out dateTimeStr))
+                            DateTime dateTimeValue;
+                            if (DateTime.TryParse(dictObj[key].ToString(), out dateTimeValue))
                             {
                                 try
                                 {
                                     // The time is converted to UTC before the literal 'Z' is
                                     // appended. A 14:30 at UTC+2 is sent as "...T12:30:00.000Z".
-                                    parseDateTime.Add("iso", dateTimeStr.ToUniversalTime().ToString("yyyy'-'MM'-'dd'T'HH':'mm':'ss'.'fff'Z'"));
+                                    parseDateTime.Add("iso", dateTimeValue.ToUniversalTime().ToString("yyyy'-'MM'-'dd'T'HH':'mm':'ss'.'fff'Z'"));
                                     dictObj[key] = parseDateTime;
                                 }
                                 catch (Exception e)
@@ -367,12 +367,12 @@ public class ParseRestSdkHelper : IParseHelper
                     //deal with dateTime type
                     if (ParseHelper.IsDateTimeType(userAccount, key))
                     {
-                        var jsonStr2 = JsonMapper.ToJson(resultObject[key]);
-                        var dictObj2 = (Dictionary<string, object>)Json.Deserialize(jsonStr2);
+                        var dateJsonStr = JsonMapper.ToJson(resultObject[key]);
+                        var dateDictObj = (Dictionary<string, object>)Json.Deserialize(dateJsonStr);
                         // Date fields arrive as {"__type":"Date","iso":...}. The round trip
                         // through JSON turns the value into a plain dictionary before "iso" is
                         // read.
-                        var datetime = DateTime.Parse(dictObj2["iso"].ToString());
+                        var datetime = DateTime.Parse(dateDictObj["iso"].ToString());
                         dictObj[key] = datetime;
                     }
                     else
@@ -419,15 +419,15 @@ public class ParseRestSdkHelper : IParseHelper
                     }
                     var resultObject = Json.Deserialize(t) as Dictionary<string, object>;
                     var result = ParseHelper.getDataValueForKey(resultObject, "result");
-                    var result2 = Json.Deserialize(result) as Dictionary<string, object>;
+                    var resultData = Json.Deserialize(result) as Dictionary<string, object>;
 
-                    var error = ParseHelper.getDataValueForKey(result2, "error");
+                    var error = ParseHelper.getDataValueForKey(resultData, "error");
                     var status = string.IsNullOrEmpty(error) ? "success" : "fail";
                     Logger.LogVerbose("parseRestHelperInstance.CallParseRestAPI completed. The result is: " + status);
 
                     if (string.IsNullOrEmpty(error))
                     {
-                        var dataObject = new DataObject(className, result2);
+                        var dataObject = new DataObject(className, resultData);
                         taskSource.SetSuccess();
                         taskSource.SetResult(dataObject);
                     }
