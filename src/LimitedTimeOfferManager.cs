@@ -317,22 +317,21 @@ public class LimitedTimeOfferManager
     }
 
     string downloadUrl;
-    bool isGetPicFromRemote;
+    bool isGetPicLocally;
 
     // The local picture is used only when the offer is unchanged and its file exists. Otherwise
     // the remote URL is used.
     if (!isNewOffer && DataAccess.Exists(limitedTimeOffer.PictureName))
     {
       Logger.Log("Download limited time offer picture locally");
-      // True here marks a read from the local cache. The save below runs only when this flag is
-      // false.
-      isGetPicFromRemote = true;
+      // The save below runs only when this flag is false.
+      isGetPicLocally = true;
       downloadUrl = Resource.GetLocalDownloadUrl(limitedTimeOffer.PictureName, Resource.Type.Remote);
     }
     else
     {
       Logger.Log("Download limited time offer picture from remote server");
-      isGetPicFromRemote = false;
+      isGetPicLocally = false;
       downloadUrl = limitedTimeOffer.PictureRemoteDownloadUrl;	
     }
 
@@ -351,7 +350,7 @@ public class LimitedTimeOfferManager
 
                               // Pictures fetched from the remote URL are written to disk, except
                               // in the web player.
-                              if (!isGetPicFromRemote && !Global.IsWebPlayer)
+                              if (!isGetPicLocally && !Global.IsWebPlayer)
                               {
                                 ResourcesManager.SaveResourceToLocalDisk(limitedTimeOffer.PictureName, picture);
                               }
