@@ -25,12 +25,12 @@ public class FileHelper : IDataAccess
         return data;
     }
 
-    public void Write(string fileName, string context)
+    public void Write(string fileName, string content)
     {
-        Write(Global.PersistentDataPath, fileName, context);
+        Write(Global.PersistentDataPath, fileName, content);
     }
 
-    public void Write(string path, string name, string context)
+    public void Write(string path, string name, string content)
     {
         FileInfo fi = new FileInfo(path + "//" + name);
         StreamWriter sw;
@@ -45,8 +45,8 @@ public class FileHelper : IDataAccess
             sw = fi.CreateText();
         }
 
-        // WriteLine appends a line ending, so Read returns context followed by a newline.
-        sw.WriteLine(context);
+        // WriteLine appends a line ending, so Read returns content followed by a newline.
+        sw.WriteLine(content);
         sw.Close();
         sw.Dispose();
     }
