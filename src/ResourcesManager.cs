@@ -1271,9 +1271,9 @@ public class ResourcesManager : MonoBehaviour
 		resource.ResourceDownloadTask = null;
 	}
 
-    public static bool SaveResourceToLocalDisk(string resourceName, Texture2D resource)
+    public static bool SaveResourceToLocalDisk(string resourceName, Texture2D texture)
     {
-		return SaveResourceToLocalDisk(resourceName, resource.EncodeToPNG());
+		return SaveResourceToLocalDisk(resourceName, texture.EncodeToPNG());
     }
 
     public static bool SaveResourceToLocalDisk(string resourceName, byte[] resourceBytes)
