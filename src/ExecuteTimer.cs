@@ -101,7 +101,7 @@ public class ExecuteTimer : MonoBehaviour
 	/// </summary>
 	public static void StopAll()
 	{
-		if (!(mInstance == null))
+		if (mInstance != null)
 		{
 			try
 			{
