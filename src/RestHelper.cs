@@ -225,8 +225,7 @@ public class RestHelper : MonoBehaviour
 	{
 		DateTime sTime = DateTime.UtcNow;
 
-		string strTime = string.Format ("{0}-{1}-{2}T{3}:{4}:{5}Z", sTime.Year, RestHelper.AddZeroPrefix (sTime.Month), RestHelper.AddZeroPrefix (sTime.Day), RestHelper.AddZeroPrefix (sTime.Hour), RestHelper.AddZeroPrefix (sTime.Minute), RestHelper.AddZeroPrefix (sTime.Second));
-		return strTime;
+		return string.Format ("{0}-{1}-{2}T{3}:{4}:{5}Z", sTime.Year, RestHelper.AddZeroPrefix (sTime.Month), RestHelper.AddZeroPrefix (sTime.Day), RestHelper.AddZeroPrefix (sTime.Hour), RestHelper.AddZeroPrefix (sTime.Minute), RestHelper.AddZeroPrefix (sTime.Second));
 	}
 
 
