@@ -4,13 +4,11 @@ using UnityEngine;
 
 /// <summary>
 /// Frame tables for the king and puppy clips that AnimationManager plays, one frame per
-/// 1/AnimationManager.FPS seconds. The game meant to read them from a spreadsheet that is not part
-/// of the project, so they are built here from what AnimationManager needs:
+/// 1/AnimationManager.FPS seconds:
 /// - sprite names are "Prefix_NN" and live in the atlas AnimationManager.GetAtlasName gives the
 ///   clip (idle king frames "King_01".."King_40": PlayGameWinAnimation reads the number after the
 ///   five-character prefix);
-/// - only the greeting has words (they pause the king until the bubble closes); the game's own
-///   lines were in that spreadsheet;
+/// - only the greeting has words (they pause the king until the bubble closes);
 /// - actions start the level effects, the king's runs and the effect sounds.
 /// A clip with no table (null) ends at once. Every call builds fresh frames, because a Frame
 /// counts its own ticks.
