@@ -1805,7 +1805,7 @@ public class AnimationManager : MonoBehaviour
         }
         mStrikeBackKingEarnedCredits += credits;
 
-        GameObject bonusCredits = GameObject.Instantiate(StrikeBackBonusCredits) as GameObject;
+        GameObject bonusCredits = GameObject.Instantiate(StrikeBackBonusCredits);
         bonusCredits.transform.parent = StrikeBackBonusCredits.transform.parent;
         bonusCredits.transform.localScale = new Vector3(1, 1, 1);
         bonusCredits.SetActive(true);
