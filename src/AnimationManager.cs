@@ -2006,8 +2006,8 @@ public class AnimationManager : MonoBehaviour
 
     public void ShowStrikeBackButton(bool show)
     {
-        var tween1 = StrikeBackPanel.GetComponents<TweenScale>().FirstOrDefault(t => t.tweenGroup == 0);
-        var tween2 = StrikeBackPanel.GetComponents<TweenScale>().FirstOrDefault(t => t.tweenGroup == 1);
+        var tween1 = StrikeBackPanel.GetComponents<TweenScale>().FirstOrDefault(t => t.tweenGroup == (int)TweenGroup.Larger);
+        var tween2 = StrikeBackPanel.GetComponents<TweenScale>().FirstOrDefault(t => t.tweenGroup == (int)TweenGroup.Smaller);
 
         if (show)
         {
