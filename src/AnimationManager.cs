@@ -2006,8 +2006,8 @@ public class AnimationManager : MonoBehaviour
 
     public void ShowStrikeBackButton(bool show)
     {
-        var tween1 = StrikeBackPanel.GetComponents<TweenScale>().FirstOrDefault(t => t.tweenGroup == (int)TweenGroup.Larger);
-        var tween2 = StrikeBackPanel.GetComponents<TweenScale>().FirstOrDefault(t => t.tweenGroup == (int)TweenGroup.Smaller);
+        var tweenLarger = StrikeBackPanel.GetComponents<TweenScale>().FirstOrDefault(t => t.tweenGroup == (int)TweenGroup.Larger);
+        var tweenSmaller = StrikeBackPanel.GetComponents<TweenScale>().FirstOrDefault(t => t.tweenGroup == (int)TweenGroup.Smaller);
 
         if (show)
         {
@@ -2048,11 +2048,11 @@ public class AnimationManager : MonoBehaviour
                     break;
             }
             FunnelHelper.CreateGAFunnelEvent("Strike_ButtonShown:" + FunnelHelper.Strike_Type);
-            tween1.ResetToBeginning();
-            tween1.enabled = true;
-            tween1.PlayForward();
+            tweenLarger.ResetToBeginning();
+            tweenLarger.enabled = true;
+            tweenLarger.PlayForward();
 
-            tween2.enabled = false;
+            tweenSmaller.enabled = false;
 
             StrikeBackPanel.SetActive(true);
 
@@ -2062,14 +2062,14 @@ public class AnimationManager : MonoBehaviour
         }
         else
         {
-            tween2.ResetToBeginning();
-            tween2.enabled = true;
-            tween2.PlayForward();
+            tweenSmaller.ResetToBeginning();
+            tweenSmaller.enabled = true;
+            tweenSmaller.PlayForward();
 
-            tween1.enabled = false;
+            tweenLarger.enabled = false;
 
             // The panel is deactivated only after the shrink tween has played out.
-            ExecuteTimer.ExecuteAfterSeconds(tween2.duration, () =>
+            ExecuteTimer.ExecuteAfterSeconds(tweenSmaller.duration, () =>
             {
                 this.StopCoroutine("BlinkArrow");
                 StrikeBackPanel.SetActive(false);
