@@ -2013,8 +2013,7 @@ public class AnimationManager : MonoBehaviour
         {
             // Values are 0 to 5 and both 0 and 2 give duct tape, so duct tape comes up with
             // probability 2/6. The others each come up with probability 1/6.
-            var val = UnityEngine.Random.Range(0, 6);
-            switch (val)
+            switch (UnityEngine.Random.Range(0, 6))
             {
                 case 0:
                     mStrikeType = Global.StrikeType.DuctTape;
