@@ -1093,23 +1093,23 @@ public class AnimationManager : MonoBehaviour
         {
             long curTime = Global.GetCurrentUTCTime();
 
-            long tmp = curTime - LocalUserAccount.GetInstance().feedpuppytimeinmillisecond;
+            long timeSinceFed = curTime - LocalUserAccount.GetInstance().feedpuppytimeinmillisecond;
 
             // Thresholds are hours in milliseconds: 24 h = 86,400,000. The largest, 96 h =
             // 345,600,000, still fits in an int.
-            if (tmp <= 24 * 60 * 60 * 1000)
+            if (timeSinceFed <= 24 * 60 * 60 * 1000)
             {
                 mPuppyHungryState = PuppyHungryState.Happy;
             }
-            else if (tmp <= 48 * 60 * 60 * 1000)
+            else if (timeSinceFed <= 48 * 60 * 60 * 1000)
             {
                 mPuppyHungryState = PuppyHungryState.Hungry;
             }
-            else if (tmp <= 72 * 60 * 60 * 1000)
+            else if (timeSinceFed <= 72 * 60 * 60 * 1000)
             {
                 mPuppyHungryState = PuppyHungryState.Sad;
             }
-            else if (tmp <= 96 * 60 * 60 * 1000)
+            else if (timeSinceFed <= 96 * 60 * 60 * 1000)
             {
                 // Between 72 and 96 hours is VeryHungry, and only beyond 96 hours is Starving, so
                 // Starving is the worst state.
