@@ -2101,19 +2101,19 @@ public class AnimationManager : MonoBehaviour
     {
         if (winningSpriteGroup != null)
         {
-            foreach (var temSprite in winningSpriteGroup)
+            foreach (var winningSprite in winningSpriteGroup)
             {
-                temSprite.transform.FindChild("scaleObject").GetComponent<UISprite>().atlas = atlas;
+                winningSprite.transform.FindChild("scaleObject").GetComponent<UISprite>().atlas = atlas;
                 // Wild symbols keep the "WILD" sprite from the loaded atlas instead of the effect
                 // frame.
-                if (!temSprite.GetComponent<UISprite>().spriteName.StartsWith("WILD"))
+                if (!winningSprite.GetComponent<UISprite>().spriteName.StartsWith("WILD"))
                 {
-                    temSprite.transform.FindChild("scaleObject").GetComponent<UISprite>().spriteName = spriteName;
+                    winningSprite.transform.FindChild("scaleObject").GetComponent<UISprite>().spriteName = spriteName;
 
                 }
                 else
                 {
-                    temSprite.transform.FindChild("scaleObject").GetComponent<UISprite>().spriteName = "WILD";
+                    winningSprite.transform.FindChild("scaleObject").GetComponent<UISprite>().spriteName = "WILD";
                 }
             }
         }
@@ -2123,12 +2123,12 @@ public class AnimationManager : MonoBehaviour
     {
         if (winningSpriteGroup != null)
         {
-            foreach (var temSprite in winningSpriteGroup)
+            foreach (var winningSprite in winningSpriteGroup)
             {
                 // The effect child and the base symbol are swapped, so only one of them is visible
                 // at a time.
-                temSprite.transform.FindChild("scaleObject").GetComponent<UISprite>().enabled = value;
-                temSprite.GetComponent<UISprite>().enabled = !value;
+                winningSprite.transform.FindChild("scaleObject").GetComponent<UISprite>().enabled = value;
+                winningSprite.GetComponent<UISprite>().enabled = !value;
             }
         }
         isPlayingIconsAnimation = value;
