@@ -442,16 +442,16 @@ public class MainGameController : MonoBehaviour {
     if (!LocalUserAccount.GetInstance().HasnotPlayedTutorial
       && needShowFeedRemind
       && LocalUserAccount.GetInstance().feedpuppytimeinmillisecond != Global.InitialFeedPuppyTime
-      && currentTimeInMillisecond - LocalUserAccount.GetInstance().feedpuppytimeinmillisecond >= 24 * 60 * 60 * 1000L)
+      && currentTimeInMillisecond - LocalUserAccount.GetInstance().feedpuppytimeinmillisecond >= Global.OneDayTime)
     {
       GamePlayer.Instance.HasFedPuppy = false;
 
       // After "Not Now", the reminder stays quiet for 24 hours counted from that cancel.
-      if (currentTimeInMillisecond - Global.LatestTimeOfCancelFeedPuppy >= 24 * 60 * 60 * 1000L) {
+      if (currentTimeInMillisecond - Global.LatestTimeOfCancelFeedPuppy >= Global.OneDayTime) {
         needShowFeedRemind = false;
 
         // Whole days, rounded down. For example, 49 hours since feeding gives 2 days.
-        long daysBetweenFedPuppyTimeAndNow = (currentTimeInMillisecond - LocalUserAccount.GetInstance().feedpuppytimeinmillisecond) / (24 * 60 * 60 * 1000);
+        long daysBetweenFedPuppyTimeAndNow = (currentTimeInMillisecond - LocalUserAccount.GetInstance().feedpuppytimeinmillisecond) / Global.OneDayTime;
         string daysOfFedPuppy = daysBetweenFedPuppyTimeAndNow == 1 ? "1 day" : daysBetweenFedPuppyTimeAndNow + " days";
 
         // If the hungry state matches no case, the label stays empty.
