@@ -166,11 +166,11 @@ public class SpinnerGame : MonoBehaviour {
 			Wheel.transform.rotation = Quaternion.Euler(new Vector3(0, 0, angle));
 			float PointerAngle = this.GetPointerEulerZ(angle,true);
 			Pointer.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, PointerAngle));
-			// Near pointer rest, the wheel snaps to the centre of its current nail gap, e.g. temp
-			// 3 gives 31.5 degrees.
+			// Near pointer rest, the wheel snaps to the centre of its current nail gap, e.g.
+			// gapIndex 3 gives 31.5 degrees.
 			if (PointerAngle < 2) {
-				int temp = (int)(angle / unitAngle);
-				float targetAngle = (temp + 0.5f) * unitAngle;
+				int gapIndex = (int)(angle / unitAngle);
+				float targetAngle = (gapIndex + 0.5f) * unitAngle;
 				Wheel.transform.rotation = Quaternion.Euler(new Vector3(0, 0, targetAngle));
 				break;
 			}
