@@ -227,28 +227,28 @@ public class UpgradeManager
     /// Level L reads slot L - 1, so level 1 reads [0][0]. A level below 1 would give a negative
     /// index.
     /// </summary>
-    private int GetLevelUpRewards(int currentLevelInEpisode)
+    private int GetLevelUpRewards(int level)
     {
-        currentLevelInEpisode = currentLevelInEpisode - 1;
-        return AllLevelUpRewards[currentLevelInEpisode / 10][currentLevelInEpisode % 10];
+        level = level - 1;
+        return AllLevelUpRewards[level / 10][level % 10];
     }
 
-    private int GetLevelUpGems(int currentLevelInEpisode)
+    private int GetLevelUpGems(int level)
     {
-        currentLevelInEpisode = currentLevelInEpisode - 1;
-        return AllLevelUpGems[currentLevelInEpisode / 10][currentLevelInEpisode % 10];
+        level = level - 1;
+        return AllLevelUpGems[level / 10][level % 10];
     }
 
-    private int GetLevelUpHourlyBonus(int currentLevelInEpisode)
+    private int GetLevelUpHourlyBonus(int level)
     {
-        currentLevelInEpisode = currentLevelInEpisode - 1;
-        return AllLevelHourlyBonus[currentLevelInEpisode / 10][currentLevelInEpisode % 10];
+        level = level - 1;
+        return AllLevelHourlyBonus[level / 10][level % 10];
     }
 
-    private UnlockItem GetLevelUpUnlockItem(int currentLevelInEpisode)
+    private UnlockItem GetLevelUpUnlockItem(int level)
     {
-        currentLevelInEpisode = currentLevelInEpisode - 1;
-        return AllLevelUpUnlockItems[currentLevelInEpisode / 10][currentLevelInEpisode % 10];
+        level = level - 1;
+        return AllLevelUpUnlockItems[level / 10][level % 10];
     }
 
 
