@@ -129,7 +129,7 @@ public class UpgradeManager
     /// </summary>
     private float GetUpgradeProgress(int totalSpinedChips)
     {
-        int levelBeforeSpin = GetAchievedLevel(totalSpinedChips);
+        int currentLevel = GetAchievedLevel(totalSpinedChips);
 
         float result = 0f;
         // Past the last threshold (level 99 is the top) there is no next level to fill toward.
@@ -139,7 +139,7 @@ public class UpgradeManager
         }
         else
         {
-            result = (float)(totalSpinedChips - AllLevelUpExperiences[(levelBeforeSpin - 1) / 10][(levelBeforeSpin - 1) % 10]) / (float)(AllLevelUpExperiences[levelBeforeSpin / 10][levelBeforeSpin % 10] - AllLevelUpExperiences[(levelBeforeSpin - 1) / 10][(levelBeforeSpin - 1) % 10]);
+            result = (float)(totalSpinedChips - AllLevelUpExperiences[(currentLevel - 1) / 10][(currentLevel - 1) % 10]) / (float)(AllLevelUpExperiences[currentLevel / 10][currentLevel % 10] - AllLevelUpExperiences[(currentLevel - 1) / 10][(currentLevel - 1) % 10]);
         }
         return result;
     }
