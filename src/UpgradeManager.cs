@@ -95,10 +95,10 @@ public class UpgradeManager
 
         // Takes the last added amount back off the total to get the level before that spin. A
         // level-up is then any rise between the two levels.
-        int previewSpinedChips = LocalUserAccount.GetInstance().totalspinedcredits - GamePlayer.Instance.GetlastCoinAdded();
+        int previousSpinedChips = LocalUserAccount.GetInstance().totalspinedcredits - GamePlayer.Instance.GetlastCoinAdded();
         int currentSpinedChips = LocalUserAccount.GetInstance().totalspinedcredits;
 
-        int preLevel = Instance.GetAchievedLevel(previewSpinedChips);
+        int preLevel = Instance.GetAchievedLevel(previousSpinedChips);
         int currentLevel = Instance.GetAchievedLevel(currentSpinedChips);
 
         if (currentLevel > preLevel)
