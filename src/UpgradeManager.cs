@@ -182,23 +182,23 @@ public class UpgradeManager
     /// </summary>
     private int GetAchievedLevel(int spinedCredits)
     {
-        int upgradeLevel = 0;
+        int upgradeEpisode = 0;
         int upgradeLevelInEpisode = 0;
 
         for (int i = AllLevelUpExperiences.Length - 1; i >= 1; i--)
         {
             if (spinedCredits >= AllLevelUpExperiences[i - 1][9])
             {
-                upgradeLevel = i;
+                upgradeEpisode = i;
                 break;
             }
         }
 
         // The second pass finds the highest level whose previous threshold is met. Because [0][0]
         // is 0, any total of 0 or more gives at least level 1.
-        for (int i = AllLevelUpExperiences[upgradeLevel].Length - 1; i >= 1; i--)
+        for (int i = AllLevelUpExperiences[upgradeEpisode].Length - 1; i >= 1; i--)
         {
-            if (spinedCredits >= AllLevelUpExperiences[upgradeLevel][i-1])
+            if (spinedCredits >= AllLevelUpExperiences[upgradeEpisode][i-1])
             {
                 upgradeLevelInEpisode = i;
                 break;
@@ -207,7 +207,7 @@ public class UpgradeManager
 
         // For 500 credits the episode is 0 and 500 is at least 450, so the level is 3. At
         // 45,000,000 or more the level stops at 99.
-        int result = upgradeLevel * 10 + upgradeLevelInEpisode;
+        int result = upgradeEpisode * 10 + upgradeLevelInEpisode;
 
         return result;
     }
