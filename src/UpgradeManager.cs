@@ -207,9 +207,7 @@ public class UpgradeManager
 
         // For 500 credits the episode is 0 and 500 is at least 450, so the level is 3. At
         // 45,000,000 or more the level stops at 99.
-        int result = upgradeEpisode * 10 + upgradeLevelInEpisode;
-
-        return result;
+        return upgradeEpisode * 10 + upgradeLevelInEpisode;
     }
 
     private List<int> GetBetRangeList(int currentLevel, int currentEpisode)
