@@ -524,7 +524,7 @@ public class UpMenu : MonoBehaviour
 
 	private void ClickHandler(GameObject button)
 	{
-		if ((UnityEngine.Object)button == (UnityEngine.Object)mySoundSwitchBtn)
+		if (button == mySoundSwitchBtn)
 		{
 			// The checkbox picture is flipped by matching its sprite name; if the name matches
 			// neither value, the picture stays the same but the music setting still toggles.
@@ -541,7 +541,7 @@ public class UpMenu : MonoBehaviour
 			string text = (LocalUserAccount.GetInstance().OpenMusic ? "On" : "Off");
 			FunnelHelper.CreateGAFunnelEvent("Settings:MusicSwitch:" + text);
 		}
-		else if ((UnityEngine.Object)button == (UnityEngine.Object)mySetting)
+		else if (button == mySetting)
 		{
 			if (mySettingWindow.activeSelf)
 			{
@@ -564,7 +564,7 @@ public class UpMenu : MonoBehaviour
 			}
 			flag = !flag;
 		}
-		else if ((UnityEngine.Object)button == (UnityEngine.Object)myBackBtn)
+		else if (button == myBackBtn)
 		{
 			if (SceneManager.TargetScene.SceneName.Equals("MainGame"))
 			{
@@ -583,7 +583,7 @@ public class UpMenu : MonoBehaviour
 				SceneManager.LoadScene(new Scene("MainGame"));
 			}
 		}
-		else if ((UnityEngine.Object)button == (UnityEngine.Object)myBuyCoin)
+		else if (button == myBuyCoin)
 		{
 			if (SceneManager.TargetScene.SceneName.Equals("MainGame"))
 			{
@@ -595,7 +595,7 @@ public class UpMenu : MonoBehaviour
 			}
 			PurchaseManager.Instance.ShowPurchaseProductShop(PurchaseManager.PurchaseProductType.None, "UserClick");
 		}
-		else if ((UnityEngine.Object)button == (UnityEngine.Object)myTutorialBtn)
+		else if (button == myTutorialBtn)
 		{
 			FunnelHelper.CreateGAFunnelEvent("Help:Tutorial");
 			myTutorialBtn.gameObject.transform.GetComponent<UIButton>().state = UIButtonColor.State.Normal;
@@ -613,16 +613,16 @@ public class UpMenu : MonoBehaviour
 		else
 		{
 			// The inbox button is registered but does nothing.
-			if ((UnityEngine.Object)button == (UnityEngine.Object)myInboxBtn)
+			if (button == myInboxBtn)
 			{
 				return;
 			}
-			if ((UnityEngine.Object)button == (UnityEngine.Object)mySocialBtn)
+			if (button == mySocialBtn)
 			{
 				Instance.SetControlsDisabled();
 				Instance.OpenSocialMenu(FacebookUserProfile.UserFullName);
 			}
-			else if ((UnityEngine.Object)button == (UnityEngine.Object)myAboutBtn)
+			else if (button == myAboutBtn)
 			{
 				FunnelHelper.CreateGAFunnelEvent("Help:Tutorial");
 				myTutorialBtn.gameObject.transform.GetComponent<UIButton>().state = UIButtonColor.State.Normal;
@@ -694,7 +694,7 @@ public class UpMenu : MonoBehaviour
 		// these buttons are registered.
 		DownMenu.Instance.SetControlsEnabled();
 		myTutorialPanel.SetActive(value: false);
-		if ((UnityEngine.Object)gameObject == (UnityEngine.Object)playIntroSlidesBtn)
+		if (gameObject == playIntroSlidesBtn)
 		{
 			Global.IsNomalEnter = false;
 			// Stores the current level index so the level can be returned to after the intro
