@@ -79,8 +79,7 @@ public class UpMenu : MonoBehaviour
 
 	private void Awake()
 	{
-		GameObject gameObject = mySettingWindow.transform.FindChild("settingWindow").transform.FindChild("versionInfo").gameObject;
-		gameObject.GetComponent<UILabel>().text = "Version : " + Global.GA_Version;
+		mySettingWindow.transform.FindChild("settingWindow").transform.FindChild("versionInfo").gameObject.GetComponent<UILabel>().text = "Version : " + Global.GA_Version;
 		Instance = this;
 	}
 
@@ -538,8 +537,7 @@ public class UpMenu : MonoBehaviour
 			}
 			LocalUserAccount.GetInstance().OpenMusic = !LocalUserAccount.GetInstance().OpenMusic;
 			LocalUserAccount.GetInstance().SyncLocalUserAccount();
-			string text = (LocalUserAccount.GetInstance().OpenMusic ? "On" : "Off");
-			FunnelHelper.CreateGAFunnelEvent("Settings:MusicSwitch:" + text);
+			FunnelHelper.CreateGAFunnelEvent("Settings:MusicSwitch:" + (LocalUserAccount.GetInstance().OpenMusic ? "On" : "Off"));
 		}
 		else if (button == mySetting)
 		{
