@@ -73,7 +73,7 @@ public class UpMenu : MonoBehaviour
 
 	private int mLatestLevelUpExp = 0;
 
-	private bool flag = false;
+	private bool isSettingWindowOpen = false;
 
 	public static bool isSoomlaSDKLoaded = false;
 
@@ -560,7 +560,7 @@ public class UpMenu : MonoBehaviour
 			{
 				mySoundSwitchBtn.gameObject.GetComponent<UIButton>().normalSprite = "Settings_Checkbox_Pressed";
 			}
-			flag = !flag;
+			isSettingWindowOpen = !isSettingWindowOpen;
 		}
 		else if (button == myBackBtn)
 		{
