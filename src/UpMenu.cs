@@ -363,45 +363,45 @@ public class UpMenu : MonoBehaviour
 	public void ShowCurrentCredits(int currentCredits)
 	{
 		mUITotalCurrentCredits = currentCredits;
-		string text = string.Empty;
-		int num = currentCredits;
-		while (num / 1000 > 0)
+		string creditsStr = string.Empty;
+		int temCredits = currentCredits;
+		while (temCredits / 1000 > 0)
 		{
 			// Splits the number into groups of three from the right, padding each lower group to
 			// three digits. Example: 1234567 gives ",567", then ",234", leaving 1, so the result
 			// is "1,234,567"; 1005 gives ",005" and 1050 gives ",050". Values under 1000 skip the
 			// loop and print as they are.
-			text = ((num % 1000 >= 100) ? ("," + num % 1000 + text) : ((num % 1000 >= 100 || num % 1000 < 10) ? (",00" + num % 1000 + text) : (",0" + num % 1000 + text)));
-			num /= 1000;
+			creditsStr = ((temCredits % 1000 >= 100) ? ("," + temCredits % 1000 + creditsStr) : ((temCredits % 1000 >= 100 || temCredits % 1000 < 10) ? (",00" + temCredits % 1000 + creditsStr) : (",0" + temCredits % 1000 + creditsStr)));
+			temCredits /= 1000;
 		}
-		text = num + text;
-		myCoinTxt.text = text;
-		myTotalCredits.text = "$" + text;
+		creditsStr = temCredits + creditsStr;
+		myCoinTxt.text = creditsStr;
+		myTotalCredits.text = "$" + creditsStr;
 	}
 
 	public void DiaplaySpinedCredits(int spinedCredits, bool bShowNextLevelExp = true)
 	{
 		mUITotalSpinedCredits = spinedCredits;
-		string text = string.Empty;
-		int num = spinedCredits;
-		while (num / 1000 > 0)
+		string expStr = string.Empty;
+		int temSpinedCredits = spinedCredits;
+		while (temSpinedCredits / 1000 > 0)
 		{
 			// Same grouping as ShowCurrentCredits: 20010 becomes "20,010". This value is what
 			// OnSlotsUIDataUpdated later compares against the account's spun total.
-			text = ((num % 1000 >= 100) ? ("," + num % 1000 + text) : ((num % 1000 >= 100 || num % 1000 < 10) ? (",00" + num % 1000 + text) : (",0" + num % 1000 + text)));
-			num /= 1000;
+			expStr = ((temSpinedCredits % 1000 >= 100) ? ("," + temSpinedCredits % 1000 + expStr) : ((temSpinedCredits % 1000 >= 100 || temSpinedCredits % 1000 < 10) ? (",00" + temSpinedCredits % 1000 + expStr) : (",0" + temSpinedCredits % 1000 + expStr)));
+			temSpinedCredits /= 1000;
 		}
-		text = num + text;
+		expStr = temSpinedCredits + expStr;
 		if (bShowNextLevelExp)
 		{
-			myExpTxt.text = text + " / " + Global.ConvertToString(UpgradeManager.GetCurrentGrade().ExperienceToNextLevel);
+			myExpTxt.text = expStr + " / " + Global.ConvertToString(UpgradeManager.GetCurrentGrade().ExperienceToNextLevel);
 			mLatestLevelUpExp = UpgradeManager.GetCurrentGrade().ExperienceToNextLevel;
 		}
 		else
 		{
 			// Keeps the last known next-level target, so the display does not jump while a
 			// level-up is still being processed.
-			myExpTxt.text = text + " / " + Global.ConvertToString(mLatestLevelUpExp);
+			myExpTxt.text = expStr + " / " + Global.ConvertToString(mLatestLevelUpExp);
 		}
 	}
 
@@ -684,7 +684,7 @@ public class UpMenu : MonoBehaviour
 		CloseSocialMenu();
 	}
 
-	private void OnTutorialPanelBtnClick(GameObject gameObject)
+	private void OnTutorialPanelBtnClick(GameObject button)
 	{
 		FunnelHelper.CreateGAFunnelEvent("Help:IntroSlides");
 		Instance.SetControlsEnabled();
@@ -692,7 +692,7 @@ public class UpMenu : MonoBehaviour
 		// these buttons are registered.
 		DownMenu.Instance.SetControlsEnabled();
 		myTutorialPanel.SetActive(value: false);
-		if (gameObject == playIntroSlidesBtn)
+		if (button == playIntroSlidesBtn)
 		{
 			Global.IsNomalEnter = false;
 			// Stores the current level index so the level can be returned to after the intro
