@@ -291,7 +291,7 @@ public class MainUI : MonoBehaviour
         // name is cleared when the texture is used, so the two do not draw on top of each other.
         if (FacebookUserProfile.PictureTexture2D == null && User.IsLogined)
         {
-            uiSprite.spriteName = "FB_Avatar_Default";
+            uiSprite.spriteName = Constants.FacebookConstants.DefaultPicSpriteName;
             uiTexture.mainTexture = null;
         }
         else if (FacebookUserProfile.PictureTexture2D != null)
@@ -301,7 +301,7 @@ public class MainUI : MonoBehaviour
         }
         else
         {
-            uiSprite.spriteName = "FB_Avatar_Login";
+            uiSprite.spriteName = Constants.FacebookConstants.LoginPicSpriteName;
             uiTexture.mainTexture = null;
         }
     }

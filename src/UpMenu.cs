@@ -284,7 +284,7 @@ public class UpMenu : MonoBehaviour
 		// Logged in but no photo yet shows the default avatar; logged out shows the login avatar.
 		if (FacebookUserProfile.PictureTexture2D == null && User.IsLogined)
 		{
-			uiSprite.spriteName = "FB_Avatar_Default";
+			uiSprite.spriteName = Constants.FacebookConstants.DefaultPicSpriteName;
 			uITexture.mainTexture = null;
 		}
 		else if (FacebookUserProfile.PictureTexture2D != null)
@@ -294,7 +294,7 @@ public class UpMenu : MonoBehaviour
 		}
 		else
 		{
-			uiSprite.spriteName = "FB_Avatar_Login";
+			uiSprite.spriteName = Constants.FacebookConstants.LoginPicSpriteName;
 			uITexture.mainTexture = null;
 		}
 	}
