@@ -90,32 +90,32 @@ public class MonetizationManager : MonoBehaviour
                 // value (Slide6_OffinePlay) while the button is hidden for it.
                 switch (helpMessageIndex)
                 {
-                    case 0:     //Slide1
+                    case Constants.Level1_HelpMessageIndex.FeelingLost:     //Slide1
                         Global.CurrentSlidePage = 1;
                         FunnelHelper.LearnMore_Type = "Slide1_FeelingLost";
                     break;
                     // No slide page is set here; the click handler sends index 1 to the Intro
                     // scene instead of Navigation.
-                    case 1:     //Slide Video
+                    case Constants.Level1_HelpMessageIndex.IntroVideo:     //Slide Video
                         FunnelHelper.LearnMore_Type = "IntroVideo";
                     break;
-                    case 2:     //Slide2
+                    case Constants.Level1_HelpMessageIndex.PlayEpisode:     //Slide2
                         Global.CurrentSlidePage = 2;
                         FunnelHelper.LearnMore_Type = "Slide2_PlayEpisode";
                     break;
-                    case 3:     //Slide3
+                    case Constants.Level1_HelpMessageIndex.StrikeKing:     //Slide3
                         Global.CurrentSlidePage = 3;
                         FunnelHelper.LearnMore_Type = "Slide3_StrikeKing";
                     break;
-                    case 4:     //Slide4
+                    case Constants.Level1_HelpMessageIndex.FeedPuppy:     //Slide4
                         Global.CurrentSlidePage = 4;
                         FunnelHelper.LearnMore_Type = "Slide4_FeedPuppy";
                     break;
-                    case 5:     //Slide5
+                    case Constants.Level1_HelpMessageIndex.SocialFeature:     //Slide5
                         Global.CurrentSlidePage = 5;
                         FunnelHelper.LearnMore_Type = "Slide5_SocialFeature";
                     break;
-                    case 6:     //Slide6
+                    case Constants.Level1_HelpMessageIndex.OffinePlay:     //Slide6
                         Global.CurrentSlidePage = 6;
                         FunnelHelper.LearnMore_Type = "Slide6_OffinePlay";
                     break;
@@ -287,7 +287,7 @@ public class MonetizationManager : MonoBehaviour
             {
                 // Index 1 is the intro video tip; every other tip opens the Navigation scene,
                 // whose page comes from Global.CurrentSlidePage set in the loop.
-                if(helpMessageIndex == 1)
+                if(helpMessageIndex == Constants.Level1_HelpMessageIndex.IntroVideo)
                 {
                     SceneManager.LoadSceneInWebPlayer("Intro");
                 }
@@ -298,7 +298,7 @@ public class MonetizationManager : MonoBehaviour
             }
             else
             {
-                if(helpMessageIndex == 1)
+                if(helpMessageIndex == Constants.Level1_HelpMessageIndex.IntroVideo)
                 {
                     SceneManager.LoadSceneInWebPlayer("Intro");
                 }
