@@ -118,7 +118,7 @@ public class Global
 	public static bool ReadyToPlayStrikeGame						  = false;
     public static bool CanShowNoticeInMessageBox                      = true;       // used in pop message system, cannot use Player prefs as it will decide when show SuggestApp message	
 	public static int CurrentHelpMessageIndex						  = -1;
-	public static int CurrentSlidePage								   = 1;
+	public static int CurrentSlidePage								   = Constants.SlidePage.Page1;
 
 	public static bool hasAddedFunnelInIntroSlides                    = false;
 	public static bool hasAddedFunnelInIntroVideo                     = false;

@@ -91,7 +91,7 @@ public class MonetizationManager : MonoBehaviour
                 switch (helpMessageIndex)
                 {
                     case Constants.Level1_HelpMessageIndex.FeelingLost:     //Slide1
-                        Global.CurrentSlidePage = 1;
+                        Global.CurrentSlidePage = Constants.SlidePage.Page1;
                         FunnelHelper.LearnMore_Type = "Slide1_FeelingLost";
                     break;
                     // No slide page is set here; the click handler sends index 1 to the Intro
@@ -100,23 +100,23 @@ public class MonetizationManager : MonoBehaviour
                         FunnelHelper.LearnMore_Type = "IntroVideo";
                     break;
                     case Constants.Level1_HelpMessageIndex.PlayEpisode:     //Slide2
-                        Global.CurrentSlidePage = 2;
+                        Global.CurrentSlidePage = Constants.SlidePage.Page2;
                         FunnelHelper.LearnMore_Type = "Slide2_PlayEpisode";
                     break;
                     case Constants.Level1_HelpMessageIndex.StrikeKing:     //Slide3
-                        Global.CurrentSlidePage = 3;
+                        Global.CurrentSlidePage = Constants.SlidePage.Page3;
                         FunnelHelper.LearnMore_Type = "Slide3_StrikeKing";
                     break;
                     case Constants.Level1_HelpMessageIndex.FeedPuppy:     //Slide4
-                        Global.CurrentSlidePage = 4;
+                        Global.CurrentSlidePage = Constants.SlidePage.Page4;
                         FunnelHelper.LearnMore_Type = "Slide4_FeedPuppy";
                     break;
                     case Constants.Level1_HelpMessageIndex.SocialFeature:     //Slide5
-                        Global.CurrentSlidePage = 5;
+                        Global.CurrentSlidePage = Constants.SlidePage.Page5;
                         FunnelHelper.LearnMore_Type = "Slide5_SocialFeature";
                     break;
                     case Constants.Level1_HelpMessageIndex.OffinePlay:     //Slide6
-                        Global.CurrentSlidePage = 6;
+                        Global.CurrentSlidePage = Constants.SlidePage.Page6;
                         FunnelHelper.LearnMore_Type = "Slide6_OffinePlay";
                     break;
                 }

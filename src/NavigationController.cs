@@ -41,7 +41,7 @@ public class NavigationController : MonoBehaviour
 
     private void Return()
     {
-        Global.CurrentSlidePage = 1;
+        Global.CurrentSlidePage = Constants.SlidePage.Page1;
         if (!Global.IsNomalEnter && Global.currentLevelIndex > 0)
         {
             Global.IsNomalEnter = true;

@@ -698,7 +698,7 @@ public class UpMenu : MonoBehaviour
 			// Stores the current level index so the level can be returned to after the intro
 			// slides.
 			Global.currentLevelIndex = LevelManager.Instance.CurrentLevel.Index;
-			Global.CurrentSlidePage = 1;
+			Global.CurrentSlidePage = Constants.SlidePage.Page1;
 			SceneManager.LoadScene(new Scene("Navigation"));
 		}
 	}
