@@ -56,7 +56,7 @@ public class PlatformViewAdapter : MonoBehaviour {
 				uiPanel.clipSoftness = new Vector2 (0, 0);
 				// Zero softness gives a hard edge, so anything outside the 1920×1200 region
 				// centred on the panel is cut off.
-				uiPanel.baseClipRegion = new Vector4 (0, 0, 1920, 1200);
+				uiPanel.baseClipRegion = new Vector4 (0, 0, ScreenWidth, ScreenHeight);
 			}
 			else
 			{
