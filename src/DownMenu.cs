@@ -218,8 +218,6 @@ public class DownMenu : MonoBehaviour
             AutoButtons[i].GetComponent<UISprite>().spriteName = "AutoSpin_" + autoOptionList[i] + "_Normal";
             AutoButtons[i].GetComponent<BoxCollider>().enabled = false;
 
-            int width = AutoButtons[i].GetComponent<UISprite>().GetAtlasSprite().width;
-            int height = AutoButtons[i].GetComponent<UISprite>().GetAtlasSprite().height;
             AutoButtons[i].GetComponent<UIWidget>().width = AutoButtons[i].GetComponent<UISprite>().GetAtlasSprite().width;
             AutoButtons[i].GetComponent<UIWidget>().height = AutoButtons[i].GetComponent<UISprite>().GetAtlasSprite().height;
 
