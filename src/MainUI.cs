@@ -517,19 +517,19 @@ public class MainUI : MonoBehaviour
                     levelGameObject.transform.FindChild("statusText").GetComponent<UISprite>().spriteName = "Downloading_status";
                     levelGameObject.transform.FindChild("statusText").FindChild("lockRemind").GetComponent<UILabel>().text = string.Empty;
 
-                    var level1ResourceGroup = new List<Resource>();
-                    var level1ResourceNames = ResourcesManager.GetLevelMainResourceNames(episodeIndex);
+                    var levelResourceGroup = new List<Resource>();
+                    var levelResourceNames = ResourcesManager.GetLevelMainResourceNames(episodeIndex);
 
-                    foreach (var resourceName in level1ResourceNames)
+                    foreach (var resourceName in levelResourceNames)
                     {
                         var resource = ResourcesManager.Instance.AddOrGetResource(resourceName, Resource.Type.Remote, episodeIndex);
-                        level1ResourceGroup.Add(resource);
+                        levelResourceGroup.Add(resource);
                     }
 
                     // If any resource in the group is already loading, the download is not started
                     // a second time. The status sprite and label above have already been changed
                     // by then.
-                    if (level1ResourceGroup.Any(r => r.IsLoading))
+                    if (levelResourceGroup.Any(r => r.IsLoading))
                     {
                         Logger.Log("Already loading level " + episodeIndex + " resources");
                         return;
@@ -538,18 +538,18 @@ public class MainUI : MonoBehaviour
                     // The resources are linked in order through NextResource. Each one shares the
                     // same group list, which is what GetResourceGroupDownloadProgress works from,
                     // and each reports back to this screen.
-                    for (var index = 0; index < level1ResourceGroup.Count; index++)
+                    for (var index = 0; index < levelResourceGroup.Count; index++)
                     {
-                        if(index < level1ResourceGroup.Count - 1)
-                            level1ResourceGroup[index].NextResource = level1ResourceGroup[index + 1];
+                        if(index < levelResourceGroup.Count - 1)
+                            levelResourceGroup[index].NextResource = levelResourceGroup[index + 1];
                         
-                        level1ResourceGroup[index].ResourceGroup = level1ResourceGroup;
-                        level1ResourceGroup[index].OnRemoteResourceStatusUpdated = OnRemoteResourceStatusUpdated;
+                        levelResourceGroup[index].ResourceGroup = levelResourceGroup;
+                        levelResourceGroup[index].OnRemoteResourceStatusUpdated = OnRemoteResourceStatusUpdated;
                     }
-                    levelGameObject.transform.FindChild("downloadProgress").GetComponent<UISlider>().value = level1ResourceGroup.First().GetResourceGroupDownloadProgress();
+                    levelGameObject.transform.FindChild("downloadProgress").GetComponent<UISlider>().value = levelResourceGroup.First().GetResourceGroupDownloadProgress();
                     // Loading starts from the first resource that is still OnServer. First()
                     // throws if no resource in the group has that status.
-                    ResourcesManager.Instance.LoadResourceAnsyc(level1ResourceGroup.First(r => r.ResourceStatus == Resource.Status.OnServer));
+                    ResourcesManager.Instance.LoadResourceAnsyc(levelResourceGroup.First(r => r.ResourceStatus == Resource.Status.OnServer));
                 }
                 else
                 {
