@@ -195,7 +195,7 @@ public class FacebookIAPHandler : MonoBehaviour
 
     public Facebook.FacebookDelegate MakeFacebookIAPProductDelegate(int i)
     {
-        Facebook.FacebookDelegate fbtmpDelegate = delegate(FBResult response) {
+        return delegate(FBResult response) {
             if (string.IsNullOrEmpty(response.Error) && DeserializeFacebookIAPProduct(response.Text, ref
                     products[i]))
             {
@@ -203,8 +203,6 @@ public class FacebookIAPHandler : MonoBehaviour
                 CheckIfHaveAllPaymentData();
             }
         };
-
-        return  fbtmpDelegate;
     }
 
     // API call to get coin package prices
