@@ -314,10 +314,10 @@ public class FacebookIAPHandler : MonoBehaviour
     private bool DeserializeUserCurrency(string text, out string currency, out double userCurrencyUSDExchangeInverse)
     {
         try {
-            Dictionary<string, object> a = Json.Deserialize(text) as Dictionary<string, object>;
-            Dictionary<string, object> b = (Dictionary<string, object>)a["currency"];
-            currency = (string)b["user_currency"];
-            userCurrencyUSDExchangeInverse = Convert.ToDouble(b["usd_exchange_inverse"]);
+            Dictionary<string, object> reply = Json.Deserialize(text) as Dictionary<string, object>;
+            Dictionary<string, object> currencyInfo = (Dictionary<string, object>)reply["currency"];
+            currency = (string)currencyInfo["user_currency"];
+            userCurrencyUSDExchangeInverse = Convert.ToDouble(currencyInfo["usd_exchange_inverse"]);
 
             return true;
         }
