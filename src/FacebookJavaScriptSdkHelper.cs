@@ -54,9 +54,9 @@ public class FacebookJavaScriptSdkHelper : IFacebookHelper
     {
         var taskSource = new MyTaskCompletionSource<FacebookResult<bool>>();
 
-        FacebookResult<bool> tmp = new FacebookResult<bool>();
-        tmp.NetworkingEvent = NetworkingEvent.FB_InitSdkSuccess;
-        taskSource.SetResult(tmp);
+        FacebookResult<bool> initResult = new FacebookResult<bool>();
+        initResult.NetworkingEvent = NetworkingEvent.FB_InitSdkSuccess;
+        taskSource.SetResult(initResult);
 
         return taskSource.Task;
     }
