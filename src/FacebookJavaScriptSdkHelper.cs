@@ -98,21 +98,21 @@ public class FacebookJavaScriptSdkHelper : IFacebookHelper
         // cleared.
         FacebookRestHelper.API("/me", null, (result) =>
         {
-            NetworkingEvent loginResult;
+            NetworkingEvent profileResult;
             if (!string.IsNullOrEmpty(result.Error))
             {
-                loginResult = NetworkingEvent.FB_GetUserProfileFailed;
+                profileResult = NetworkingEvent.FB_GetUserProfileFailed;
             }
             else
             {
                 var resultData = Facebook.MiniJSON.Json.Deserialize(result.Text) as Dictionary<string, object>;
                 if (resultData == null)
                 {
-                    loginResult = NetworkingEvent.FB_GetUserProfileFailed;
+                    profileResult = NetworkingEvent.FB_GetUserProfileFailed;
                 }
                 else
                 {
-                    loginResult = NetworkingEvent.FB_GetUserProfileSuccess;
+                    profileResult = NetworkingEvent.FB_GetUserProfileSuccess;
                     if (resultData.ContainsKey("email"))
                     {
                         FacebookUserProfile.UserEmail = resultData["email"].ToString();
@@ -148,7 +148,7 @@ public class FacebookJavaScriptSdkHelper : IFacebookHelper
                 }
             }
 
-            taskSource.SetResult(loginResult);
+            taskSource.SetResult(profileResult);
         });
 
         return taskSource.Task;
@@ -196,21 +196,21 @@ public class FacebookJavaScriptSdkHelper : IFacebookHelper
         Logger.Log("Start to call FacebookRestHelper.Instance.API");
         FacebookRestHelper.API("/me/invitable_friends", null, (result) =>
         {
-            var loginResult = new FacebookResult<string>();
+            var invitableFriendsResult = new FacebookResult<string>();
 
             // On success Result holds the raw JSON text, which the caller must parse.
             if (string.IsNullOrEmpty(result.Error))
             {
-                loginResult.NetworkingEvent = NetworkingEvent.FB_GetInvitableFriendsSuccess;
-                loginResult.Result = result.Text;
+                invitableFriendsResult.NetworkingEvent = NetworkingEvent.FB_GetInvitableFriendsSuccess;
+                invitableFriendsResult.Result = result.Text;
             }
             else
             {
-                loginResult.NetworkingEvent = NetworkingEvent.FB_GetInvitableFriendsFailed;
-                loginResult.Error = result.Error;
+                invitableFriendsResult.NetworkingEvent = NetworkingEvent.FB_GetInvitableFriendsFailed;
+                invitableFriendsResult.Error = result.Error;
             }
 
-            taskSource.SetResult(loginResult);
+            taskSource.SetResult(invitableFriendsResult);
         });
 
         return taskSource.Task;
@@ -224,20 +224,20 @@ public class FacebookJavaScriptSdkHelper : IFacebookHelper
         Logger.Log("Start to call FacebookRestHelper.Instance.API");
         FacebookRestHelper.API("/me/friends", null, (result) =>
         {
-            var loginResult = new FacebookResult<string>();
+            var friendListResult = new FacebookResult<string>();
 
             if (!string.IsNullOrEmpty(result.Error))
             {
-                loginResult.NetworkingEvent = NetworkingEvent.FB_GetFriendListFailed;
-                loginResult.Error = result.Error;
+                friendListResult.NetworkingEvent = NetworkingEvent.FB_GetFriendListFailed;
+                friendListResult.Error = result.Error;
             }
             else
             {
-                loginResult.NetworkingEvent = NetworkingEvent.FB_GetFriendListSuccess;
-                loginResult.Result = result.Text;
+                friendListResult.NetworkingEvent = NetworkingEvent.FB_GetFriendListSuccess;
+                friendListResult.Result = result.Text;
             }
 
-            taskSource.SetResult(loginResult);
+            taskSource.SetResult(friendListResult);
         });
 
         return taskSource.Task;

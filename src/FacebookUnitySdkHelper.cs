@@ -126,21 +126,21 @@ public class FacebookUnitySdkHelper : IFacebookHelper
 
         FacebookDelegate callback = result =>
             {
-                NetworkingEvent loginResult;
+                NetworkingEvent profileResult;
                 if (!string.IsNullOrEmpty(result.Error))
                 {
-                    loginResult = NetworkingEvent.FB_GetUserProfileFailed;
+                    profileResult = NetworkingEvent.FB_GetUserProfileFailed;
                 }
                 else
                 {
                     var resultData = Facebook.MiniJSON.Json.Deserialize(result.Text) as Dictionary<string, object>;
                     if (resultData == null)
                     {
-                        loginResult = NetworkingEvent.FB_GetUserProfileFailed;
+                        profileResult = NetworkingEvent.FB_GetUserProfileFailed;
                     }
                     else
                     {
-                        loginResult = NetworkingEvent.FB_GetUserProfileSuccess;
+                        profileResult = NetworkingEvent.FB_GetUserProfileSuccess;
                         if (resultData.ContainsKey("email"))
                         {
                             FacebookUserProfile.UserEmail = resultData["email"].ToString();
@@ -182,7 +182,7 @@ public class FacebookUnitySdkHelper : IFacebookHelper
                     }
                 }
 
-                taskSource.SetResult(loginResult);
+                taskSource.SetResult(profileResult);
             };
 
         FB.API("/me", HttpMethod.GET, callback);
@@ -265,20 +265,20 @@ public class FacebookUnitySdkHelper : IFacebookHelper
 
         FacebookDelegate callback = result =>
             {
-                var loginResult = new FacebookResult<string>();
+                var invitableFriendsResult = new FacebookResult<string>();
 
                 if (string.IsNullOrEmpty(result.Error))
                 {
-                    loginResult.NetworkingEvent = NetworkingEvent.FB_GetInvitableFriendsSuccess;
-                    loginResult.Result = result.Text;
+                    invitableFriendsResult.NetworkingEvent = NetworkingEvent.FB_GetInvitableFriendsSuccess;
+                    invitableFriendsResult.Result = result.Text;
                 }
                 else
                 {
-                    loginResult.NetworkingEvent = NetworkingEvent.FB_GetInvitableFriendsFailed;
-                    loginResult.Error = result.Error;
+                    invitableFriendsResult.NetworkingEvent = NetworkingEvent.FB_GetInvitableFriendsFailed;
+                    invitableFriendsResult.Error = result.Error;
                 }
 
-                taskSource.SetResult(loginResult);
+                taskSource.SetResult(invitableFriendsResult);
             };
 
         FB.API("/me/invitable_friends", HttpMethod.GET, callback);
@@ -291,20 +291,20 @@ public class FacebookUnitySdkHelper : IFacebookHelper
         var taskSource = new MyTaskCompletionSource<FacebookResult<string>>();
         FacebookDelegate callback = result =>
             {
-                var loginResult = new FacebookResult<string>();
+                var friendListResult = new FacebookResult<string>();
 
                 if (!string.IsNullOrEmpty(result.Error))
                 {
-                    loginResult.NetworkingEvent = NetworkingEvent.FB_GetFriendListFailed;
-                    loginResult.Error = result.Error;
+                    friendListResult.NetworkingEvent = NetworkingEvent.FB_GetFriendListFailed;
+                    friendListResult.Error = result.Error;
                 }
                 else
                 {
-                    loginResult.NetworkingEvent = NetworkingEvent.FB_GetFriendListSuccess;
-                    loginResult.Result = result.Text;
+                    friendListResult.NetworkingEvent = NetworkingEvent.FB_GetFriendListSuccess;
+                    friendListResult.Result = result.Text;
                 }
 
-                taskSource.SetResult(loginResult);
+                taskSource.SetResult(friendListResult);
             };
 
         FB.API("/me/friends", HttpMethod.GET, callback);
