@@ -296,8 +296,8 @@ public class PurchaseManager : MonoBehaviour
 			}
 			// These defaults hold when the clicked button matches no branch of the current tab, so
 			// the funnel receives "None" and Pay receives -1.
-			int index = -1;
-			string productId = "None";
+			int index = ProductItem.Pack_None;
+			string productId = ProductItem.PackName_None;
 
 			// Each tab maps only its own buy buttons, so currentFirstLevelTab must be set by
 			// SwitchFirstLevelTabs before any buy click.
@@ -306,87 +306,87 @@ public class PurchaseManager : MonoBehaviour
 				case PurchaseFirstLevelItem.BuyChips:
 					if (button == ChipsButton1) 
 					{
-						index = 5;
-						productId = "9999USD";
+						index = ProductItem.Pack_9999USD;
+						productId = ProductItem.PackName_9999USD;
 					}
 					else if (button == ChipsButton2) 
 					{
-						index = 4;
-						productId = "5999USD";
+						index = ProductItem.Pack_5999USD;
+						productId = ProductItem.PackName_5999USD;
 					}
 					else if (button == ChipsButton3) 
 					{
-						index = 3;
-						productId = "3999USD";
+						index = ProductItem.Pack_3999USD;
+						productId = ProductItem.PackName_3999USD;
 					}
 					else if (button == ChipsButton4) 
 					{
-						index = 2;
-						productId = "1999USD";
+						index = ProductItem.Pack_1999USD;
+						productId = ProductItem.PackName_1999USD;
 					}
 					else if (button == ChipsButton5) 
 					{
-						index = 1;
-						productId = "999USD";
+						index = ProductItem.Pack_999USD;
+						productId = ProductItem.PackName_999USD;
 					}
 					else if (button == ChipsButton6) 
 					{
-						index = 0;
-						productId = "499USD";
+						index = ProductItem.Pack_499USD;
+						productId = ProductItem.PackName_499USD;
 					}
 					break;
 				case PurchaseFirstLevelItem.BuyGems:
 					if (button == GemsButton1) 
 					{
-						index = 10;
-						productId = "9999USD";
+						index = ProductItem.Pack_Strike_9999USD;
+						productId = ProductItem.PackName_Strike_9999USD;
 					}
 					else if (button == GemsButton2) 
 					{
-						index = 9;
-						productId = "6999USD";
+						index = ProductItem.Pack_Strike_6999USD;
+						productId = ProductItem.PackName_Strike_6999USD;
 					}
 					else if (button == GemsButton3) 
 					{
-						index = 8;
-						productId = "4999USD";
+						index = ProductItem.Pack_Strike_4999USD;
+						productId = ProductItem.PackName_Strike_4999USD;
 					}
 					else if (button == GemsButton4) 
 					{
-						index = 7;
-						productId = "2999USD";
+						index = ProductItem.Pack_Strike_2999USD;
+						productId = ProductItem.PackName_Strike_2999USD;
 					}
 					else if (button == GemsButton5) 
 					{
-						index = 6;
-						productId = "499USD";
+						index = ProductItem.Pack_Strike_499USD;
+						productId = ProductItem.PackName_Strike_499USD;
 					}
 					break;
 				case PurchaseFirstLevelItem.Exchange:
 					if (button == ExchangeButton1) 
 					{
-						index = 15;
-						productId = "9999USD";
+						index = ProductItem.Pack_Episode_9999USD;
+						productId = ProductItem.PackName_Episode_9999USD;
 					}
 					else if (button == ExchangeButton2) 
 					{
-						index = 14;
-						productId = "7999USD";
+						index = ProductItem.Pack_Episode_7999USD;
+						productId = ProductItem.PackName_Episode_7999USD;
 					}
 					else if (button == ExchangeButton3) 
 					{
-						index = 13;
-						productId = "5999USD";
+						index = ProductItem.Pack_Episode_5999USD;
+						productId = ProductItem.PackName_Episode_5999USD;
 					}
 					else if (button == ExchangeButton4) 
 					{
-						index = 12;
-						productId = "4999USD";
+						index = ProductItem.Pack_Episode_4999USD;
+						productId = ProductItem.PackName_Episode_4999USD;
 					}
 					else if (button == ExchangeButton5) 
 					{
-						index = 11;
-						productId = "3999USD";
+						index = ProductItem.Pack_Episode_3999USD;
+						productId = ProductItem.PackName_Episode_3999USD;
 					}
 					break;
 			}
