@@ -579,7 +579,7 @@ public class CyretecIAPAssets : IStoreAssets {
     public static VirtualGood MUFFINCAKE_GOOD = new SingleUseVG(
         "Fruit Cake",                              // Name
         "Customers buy a double portion on each purchase of this cake",        // Description
-        "fruit_cake",                               // Item ID
+        MUFFINCAKE_ITEM_ID,                         // Item ID
         new PurchaseWithVirtualItem(COIN_CURRENCY_ITEM_ID, 225)
     );
 
