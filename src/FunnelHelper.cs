@@ -95,11 +95,11 @@ public class FunnelHelper : MonoBehaviour
       //save to baasbox
       var dictionary = new Dictionary<string, object>();
       // Null profile fields other than fbid are sent as empty strings.
-      dictionary.Add("fbid", FacebookUserProfile.ID);
-      dictionary.Add("full_name", FacebookUserProfile.UserFullName ?? string.Empty);
-      dictionary.Add("gender", FacebookUserProfile.Gender ?? string.Empty);
-      dictionary.Add("pictureUrl", FacebookUserProfile.PictureUrl ?? string.Empty);
-      dictionary.Add("event_id", event_id);
+      dictionary.Add(T_GA_FunnelEventCollection_Columns.fbid, FacebookUserProfile.ID);
+      dictionary.Add(T_GA_FunnelEventCollection_Columns.full_name, FacebookUserProfile.UserFullName ?? string.Empty);
+      dictionary.Add(T_GA_FunnelEventCollection_Columns.gender, FacebookUserProfile.Gender ?? string.Empty);
+      dictionary.Add(T_GA_FunnelEventCollection_Columns.pictureUrl, FacebookUserProfile.PictureUrl ?? string.Empty);
+      dictionary.Add(T_GA_FunnelEventCollection_Columns.event_id, event_id);
 
       // The BaasBox record is skipped when no helper instance exists yet, but the analytics event
       // is still sent.
