@@ -242,7 +242,7 @@ public class UpMenu : MonoBehaviour
 		{
 			FeedDownMenu.Instance.SetControlsEnabled();
 		}
-		myWaitRemindWindow.SetActive(value: false);
+		myWaitRemindWindow.SetActive(false);
 		// Reconnects the profile-picture click that PauseGame removed, so it cannot start a second
 		// login while one is running.
 		UIEventListener.Get(ProfilePicture.gameObject).onClick = OnProfilePictureClick;
@@ -259,7 +259,7 @@ public class UpMenu : MonoBehaviour
 		{
 			FeedDownMenu.Instance.SetControlsDisabled();
 		}
-		myWaitRemindWindow.SetActive(value: true);
+		myWaitRemindWindow.SetActive(true);
 		UIEventListener.Get(ProfilePicture.gameObject).onClick = null;
 	}
 
@@ -543,11 +543,11 @@ public class UpMenu : MonoBehaviour
 		{
 			if (mySettingWindow.activeSelf)
 			{
-				mySettingWindow.gameObject.SetActive(value: false);
+				mySettingWindow.gameObject.SetActive(false);
 			}
 			else
 			{
-				mySettingWindow.gameObject.SetActive(value: true);
+				mySettingWindow.gameObject.SetActive(true);
 			}
 			// Each time the settings window opens or closes, the checkbox is set again from the
 			// saved setting, so the picture follows the stored value rather than an earlier
@@ -597,7 +597,7 @@ public class UpMenu : MonoBehaviour
 		{
 			FunnelHelper.CreateGAFunnelEvent("Help:Tutorial");
 			myTutorialBtn.gameObject.transform.GetComponent<UIButton>().state = UIButtonColor.State.Normal;
-			myTutorialPanel.SetActive(value: true);
+			myTutorialPanel.SetActive(true);
 			Instance.SetControlsDisabled();
 			if (SceneManager.TargetScene.SceneName.Equals("MainGame"))
 			{
@@ -624,7 +624,7 @@ public class UpMenu : MonoBehaviour
 			{
 				FunnelHelper.CreateGAFunnelEvent("Help:Tutorial");
 				myTutorialBtn.gameObject.transform.GetComponent<UIButton>().state = UIButtonColor.State.Normal;
-				myTutorialPanel.SetActive(value: true);
+				myTutorialPanel.SetActive(true);
 				Instance.SetControlsDisabled();
 				if (SceneManager.TargetScene.SceneName.Equals("MainGame"))
 				{
@@ -691,7 +691,7 @@ public class UpMenu : MonoBehaviour
 		// Always uses DownMenu, so this is only valid in MainGame, which is the only scene where
 		// these buttons are registered.
 		DownMenu.Instance.SetControlsEnabled();
-		myTutorialPanel.SetActive(value: false);
+		myTutorialPanel.SetActive(false);
 		if (button == playIntroSlidesBtn)
 		{
 			Global.IsNomalEnter = false;
@@ -705,8 +705,8 @@ public class UpMenu : MonoBehaviour
 
 	private void OpenSocialMenu(string userName)
 	{
-		mySocialWindow.gameObject.SetActive(value: true);
-		mySocialMask.gameObject.SetActive(value: true);
+		mySocialWindow.gameObject.SetActive(true);
+		mySocialMask.gameObject.SetActive(true);
 		myName.text = userName ?? "User Name";
 		// Copies the already formatted coin label so both labels show the same number.
 		myTotalCredits.text = "$" + myCoinTxt.text;
@@ -714,8 +714,8 @@ public class UpMenu : MonoBehaviour
 
 	private void CloseSocialMenu()
 	{
-		mySocialWindow.gameObject.SetActive(value: false);
-		mySocialMask.gameObject.SetActive(value: false);
+		mySocialWindow.gameObject.SetActive(false);
+		mySocialMask.gameObject.SetActive(false);
 	}
 
 	private void NetworkWindowCloseBtnClick(GameObject gameObject)
