@@ -321,7 +321,7 @@ public class UpMenu : MonoBehaviour
 
 	public void updateTotalCredits(int currentTotalWin)
 	{
-		myCoinTxt.text = string.Concat(currentTotalWin);
+		myCoinTxt.text = currentTotalWin.ToString();
 	}
 
 	public void ShowTotalSpinedCreditsAnimationly()
